@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class Block_Crash_Effect : BMRecycler
+{
+    public ParticleSystem blockCrashEffect;
+
+    public void ShowLineEffect()
+    {
+    }
+}

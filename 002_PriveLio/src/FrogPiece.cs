@@ -1,0 +1,8 @@
+/*
+ * Piece definition that adds nothing to PieceDefinition; all its behaviour is inherited.
+ */
+using UnityEngine;
+
+public class FrogPiece : PieceDefinition
+{
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class HoneyLine : BMRecycler {
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,34 @@
+/*
+ * Treasure piece for SINKER_2 that plays a creation sound only during play and caps spawns at the
+ * level's target.
+ */
+using UnityEngine;
+
+public class IcecreamConePiece : TreasurePiece
+{
+	public override SINKER_TYPE Type
+	{
+		get 
+		{
+			return SINKER_TYPE.SINKER_2;
+		}
+	}
+
+	protected override void OnPieceCreate(GamePiece gp)
+	{
+		// Creation in any other game state stays silent.
+		if (JMFUtils.GM.State == JMF_GAMESTATE.PLAY) BMSoundHelper.Play("5m");
+	}
+
+	public override float ShowDestroyEffect(GamePiece gp, PieceDefinition hitPD)
+	{
+		return effectTime;
+	}
+
+	public override bool CanSpawn()
+	{
+		int index = (int)Type;
+		if (GM.TreasureCounts[index] + Block.TotalCount_Sinker2 >= JMFUtils.GM.CurrentLevel.sinkers[index]) return false;
+		return true;
+	}
+}

@@ -1,0 +1,9 @@
+/*
+ * Declares a MonoBehaviour with an empty body, adding no behavior when attached.
+ */
+using UnityEngine;
+
+public class Portal : MonoBehaviour
+{
+
+}

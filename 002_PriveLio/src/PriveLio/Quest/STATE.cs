@@ -1,0 +1,15 @@
+/*
+ * Quest states are numbered TRACKING 0, ACHIEVED 1 and REWARDED 2.
+ */
+using PriveLio;
+using ProtoBuf;
+
+namespace PriveLio.Quest
+{
+	public enum STATE
+	{
+		TRACKING,
+		ACHIEVED,
+		REWARDED
+	}
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class RainbowRainbow : BMRecycler {
+
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

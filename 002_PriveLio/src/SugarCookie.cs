@@ -1,0 +1,8 @@
+/*
+ * Declares a Block subtype adding no members of its own to Block.
+ */
+using UnityEngine;
+
+public class SugarCookie : Block
+{
+}
