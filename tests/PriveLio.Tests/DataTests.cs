@@ -5,6 +5,8 @@
 using System.IO;
 using Data;
 using JsonFx.Json;
+using UnityEngine;
+using UnityEngine.Hosting;
 using Xunit;
 
 public class DataTests
@@ -47,5 +49,55 @@ public class DataTests
 		var backInfo = JsonReader.Deserialize<Info>(back.panelInfos[0]);
 		Assert.Equal(Info.SHAPE.ROUND, backInfo.Shape);
 		Assert.Equal(new[] { 1, 2 }, backInfo.Cells);
+	}
+
+	// A fresh start of the player with no saved progress, then the data as Director loads it.
+	static Root Start(bool clearSaves)
+	{
+		Host.Reset(typeof(Root).Assembly);
+		if (clearSaves)
+			PlayerPrefs.DeleteAll();
+		DataContainer<Root>.SetPostfix("A");
+		Root root = DataContainer<Root>.Data;
+		root.Initialize();
+		return root;
+	}
+
+	[Fact]
+	public void ShippedDataLoadsAndInitializeLinksItUp()
+	{
+		Root root = Start(true);
+		Assert.Same(root, DataContainer.Data);
+		Assert.Same(root, Root.Data);
+		Theme theme = root.themes[0];
+		Assert.Same(theme, root.currentTheme);
+		Assert.True(theme.record.IsOpened);
+		Assert.Equal(new[] { 2, 2 }, System.Array.ConvertAll(theme.episodes, e => e.levels.Count));
+		Level last = theme.episodes[1].levels[1];
+		Assert.Same(theme.levels[3], last);
+		Assert.Same(theme.episodes[1], root.GetEpisode(theme, last));
+		Assert.Equal(4, last.GlobalIndex);
+		Assert.Equal(3, last.Index);
+		Assert.True(theme.levels[0].Opened);
+		Assert.False(theme.levels[1].Opened);
+	}
+
+	[Fact]
+	public void ARecordSavedIsReadBackAfterARestart()
+	{
+		Root root = Start(true);
+		Level first = root.themes[0].levels[0];
+		first.record.Cleared = true;
+		first.record.Grade = 3;
+		first.SaveContext();
+		root.gameData.record.BestCombo = 7;
+		root.gameData.SaveContext();
+
+		root = Start(false);
+		Assert.NotSame(first, root.themes[0].levels[0]);
+		Assert.Equal(3, root.themes[0].levels[0].record.Grade);
+		Assert.True(root.themes[0].levels[1].Opened);
+		Assert.Equal(3, root.TotalStarCount);
+		Assert.Equal(7, root.gameData.record.BestCombo);
 	}
 }
