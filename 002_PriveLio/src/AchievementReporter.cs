@@ -7,7 +7,7 @@
  */
 using UnityEngine;
 using System.Collections.Generic;
-using PriveLio.Context;
+using static PriveLio.Context;
 using System;
 using PriveLio;
 

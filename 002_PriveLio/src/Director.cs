@@ -111,7 +111,7 @@ public class Director : MonoBehaviour
 
 		// Ads run only when IsRich is false, and a first run also delays interstitials; otherwise
 		// ads stop and the banner hides, the same step OnChangeItem takes after a purchase.
-		if (!Store.UncleBill.IsRich)
+		if (!PriveLio.Store.UncleBill.IsRich)
 		{
 			Context.AdManager.Run(273);
 

@@ -7,7 +7,7 @@ using Data;
 using TMPro;
 using UnityEngine;
 using STORM_COMMON;
-using PriveLio.Context;
+using static PriveLio.Context;
 
 /// <summary>
 ///      게임 서비스 팝업에서 로직이 작성된 클래스 

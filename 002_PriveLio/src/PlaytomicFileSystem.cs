@@ -1,4 +1,4 @@
-using PriveLio.Context;
+using static PriveLio.Context;
 using JsonFx.Json;
 using System.IO;
 using UnityEngine;

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using PriveLio.Context;
+using static PriveLio.Context;
 
 public static class RewardAd
 {

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Holoville.HOTween;
 using SeltaVex;
+using PriveLio;
 
 public class ShowHeel : MonoBehaviour
 {
