@@ -89,7 +89,7 @@ public static class GameObjectEx
 
 	static Tweener Slide(GameObject go, string property, Vector3 value, bool relative, float seconds, EaseType ease, float overshoot)
 	{
-		return HOTween.To(go.transform, seconds, new TweenParms().Prop(property, value, relative).Ease(ease, overshoot));
+		return HOTween.To(go.transform, seconds, new TweenParms().Prop(property, value, relative).Ease(ease, overshoot, 0f));
 	}
 	#endregion
 

@@ -1,10 +1,10 @@
 /*
- * The player's items and coins by id. Every Gain and Use is written through to PlayerPrefs at
- * once, as one JSON object of id to count under the key "Wallet", so a change that no Save follows
- * survives a restart; itemChangedCallback then tells the listeners the new count.
+ * The player's items and coins by id, saved as one context (a JSON object of id to count) under
+ * the key "Wallet" through JsonFileSystem, and pooled with the records for the cloud save. Every
+ * Gain and Use saves at once, so a change that no Save follows survives a restart;
+ * itemChangedCallback then tells the listeners the new count.
  */
 using System.Collections.Generic;
-using UnityEngine;
 using JsonFx.Json;
 using PriveLio.Diagnostics;
 
@@ -16,32 +16,27 @@ namespace PriveLio
 
 		public static event Callback<InventoryItem, int> itemChangedCallback;
 
-		static Dictionary<string, InventoryItem> items;
+		static WalletContext context;
 
-		static Dictionary<string, InventoryItem> Items
+		// Loaded at the first use.
+		static WalletContext Loaded
 		{
 			get
 			{
-				if (items == null)
+				if (context == null)
 				{
-					items = new Dictionary<string, InventoryItem>();
-					string json = PlayerPrefs.GetString(KEY, string.Empty);
-					if (json.Length > 0)
-					{
-						foreach (KeyValuePair<string, int> pair in JsonReader.Deserialize<Dictionary<string, int>>(json))
-						{
-							items[pair.Key] = new InventoryItem { id = pair.Key, count = pair.Value };
-						}
-					}
+					context = new WalletContext();
+					ContextPoolAdapter.Add(context);
+					context.LoadContext();
 				}
-				return items;
+				return context;
 			}
 		}
 
 		public static InventoryItem Get(string id)
 		{
 			InventoryItem item;
-			Items.TryGetValue(id, out item);
+			Loaded.items.TryGetValue(id, out item);
 			return item;
 		}
 
@@ -64,13 +59,7 @@ namespace PriveLio
 
 		public static void Save()
 		{
-			Dictionary<string, int> counts = new Dictionary<string, int>();
-			foreach (InventoryItem item in Items.Values)
-			{
-				counts[item.id] = item.count;
-			}
-			PlayerPrefs.SetString(KEY, JsonWriter.Serialize(counts));
-			PlayerPrefs.Save();
+			Loaded.SaveContext();
 		}
 
 		static void Change(string id, int delta)
@@ -78,7 +67,7 @@ namespace PriveLio
 			InventoryItem item = Get(id);
 			if (item == null)
 			{
-				item = Items[id] = new InventoryItem { id = id };
+				item = Loaded.items[id] = new InventoryItem { id = id };
 			}
 			item.count += delta;
 			Save();
@@ -86,6 +75,33 @@ namespace PriveLio
 			if (itemChangedCallback != null)
 			{
 				itemChangedCallback(item, item.count);
+			}
+		}
+
+		class WalletContext : IContext
+		{
+			public Dictionary<string, InventoryItem> items;
+
+			public void LoadContext()
+			{
+				items = new Dictionary<string, InventoryItem>();
+				string json = JsonFileSystem.Instance.LoadContext(KEY);
+				if (json == null) return;
+
+				foreach (KeyValuePair<string, int> pair in JsonReader.Deserialize<Dictionary<string, int>>(json))
+				{
+					items[pair.Key] = new InventoryItem { id = pair.Key, count = pair.Value };
+				}
+			}
+
+			public void SaveContext()
+			{
+				Dictionary<string, int> counts = new Dictionary<string, int>();
+				foreach (InventoryItem item in items.Values)
+				{
+					counts[item.id] = item.count;
+				}
+				JsonFileSystem.Instance.SaveContext(KEY, JsonWriter.Serialize(counts));
 			}
 		}
 	}
