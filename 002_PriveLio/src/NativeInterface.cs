@@ -7,7 +7,7 @@ public static class NativeInterface
 {
 	public static string GetBundleIdentifier()
 	{
-		return Application.identifier;
+		return "com." + Application.companyName + "." + Application.productName.ToLower();
 	}
 
 	public static void ApplicationQuit()
