@@ -29,8 +29,8 @@ public static class PlaytomicCloud
 	static PlaytomicCloud()
 	{
 		Playtomic.Initialize(
-			PriveLio.Context.BMPlatform.appID,
-			PriveLio.Context.BMPlatform.appID + PRIVATE_KEY,
+			PriveLio.Context.BMPlatform?.appID,
+			PriveLio.Context.BMPlatform?.appID + PRIVATE_KEY,
 			API_URL
 			);
 	}
