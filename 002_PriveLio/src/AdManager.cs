@@ -1,14 +1,16 @@
 /*
- * The game's ad wrapper: banner and interstitials run between Run and Stop, and rewarded videos
- * are asked for by zone. No ad network is joined, so no banner or interstitial is ever shown (no
- * impressions, no banner height) and an asked-for video plays at once and completes. Each step
- * is logged.
+ * The game's ad wrapper over Google Mobile Ads: Run asks for the banner and Stop takes it away;
+ * SkipInterstitial keeps interstitials off for a while and ImpressionCount counts those shown
+ * (nothing here asks for one); rewarded videos are asked for by zone (the video's ad unit), and
+ * done tells whether the player watched to the reward.
  */
 using System;
+using GoogleMobileAds.Api;
 using UnityEngine;
 
 public class AdManager : MonoBehaviour
 {
+	static BannerView banner;
 	bool running;
 	float interstitialFreeUntil;
 	int impressionCount;
@@ -22,12 +24,22 @@ public class AdManager : MonoBehaviour
 	{
 		running = true;
 		Debug.Log("AdManager.Run " + appKey);
+		if (banner == null)
+		{
+			banner = new BannerView("banner", AdSize.SmartBanner, AdPosition.Bottom);
+			banner.LoadAd(new AdRequest());
+		}
 	}
 
 	public void Stop()
 	{
 		running = false;
 		Debug.Log("AdManager.Stop");
+		if (banner != null)
+		{
+			banner.Destroy();
+			banner = null;
+		}
 	}
 
 	public void SkipInterstitial(int seconds)
@@ -37,17 +49,41 @@ public class AdManager : MonoBehaviour
 
 	public static bool IsPossibleToShowVideo()
 	{
-		return true;
+		if (!RewardBasedVideoAd.Instance.IsLoaded())
+		{
+			RewardBasedVideoAd.Instance.LoadAd(new AdRequest(), "rvzone");
+		}
+		return RewardBasedVideoAd.Instance.IsLoaded();
 	}
 
 	public static void ShowVideo(string zone, Action<bool> done)
 	{
 		Debug.Log("AdManager.ShowVideo " + zone);
-		if (done != null) done(true);
+		if (!IsPossibleToShowVideo())
+		{
+			PriveLio.Platform.SafeCallback(done, false);
+			return;
+		}
+
+		RewardBasedVideoAd video = RewardBasedVideoAd.Instance;
+
+		bool rewarded = false;
+		EventHandler<Reward> onRewarded = (sender, reward) => rewarded = true;
+		EventHandler<EventArgs> onClosed = null;
+		onClosed = (sender, args) =>
+		{
+			video.OnAdRewarded -= onRewarded;
+			video.OnAdClosed -= onClosed;
+			video.LoadAd(new AdRequest(), zone);
+			PriveLio.Platform.SafeCallback(done, rewarded);
+		};
+		video.OnAdRewarded += onRewarded;
+		video.OnAdClosed += onClosed;
+		video.Show();
 	}
 
 	public static float GetBannerHeightInPixel()
 	{
-		return 0f;
+		return banner != null ? banner.GetHeightInPixels() : 0f;
 	}
 }

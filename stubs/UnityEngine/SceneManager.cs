@@ -204,7 +204,7 @@ namespace UnityEngine.SceneManagement
 					}
 					if (t.IsAbstract || depth >= 3) return null;
 					GameObject go = NewChild(owner, childName);
-					return typeof(Transform).IsAssignableFrom(t) ? go.transform : Add(go, t, depth);
+					return t == typeof(Transform) ? go.transform : Add(go, t, depth);
 				}
 				if (t.IsAbstract || t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
 				var art = (Object)Activator.CreateInstance(t, true);

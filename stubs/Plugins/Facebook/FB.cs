@@ -29,10 +29,8 @@ namespace Facebook.Unity
 			get { return initialized; }
 		}
 
-		public static bool IsLoggedIn
-		{
-			get { return false; }
-		}
+		/// <summary>Only a test signs in (the tests alone see the internal setter).</summary>
+		public static bool IsLoggedIn { get; internal set; }
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
