@@ -5,7 +5,6 @@
  * it plays; a text mesh is its text. Each says what it would draw for the Player's `show`.
  * spriteName (get and set) is the game's own addition to tk2dBaseSprite: setting it is SetSprite.
  */
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.Hosting;
 
@@ -45,13 +44,10 @@ public abstract class tk2dBaseSprite : MonoBehaviour, IShowable
 
 	public virtual string Show()
 	{
-		string s = "sprite " + (_spriteName ?? "-");
-		if (_color.a != 1f) s += " alpha " + Num(_color.a);
-		if (_scale != Vector3.one) s += " scale " + Num(_scale.x) + "," + Num(_scale.y);
-		return s;
+		return "sprite " + (_spriteName ?? "none") + Tint(_color) + (_scale != Vector3.one ? " scale " + _scale : "");
 	}
 
-	internal static string Num(float f) { return f.ToString("0.##", CultureInfo.InvariantCulture); }
+	internal static string Tint(Color c) { return c != Color.white ? " " + c : string.Empty; }
 }
 
 public class tk2dSprite : tk2dBaseSprite
@@ -81,7 +77,7 @@ public class tk2dSlicedSprite : tk2dBaseSprite
 
 	public override string Show()
 	{
-		return base.Show() + " size " + Num(_dimensions.x) + "x" + Num(_dimensions.y);
+		return base.Show() + " size " + _dimensions;
 	}
 }
 
@@ -130,7 +126,7 @@ public class tk2dTextMesh : MonoBehaviour, IShowable
 	public string text
 	{
 		get { return _text; }
-		set { _text = value; }
+		set { _text = value ?? string.Empty; }
 	}
 
 	public Color color
@@ -141,6 +137,6 @@ public class tk2dTextMesh : MonoBehaviour, IShowable
 
 	public string Show()
 	{
-		return "text \"" + _text + "\"" + (_color.a != 1f ? " alpha " + tk2dBaseSprite.Num(_color.a) : "");
+		return "text \"" + _text.Replace("\n", "\\n") + "\"" + tk2dBaseSprite.Tint(_color);
 	}
 }

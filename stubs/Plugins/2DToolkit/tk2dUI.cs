@@ -172,7 +172,7 @@ public class tk2dUIMask : MonoBehaviour, IShowable
 
 	public string Show()
 	{
-		return "mask " + tk2dBaseSprite.Num(built.x) + "x" + tk2dBaseSprite.Num(built.y);
+		return "mask " + built;
 	}
 }
 

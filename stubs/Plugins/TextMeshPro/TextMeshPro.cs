@@ -2,7 +2,6 @@
  * Stand-in for TextMesh Pro's 3D text component (TMPro.TextMeshPro): its text, font size and colour,
  * with no font or mesh; it says what it would draw for the Player's `show`.
  */
-using System.Globalization;
 using UnityEngine;
 using UnityEngine.Hosting;
 
@@ -20,7 +19,7 @@ namespace TMPro
 		public string text
 		{
 			get { return m_text; }
-			set { m_text = value; }
+			set { m_text = value ?? string.Empty; }
 		}
 
 		public float fontSize
@@ -37,8 +36,7 @@ namespace TMPro
 
 		public string Show()
 		{
-			return "text \"" + m_text + "\" size " + m_fontSize.ToString("0.##", CultureInfo.InvariantCulture)
-				+ (m_color.a != 1f ? " alpha " + m_color.a.ToString("0.##", CultureInfo.InvariantCulture) : "");
+			return "text \"" + m_text.Replace("\n", "\\n") + "\"" + (m_color != Color.white ? " " + m_color : string.Empty);
 		}
 	}
 }
