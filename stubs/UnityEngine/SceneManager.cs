@@ -180,17 +180,19 @@ namespace UnityEngine.SceneManagement
 					for (int i = 0; i < n; i++)
 					{
 						object v = cur != null && i < cur.Count ? cur[i] : null;
-						if (Object.IsNull(v as Object)) v = Resolve(elem, f.Name + i, c.gameObject, false, depth);
+						if (Object.IsNull(v as Object)) v = Resolve(elem, f.Name + i, c, false, depth);
 						if (ft.IsArray) seq[i] = v; else seq.Add(v);
 					}
 					f.SetValue(c, seq);
 				}
 				else if (typeof(Object).IsAssignableFrom(ft) && Object.IsNull(f.GetValue(c) as Object))
-					f.SetValue(c, Resolve(ft, f.Name, c.gameObject, true, depth));
+					f.SetValue(c, Resolve(ft, f.Name, c, true, depth));
 			}
 
-			object Resolve(Type t, string childName, GameObject owner, bool unique, int depth)
+			/// <summary>No placeholder of the filling script's own type, and scripts only two levels deep.</summary>
+			object Resolve(Type t, string childName, Component filling, bool unique, int depth)
 			{
+				GameObject owner = filling.gameObject;
 				Transform child = owner.transform.Find(childName);
 				if (t == typeof(GameObject)) return child != null ? child.gameObject : NewChild(owner, childName);
 				if (typeof(Component).IsAssignableFrom(t))
@@ -201,7 +203,7 @@ namespace UnityEngine.SceneManagement
 						var found = present.Where(t.IsInstanceOfType).ToList();
 						if (found.Count == 1) return found[0];
 					}
-					if (t.IsAbstract || depth >= 3) return null;
+					if (t.IsAbstract || t.IsInstanceOfType(filling) || depth >= 2 && typeof(MonoBehaviour).IsAssignableFrom(t)) return null;
 					GameObject go = NewChild(owner, childName);
 					return typeof(Transform).IsAssignableFrom(t) ? go.transform : Add(go, t, depth);
 				}
