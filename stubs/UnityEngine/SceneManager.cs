@@ -72,7 +72,12 @@ namespace UnityEngine.SceneManagement
 				Time.levelLoadD = Time.timeD;
 			}
 			Build(Host.Scenes[name], false);
-			sceneLoaded?.Invoke(new Scene { name = name }, pendingMode);
+			if (sceneLoaded != null)
+				foreach (UnityAction<Scene, LoadSceneMode> handler in sceneLoaded.GetInvocationList())
+				{
+					try { handler(new Scene { name = name }, pendingMode); }
+					catch (Exception e) { Debug.LogException(e); }
+				}
 		}
 
 		/// <summary>The prefab asset of a Resources path: never awakened, the same object on each load.</summary>
