@@ -27,6 +27,7 @@ namespace UnityEngine.SceneManagement
 		public string name { get; internal set; }
 		public bool isLoaded { get { return name != null; } }
 		public bool IsValid() { return name != null; }
+		public GameObject[] GetRootGameObjects() { return Host.Live.Where(g => g.transform.parent == null && !g.dontDestroy).ToArray(); }
 	}
 
 	public static class SceneManager
