@@ -20,6 +20,7 @@ namespace Player
 				new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f),
 				new ObjectSpec("Intro", "Intro"),
 				new ObjectSpec("MenuScene", "MenuSceneHandler"),
+				new ObjectSpec("GameServicePopup", "GameServicePopupHandler").Inactive(),
 			};
 		}
 	}

@@ -1,15 +1,18 @@
 /*
  * The store, ads and online services: billing answers unpaid unless a test's store pays, the
- * rewarded videos' three a day, the cloud save round trip, a quest's reward, the consent screen.
+ * rewarded videos' three a day, the cloud save round trip, a quest's reward, the game-service popup
+ * staying signed out (through the Player's scene loading), the consent screen.
  */
 using System;
 using System.Globalization;
+using System.IO;
 using com.amazon.device.iap.cpt;
 using Data;
 using Facebook.Unity;
 using PriveLio;
 using PriveLio.Quest;
 using PriveLio.Store;
+using Player;
 using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
@@ -153,6 +156,24 @@ public class ServicesTests
 		quest.State = STATE.REWARDED;
 		Host.RunFrames(1);
 		Assert.Equal((2, 2), (Wallet.GetItemCount("hammer"), PlayerPrefs.GetInt("BM_QUEST_HAMMER")));
+	}
+
+	[Fact]
+	public void GameServicePopupTriesToSignInAndStaysSignedOut()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
+		var session = new Session(dir);
+		session.Start();
+		session.Run("frames 60");
+		Scene.ShowPopup("GameServicePopup");
+		GameServicePopupHandler popup = UnityEngine.Object.FindObjectOfType<GameServicePopupHandler>();
+		Assert.Equal((true, false, false), (popup.signinBtn.activeSelf, popup.signoutBtn.activeSelf, Scene.IsLocked));
+
+		popup.signoutBtn.SetActive(true);
+		session.Run("send Director OnApplicationPause false");
+		session.Run("wait 1");
+		Assert.Equal((true, false), (popup.signinBtn.activeSelf, popup.signoutBtn.activeSelf));
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
