@@ -184,8 +184,8 @@ public class GameManager : MonoBehaviour
 	/// <summary>
 	/// Boards list share readonly.
 	/// </summary>
-	public IEnumerable Boards {
-		get { return this.boards; }
+	public Board[] Boards {
+		get { return this.boards.ToArray (); }
 	}
 
     public int remainMoves;
@@ -348,7 +348,7 @@ public class GameManager : MonoBehaviour
 			for (int i = 0; i < this.boards.Count; i++) {
 				if (this [i].State != Board.STATE.STABLE) {
 					if (this [i].Piece == null && this [i].Panel == null &&
-					   (this [i].Piece.GO == null && this [i].Panel.GO == null)) {
+					   (this [i].Piece?.GO == null && this [i].Panel?.GO == null)) {
 						this [i].State = Board.STATE.STABLE;
 					}
 					return false;
@@ -2164,6 +2164,9 @@ public class GameManager : MonoBehaviour
 	public bool SuggestPiece ()
 	{
 		Dictionary<string, object> dict = this.GetBigSuggestablePieces ();
+		if (dict.Count == 0) {
+			return false;
+		}
 		List<GameObject> pieces = new List<GameObject> ();
 		Board bd = (Board)dict ["key"];
 		List<Board> matchedBoards = (List<Board>)dict ["matchedBoards"];

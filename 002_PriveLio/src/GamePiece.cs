@@ -311,7 +311,7 @@ public class GamePiece
 		Remove (0f, null);
 	}
 	
-	public void Remove(float delay, Action onComplete) {
+	public void Remove(float delay, Action onComplete = null) {
 		GameObject _go = GO;
 		
 		PD = null;

@@ -67,7 +67,7 @@ public class SpecialFive : PieceDefinition
 		score = createScore;
 		score += bd.Hit(true, true, () => {
 			if (!(_pd is MysteryPiece))
-				_bd.ResetPiece(this);
+				_bd.ResetPiece(this, GetColorIndex());
 		});
 		
 		return true;
