@@ -6,6 +6,7 @@
  */
 using System;
 using UnityEngine;
+using DG.Tweening;
 using PriveLio.Diagnostics;
 
 public class BoardPanel
@@ -111,7 +112,7 @@ public class BoardPanel
 			return;
 		}
 		if (wait > 0f) {
-			DG.Tweening.DOTween.Sequence().AppendInterval(wait).AppendCallback(() => onComplete(true)).Play();
+			DOTween.Sequence().AppendInterval(wait).AppendCallback(() => onComplete(true)).Play();
 		} else {
 			onComplete(true);
 		}
