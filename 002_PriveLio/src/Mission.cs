@@ -245,19 +245,19 @@ public class Mission : MonoBehaviour
 								0.7f, true);
 				switch( (SINKER_TYPE)i )
 				{
-				case SINKER_TYPE.SINKER_1X1:
+				case SINKER_TYPE.SINKER_1:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER1, false));
 					break;
-				case SINKER_TYPE.SINKER_2X2:
+				case SINKER_TYPE.SINKER_2:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER2, false));
 					break;
-				case SINKER_TYPE.SINKER_3X3:
+				case SINKER_TYPE.SINKER_3:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER3, false));
 					break;
-				case SINKER_TYPE.SINKER_4X4:
+				case SINKER_TYPE.SINKER_4:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER4, false));
 					break;
-				case SINKER_TYPE.SINKER_T:
+				case SINKER_TYPE.SINKER_5:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.SINKER5, false));
 					break;
 				default:
