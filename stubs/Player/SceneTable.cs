@@ -21,6 +21,29 @@ namespace Player
 				new ObjectSpec("Intro", "Intro"),
 				new ObjectSpec("MenuScene", "MenuSceneHandler"),
 			};
+			// The board (GameManager first: the effects read it in their Awake); the piece and panel
+			// fields stay empty, so GameManager adds its definitions itself.
+			Host.Scenes["PlayScene"] = new[]
+			{
+				new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f),
+				new ObjectSpec("GameManager", "GameManager"),
+				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
+				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
+				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").With(new ObjectSpec("mission", "Mission"), new ObjectSpec("bossMission", "Mission")),
+			};
+			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
+			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
+			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
+			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
+			Host.Prefabs["Puzzle"] = new ObjectSpec("Puzzle", "Puzzle").Array("sprites", 3);
+			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
+				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
+				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",
+				"BombExplosion_L", "BombExplosion_S", "Crash_lock", "Crash_multiBlocker_1", "Crash_multiBlocker_2", "Spinstar",
+				"Crash_cage", "SmokeEffect", "Crash_bomb", "Crash_increaser", "Crash_increaserHolder", "ChocoSplashEffect",
+				"Crash_fixedBlocker", "RainbowRainbowEffect", "Crash_land_0", "Crash_land_1", "Crash_land_2", "StarEffect",
+				"CandyTreeEffect", "BlockAbsorberEffect" })
+				Host.Prefabs[effect] = new ObjectSpec(effect, "DefaultEffect").With(new ObjectSpec("_colorMaterialChangePart", "ParticleSystem", "MeshRenderer"));
 		}
 	}
 }
