@@ -73,10 +73,14 @@ public class BoardPanel
 	#endregion
 
 	#region CHANGES
+	/// <summary>
+	/// A new panel on the cell; a level cell with no strength given (durability below 0) gets one
+	/// layer.
+	/// </summary>
 	public void Reset(PanelDefinition pnd, int durability, object info, int colorIndex)
 	{
 		PND = pnd;
-		Durability = durability;
+		Durability = Mathf.Max(0, durability);
 		this.info = info;
 		ColorIndex = colorIndex;
 		_myType = pnd == null ? PANELTYPE.NONE : GetPanelType(pnd);

@@ -36,6 +36,7 @@ namespace Player
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
 			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
 			Host.Prefabs["Puzzle"] = new ObjectSpec("Puzzle", "Puzzle").Array("sprites", 3);
+			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
 				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",

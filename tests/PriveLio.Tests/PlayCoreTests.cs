@@ -1,0 +1,183 @@
+/*
+ * The play core: a level of the shipped data started on the play scene's GameManager, with a
+ * board of set colours, played by dragging pieces as a touch does (PieceTracker); then the rules
+ * the game loop rests on. The set board has no move until a test changes a cell or two.
+ */
+using System;
+using Data;
+using UnityEngine;
+using UnityEngine.Hosting;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class PlayCoreTests
+{
+	// Colour c(x, y) = (x + 2y) % 4: no match and no move anywhere.
+	static int Pattern(int x, int y) { return (x + 2 * y) % 4; }
+
+	/// <summary>
+	/// A fresh start on the play scene with the first shipped level, its cells coloured by the
+	/// pattern, then the changes given as (x, y, colour) with y = 0 the bottom row.
+	/// </summary>
+	static GameManager Play(Action<Level> setup, params int[] changes)
+	{
+		Player.SceneTable.Fill();
+		Host.Reset(typeof(GameManager).Assembly);
+		PlayerPrefs.DeleteAll();
+		DataContainer<Root>.SetPostfix("A");
+		Root root = DataContainer<Root>.Data;
+		root.Initialize();
+		Level level = root.themes[0].levels[0];
+		level.colors = new int[81];
+		for (int i = 0; i < 81; i++)
+			level.colors[i] = Pattern(i % 9, 8 - i / 9) + 1;
+		for (int i = 0; i < changes.Length; i += 3)
+			level.colors[changes[i] + (8 - changes[i + 1]) * 9] = changes[i + 2] + 1;
+		if (setup != null)
+			setup(level);
+		SceneManager.LoadScene("PlayScene");
+		Host.Step();
+		GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
+		gm.Reset(level);
+		gm.StartGame();
+		Host.RunSeconds(0.5f);
+		return gm;
+	}
+
+	// The Player's drag: press on a piece, move over six frames, release.
+	static void Drag(GameManager gm, int x1, int y1, int x2, int y2)
+	{
+		Vector3 from = gm[x1, y1].Position, to = gm[x2, y2].Position;
+		Host.MouseDown(from);
+		Host.Step();
+		for (int i = 1; i <= 6; i++)
+		{
+			Host.MouseMove(Vector3.Lerp(from, to, i / 6f));
+			Host.Step();
+		}
+		Host.MouseUp(to);
+		Host.Step();
+	}
+
+	static bool AllFilledAndStable(GameManager gm)
+	{
+		for (int i = 0; i < 81; i++)
+			if (gm[i].Panel.IsFillable() && (!gm[i].IsFilled || !gm[i].IsStable))
+				return false;
+		return true;
+	}
+
+	[Fact]
+	public void ASwapThatMatchesClearsRefillsScoresAndCountsAMove()
+	{
+		// Yellow at (2,0) makes row 0 "0 1 1 3"; the yellow above (3,0) completes it.
+		GameManager gm = Play(null, 2, 0, 1);
+		Drag(gm, 3, 1, 3, 0);
+		Host.RunSeconds(3);
+		Assert.Equal(1, gm.Moves);
+		Assert.True(gm.Score > 0);
+		Assert.True(gm.JewelMatchCounts[1] >= 3);
+		Assert.True(AllFilledAndStable(gm));
+		Assert.Same(gm.idlePump, gm.Pump);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ASwapThatMatchesNothingSwapsBackAndCountsNoMove()
+	{
+		GameManager gm = Play(null, 2, 0, 1);
+		Drag(gm, 4, 4, 5, 4);
+		Host.RunSeconds(1);
+		Assert.Equal(0, gm.Moves);
+		Assert.Equal(Pattern(4, 4), gm[4, 4].ColorIndex);
+		Assert.Equal(Pattern(5, 4), gm[5, 4].ColorIndex);
+		Assert.Equal(gm[4, 4].Position, gm[4, 4].Piece.GO.transform.position);
+	}
+
+	[Fact]
+	public void ReachingTheGoalWins()
+	{
+		int grade = -1;
+		GameManager gm = Play(level => { level.numToGet = new[] { 0, 3, 0, 0, 0, 0 }; level.allowedMoves = 2; }, 2, 0, 1);
+		JMFRelay.OnGameOver += (isWin, g, score) => { grade = isWin ? g : 0; return 0; };
+		Drag(gm, 3, 1, 3, 0);
+		Host.RunSeconds(20);
+		Assert.Equal(JMF_GAMESTATE.OVER, gm.State);
+		Assert.True(grade >= 1);
+		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
+	}
+
+	[Fact]
+	public void RunningOutOfMovesLoses()
+	{
+		bool? won = null;
+		GameManager gm = Play(level => { level.numToGet = new[] { 0, 50, 0, 0, 0, 0 }; level.allowedMoves = 1; }, 2, 0, 1);
+		JMFRelay.OnGameOver += (isWin, g, score) => { won = isWin; return 0; };
+		Drag(gm, 3, 1, 3, 0);
+		Host.RunSeconds(5);
+		Assert.Equal(GAMEOVER_REASON.MOVE, gm.GameoverReason);
+		Assert.False(won);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void ThreeInAColumnMatch()
+	{
+		// Yellow at (0,1) beside column 1's "1 3 1" (bottom up) completes it when swapped in.
+		GameManager gm = Play(null, 0, 1, 1);
+		Drag(gm, 0, 1, 1, 1);
+		Host.RunSeconds(3);
+		Assert.Equal(1, gm.Moves);
+		Assert.True(gm.JewelMatchCounts[1] >= 3);
+	}
+
+	[Fact]
+	public void PiecesFallingIntoAMatchMatchAgain()
+	{
+		// The green match in column 2 (rows 1-3) brings reds down onto the red at (2,0).
+		int combo = 0;
+		GameManager gm = Play(level => JMFRelay.OnIncreaseCombo += c => combo = Math.Max(combo, c), 2, 0, 0, 2, 1, 2);
+		Drag(gm, 2, 4, 2, 3);
+		Host.RunSeconds(4);
+		Assert.True(combo >= 3);
+		Assert.True(gm.JewelMatchCounts[0] >= 3);
+	}
+
+	[Fact]
+	public void PiecesFallThroughAHoleIntoTheCellsBelowIt()
+	{
+		GameManager gm = Play(level =>
+		{
+			level.panels = new int[81];
+			level.startPieces = new bool[81];
+			for (int i = 0; i < 81; i++)
+				level.startPieces[i] = i % 9 != 4 || i / 9 < 2;
+			level.panels[4 + 2 * 9] = (int)PANELS.INVISIBLE_PANEL;
+		}, 2, 0, 1);
+		Host.RunSeconds(3);
+		Assert.False(gm[4, 6].IsFilled);
+		for (int y = 0; y < 6; y++)
+			Assert.True(gm[4, y].IsFilled);
+	}
+
+	[Fact]
+	public void LevelArraysRunTopRowFirst()
+	{
+		GameManager gm = Play(null, 0, 8, 4);
+		Assert.Equal(4, gm[0, 8].ColorIndex);
+		Assert.Equal(Pattern(0, 0), gm[0, 0].ColorIndex);
+		Assert.Equal(Pattern(8, 0), gm[8, 0].ColorIndex);
+	}
+
+	[Fact]
+	public void ABoardWithNoMoveIsShuffled()
+	{
+		int shuffles = 0;
+		GameManager gm = Play(level => JMFRelay.OnShuffle += () => shuffles++);
+		Host.RunSeconds(3);
+		Assert.Equal(1, shuffles);
+		Assert.True(gm.IsSuggestablePieces());
+		Assert.Equal(JMF_GAMESTATE.PLAY, gm.State);
+		Assert.Empty(Host.Errors);
+	}
+}
