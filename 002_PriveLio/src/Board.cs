@@ -12,6 +12,9 @@ using PriveLio.Diagnostics;
 
 public class Board
 {
+	/// <summary>
+	/// IDLE is STABLE: a cell that has settled, which the wait after a combination waits for.
+	/// </summary>
 	public enum STATE { STABLE, SWAP, DROP, WAIT_DESTROY, IDLE = STABLE }
 
 	public static Action<Vector3, int> OnCrushChocoShade;
@@ -69,7 +72,7 @@ public class Board
 	public BoardPanel Panel { get { return panel; } }
 	public PieceDefinition PD { get { return piece == null ? null : piece.PD; } }
 	public PanelDefinition PND { get { return panel.PND; } }
-	public int ColorIndex { get { return IsFilled ? piece.ColorIndex : -1; } }
+	public int ColorIndex { get { return piece == null ? -1 : piece.ColorIndex; } }
 
 	public bool IsFilled { get { return piece != null && piece.PD != null && piece.GO != null; } }
 	public bool IsMatchable { get { return IsFilled && piece.IsMatchable() && panel.IsMatchable(); } }
