@@ -8,7 +8,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using DG.Tweening;
-using PriveLio.Diagnostics;
 
 public class Board
 {
