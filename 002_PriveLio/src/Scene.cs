@@ -58,7 +58,7 @@ public static class Scene
 		UnityEngine.SceneManagement.SceneManager.LoadScene(unityScene);
 		yield return null;
 
-		GameObject go = Find(sceneName);
+		GameObject go = Find<IGameScene>(sceneName);
 		IGameScene handler = go != null ? go.GetComponent<IGameScene>() : null;
 		if (handler == null)
 		{
@@ -91,7 +91,7 @@ public static class Scene
 	#region Overlay
 	public static void ShowOverlay(string name, object param)
 	{
-		GameObject go = Find(name);
+		GameObject go = Find<IUIOverlay>(name);
 		Debugger.Assert(go != null, "Scene.ShowOverlay : no overlay " + name);
 		if (go == null) return;
 
@@ -117,7 +117,7 @@ public static class Scene
 	#region Popup
 	public static void ShowPopup(string name, object param = null, Action<object> callback = null)
 	{
-		GameObject go = Find(name);
+		GameObject go = Find<IPopupWnd>(name);
 		Debugger.Assert(go != null, "Scene.ShowPopup : no popup " + name);
 		if (go == null) return;
 
@@ -266,9 +266,9 @@ public static class Scene
 
 	/// <summary>
 	/// The object of that name in the loaded scene, inactive ones too, else an instance of the
-	/// prefab of that name.
+	/// prefab of that name if it carries a handler T.
 	/// </summary>
-	static GameObject Find(string name)
+	static GameObject Find<T>(string name) where T : class
 	{
 		// The driver starts with the first screen looked for.
 		Driver.Instance.enabled = true;
@@ -287,7 +287,7 @@ public static class Scene
 		if (go == null)
 		{
 			GameObject prefab = Resources.Load<GameObject>(name);
-			if (prefab != null)
+			if (prefab != null && prefab.GetComponent<T>() != null)
 			{
 				go = (GameObject)UnityEngine.Object.Instantiate(prefab);
 				go.name = name;
