@@ -51,6 +51,15 @@ namespace PriveLio
 			Change(id, count);
 		}
 
+		// Grants every reward of a shop item (a purchase or a restore).
+		public static void Gain(ShopItem item, string source)
+		{
+			foreach (ShopItem.Package reward in item.rewards)
+			{
+				Gain(reward.itemId, reward.count, source);
+			}
+		}
+
 		public static void Use(string id, int count, string source = null)
 		{
 			Debugger.Assert(GetItemCount(id) >= count, "Wallet.Use : not enough " + id);
