@@ -204,7 +204,7 @@ namespace UnityEngine.SceneManagement
 				if (typeof(Component).IsAssignableFrom(t))
 				{
 					if (child != null) return child.GetComponent(t) ?? Add(child.gameObject, t, depth);
-					if (unique)
+					if (unique && t != typeof(Transform))
 					{
 						var found = present.Where(t.IsInstanceOfType).ToList();
 						if (found.Count == 1) return found[0];
