@@ -146,7 +146,7 @@ public class ClearPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             {
                 for (int i = 0; i < 81; ++i)
                 {
-                    if (currentLevel.panels[i] == (int)PANEL_TYPE.TREASURE)
+                    if (currentLevel.panels[i] == (int)PANELS.BOSS_PANEL)
                     {
                         isTreasure = true;
                         break;

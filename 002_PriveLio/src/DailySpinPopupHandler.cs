@@ -5,7 +5,6 @@ using PriveLio;
 using PriveLio.Diagnostics;
 using SeltaVex;
 using Data;
-using DataBuilder;
 using Holoville.HOTween;
 using Holoville.HOTween.Plugins;
 using UnityEngine;

@@ -87,6 +87,11 @@ public class DefaultEffect : BMRecycler
         Invoke("Recycle", 2f);
     }
 
+    void Recycle()
+    {
+        BMPool.Abandon(gameObject);
+    }
+
     public void ShowIngameLineBreakItemEffect(int dimension, bool isHorizontal, float duration = 0.5f)
     {
         var spreaderStick = transform.Find("HoneyStick").GetComponent<tk2dSprite>();

@@ -128,7 +128,7 @@ public class RibbonPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                     continue;
 
                 float scale;
-                if ((SJ_COMBINE_TYPE)i == SJ_COMBINE_TYPE.ALMOND_VERTICAL)
+                if ((SJ_COMBINE_TYPE)i == SJ_COMBINE_TYPE.X)
                     scale = 0.7f;
                 else
                     scale = 0.85f;

@@ -7,6 +7,7 @@
  *     new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7)
  *     Host.Prefabs["Level"] = new ObjectSpec("Level", "PriveLio.LevelItem");
  */
+using System.Linq;
 using UnityEngine.Hosting;
 
 namespace Player
@@ -15,12 +16,21 @@ namespace Player
 	{
 		public static void Fill()
 		{
+			// The world map: its camera scrolls inside the MainScene object; overlay and popups wait inactive.
 			Host.Scenes["MainScene"] = new[]
 			{
-				new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f),
+				new ObjectSpec("MainScene", "WorldMapSceneHandler").With(new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f)),
 				new ObjectSpec("Intro", "Intro"),
 				new ObjectSpec("MenuScene", "MenuSceneHandler"),
-				new ObjectSpec("GameServicePopup", "GameServicePopupHandler").Inactive(),
+				new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7).Array("flowers", 2)
+					.With(Each("candies", 7, i => new ObjectSpec("candies" + i, "Candy", "MeshRenderer"))),
+				Popup("LevelReadyPopup").Array("starBgs", 3).Array("stars", 3).Array("rewardCoinTexts", 3).Array("items", 3)
+					.With(Each("items", 3, i => Button("items" + i, "items" + i, "OnClickButton", "BoosterItem"))),
+				Popup("EpisodeClearPopup"), Popup("HavingFunPopup"), Popup("ADFreePopup"), Popup("QuitPopup"),
+				Popup("RatePopup"), Popup("SendFeedbackPopup"), Popup("ThankyouPopup"), Popup("SettingPopup"),
+				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8),
+				Popup("All3StarPopup").With(new ObjectSpec("openBtn", "tk2dSprite", "BoxCollider")), Popup("RewardAll3StarPopup"),
+				Popup("HowToPlayPopup"), Popup("BuyPopup"), Store(),
 			};
 			// The board (GameManager first: the effects read it in their Awake); the piece and panel
 			// fields stay empty, so GameManager adds its definitions itself.
@@ -30,8 +40,38 @@ namespace Player
 				new ObjectSpec("GameManager", "GameManager"),
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
-				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").With(new ObjectSpec("mission", "Mission"), new ObjectSpec("bossMission", "Mission")),
+				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
+					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress")),
+					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
+				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
+					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
+				new ObjectSpec("ItemUseManager", "ItemUseManager"),
+				new ObjectSpec("PlayScene", "PlaySceneHandler"),
+				new ObjectSpec("TutorialOverlay", "TutorialOverlayHandler").Inactive().With(new ObjectSpec("maskPrefab", "tk2dUIMask", "BoxCollider").Inactive()),
+				Popup("RibbonPopup").Array("missions", 4).With(Missions("Text")),
+				Popup("SoSweetPopup"),
+				Popup("ClearPopup").Array("stars", 3).Array("starBds", 3).Array("rewards", 3).Array("particles", 3).Array("rewardCoinTexts", 3).With(
+					new ObjectSpec("coin").With(new ObjectSpec("ClearPopupCoin"), new ObjectSpec("Icon")),
+					new ObjectSpec("treasure", "TreasureCircleAnimation"),
+					Button("btnLevel", "ClearPopup", "OnClickLevel", "ClearPopupButton"), Button("btnNext", "ClearPopup", "OnClickNext", "ClearPopupButton"),
+					Button("btnReplay", "ClearPopup", "OnClickReplay", "ClearPopupButton")),
+				Popup("ContinuePopup").Array("missions", 4).With(Missions("Text")),
+				Popup("FailPopup"), Popup("PausePopup"), Popup("HowToPlayPopup"), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
 			};
+			Host.Prefabs["Level"] = Button("Level", "Level", "OnClick", "PriveLio.LevelItem").Array("stars", 3).Array("bosses", 7)
+				.With(Each("bosses", 7, i => new ObjectSpec("bosses" + i).Inactive()));
+			Host.Prefabs["Badge"] = Button("Badge", "Badge", "OnClickBadge", "Badge");
+			Host.Prefabs["WorldMapTheme"] = new ObjectSpec("WorldMapTheme", "WorldMapTheme").Array("starBoxes", 2).With(
+				new ObjectSpec("top").At(0f, 48f), new ObjectSpec("bottom"), new ObjectSpec("mid1", "tk2dSprite"), new ObjectSpec("mid2", "tk2dSprite"),
+				new ObjectSpec("showHeel", "ShowHeel").Array("marshmallows", 3).Array("marshmallowShadows", 3).Array("marshmallowPaths", 7),
+				new ObjectSpec("LandDeco", "LandDeco").Array("decoObjs", 3).Set("forceActiveCount", 1)
+			).With(Each("starBoxes", 2, i => Button("starBoxes" + i, "starBoxes" + i, "OnClickStarBox", "StarBox").Set("starBoxIndex", i)));
+			Host.Prefabs["Clear/ClearPopupCoin"] = new ObjectSpec("ClearPopupCoin").With(new ObjectSpec("Trail", "ParticleSystem"));
+			Host.Prefabs["Clear/CoinGlow"] = new ObjectSpec("CoinGlow", "ParticleSystem");
+			Host.Prefabs["Clear/CoinPang"] = new ObjectSpec("CoinPang").With(new ObjectSpec("pang", "ParticleSystem"));
+			Host.Prefabs["Hammer_Effect"] = new ObjectSpec("Hammer_Effect", "DefaultEffect").With(new ObjectSpec("Hammer"));
+			Host.Prefabs["IngameLineBreakerEffect"] = new ObjectSpec("IngameLineBreakerEffect", "DefaultEffect").With(new ObjectSpec("HoneyStick", "tk2dSprite"),
+				new ObjectSpec("Left", "tk2dSlicedSprite"), new ObjectSpec("Center", "tk2dSlicedSprite"), new ObjectSpec("Right", "tk2dSlicedSprite"));
 			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
@@ -46,6 +86,33 @@ namespace Player
 				"Crash_fixedBlocker", "RainbowRainbowEffect", "Crash_land_0", "Crash_land_1", "Crash_land_2", "StarEffect",
 				"CandyTreeEffect", "BlockAbsorberEffect" })
 				Host.Prefabs[effect] = new ObjectSpec(effect, "DefaultEffect").With(new ObjectSpec("_colorMaterialChangePart", "ParticleSystem", "MeshRenderer"));
+		}
+
+		static ObjectSpec Popup(string name) { return new ObjectSpec(name, name + "Handler").Inactive(); }
+
+		static ObjectSpec[] Each(string field, int n, System.Func<int, ObjectSpec> make) { return System.Linq.Enumerable.Range(0, n).Select(make).ToArray(); }
+
+		/// <summary>A tk2d button as the Unity scene wires it: a click sends method to the target object.</summary>
+		static ObjectSpec Button(string name, string target, string method, params string[] scripts)
+		{
+			return new ObjectSpec(name, scripts.Concat(new[] { "tk2dUIItem", "BoxCollider" }).ToArray()).Link("sendMessageTarget", target).Set("SendMessageOnClickMethodName", method);
+		}
+
+		// Goal slots: an icon (with its fondue overlay), a count text and a done mark each.
+		static ObjectSpec[] Missions(string text, string field = "missions")
+		{
+			return Each(field, 4, i => new ObjectSpec(field + i).With(new ObjectSpec("Icon", "tk2dSprite").With(new ObjectSpec("Fonduechoco")),
+				new ObjectSpec(text, "TextMeshPro"), new ObjectSpec("CompleteIcon")));
+		}
+
+		static ObjectSpec Mission(string name) { return new ObjectSpec(name, "Mission").Array("multiTargets", 4).With(Missions("Count", "multiTargets")); }
+
+		// The store's ten items, one per STOREITEM but NONE, each with its button.
+		static ObjectSpec Store()
+		{
+			string[] ids = { "_35COINS", "_190COINS", "_385COINS", "_810COINS", "_2065COINS", "_4375COINS", "_ADSFREE", "_HONEYSPACK", "_JENNYSPACK", "_LOLLYPOLLYPACK" };
+			return Popup("StorePopup").Array("storeItems", 10).With(Each("storeItems", 10, i => new ObjectSpec("storeItems" + i, "StoreItem").Set("storeItem", ids[i])
+				.With(Button("Button", "StorePopup", "OnClickStoreItem"))));
 		}
 	}
 }

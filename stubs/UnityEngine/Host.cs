@@ -35,6 +35,8 @@ namespace UnityEngine.Hosting
 		public string Tag;
 		/// <summary>Field name to the name of another object of the same scene or prefab, set where Unity's scene wires it.</summary>
 		public Dictionary<string, string> Links = new Dictionary<string, string>();
+		/// <summary>Serialized value field (string, number, bool, enum by name) to the value the scene gives it.</summary>
+		public Dictionary<string, object> Values = new Dictionary<string, object>();
 
 		public ObjectSpec(string name, params string[] scripts) { Name = name; Scripts.AddRange(scripts); }
 		public ObjectSpec Inactive() { Active = false; return this; }
@@ -43,6 +45,7 @@ namespace UnityEngine.Hosting
 		public ObjectSpec At(float x, float y, float z = 0f) { LocalPosition = new Vector3(x, y, z); return this; }
 		public ObjectSpec Tagged(string tag) { Tag = tag; return this; }
 		public ObjectSpec Link(string field, string objectName) { Links[field] = objectName; return this; }
+		public ObjectSpec Set(string field, object value) { Values[field] = value; return this; }
 	}
 
 	public static class Host
@@ -211,6 +214,9 @@ namespace UnityEngine.Hosting
 		/// <summary>A click straight on the object: OnMouseDown, OnMouseUp, OnMouseUpAsButton.</summary>
 		public static void Tap(GameObject go)
 		{
+			// As in Unity, an object whose colliders are all switched off gets no mouse messages.
+			Collider[] colliders = go.GetComponents<Collider>();
+			if (colliders.Length > 0 && colliders.All(c => !c.enabled)) return;
 			foreach (string m in new[] { "OnMouseDown", "OnMouseUp", "OnMouseUpAsButton" })
 				Send(new[] { go }, m, null, SendMessageOptions.DontRequireReceiver);
 		}

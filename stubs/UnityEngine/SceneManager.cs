@@ -8,7 +8,8 @@
  * whose type is a GameObject, a Component or art gets the spec's link, else the child named after
  * the field, else the one component of that type in the scene, else a blank placeholder child
  * named after the field; an array or list gets the length the table gives (else its own, or 0)
- * and each element a child named after the field and its index.
+ * and each element a child named after the field and its index; a value field (string, number,
+ * enum) gets the spec's value where the table sets one.
  */
 using System;
 using System.Collections;
@@ -169,6 +170,11 @@ namespace UnityEngine.SceneManagement
 			void FillField(Component c, FieldInfo f, ObjectSpec spec, int depth)
 			{
 				Type ft = f.FieldType;
+				if (spec != null && spec.Values.TryGetValue(f.Name, out object value))
+				{
+					f.SetValue(c, ft.IsEnum && value is string name ? Enum.Parse(ft, name) : Convert.ChangeType(value, ft, System.Globalization.CultureInfo.InvariantCulture));
+					return;
+				}
 				if (spec != null && spec.Links.TryGetValue(f.Name, out string target))
 				{
 					GameObject go = made.FirstOrDefault(m => m.go.name == target)?.go;
@@ -179,7 +185,12 @@ namespace UnityEngine.SceneManagement
 				Type elem = ft.IsArray ? ft.GetElementType() : list ? ft.GetGenericArguments()[0] : null;
 				if (elem != null)
 				{
-					if (!typeof(Object).IsAssignableFrom(elem)) return;
+					// Unity serializes no null array: a value array or list the table leaves alone is empty.
+					if (!typeof(Object).IsAssignableFrom(elem))
+					{
+						if (f.GetValue(c) == null) f.SetValue(c, ft.IsArray ? Array.CreateInstance(elem, 0) : Activator.CreateInstance(ft));
+						return;
+					}
 					var cur = (IList)f.GetValue(c);
 					int n = spec != null && spec.Arrays.TryGetValue(f.Name, out int len) ? len : cur?.Count ?? 0;
 					IList seq = ft.IsArray ? Array.CreateInstance(elem, n) : (IList)Activator.CreateInstance(ft);

@@ -1,6 +1,6 @@
 /*
- * Shared by the tests that play: a fresh start on the play scene with a level of the shipped data
- * on a board of set colours, and the Player's drag.
+ * Shared by the tests that play: a fresh start on the play scene (its overlay shown) with a level
+ * of the shipped data on a board of set colours, and the Player's drag.
  */
 using System;
 using Data;
@@ -35,6 +35,7 @@ public static class TestGame
 			setup(level);
 		SceneManager.LoadScene("PlayScene");
 		Host.Step();
+		Scene.ShowOverlay("PlayOverlay", null);
 		GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
 		gm.Reset(level);
 		gm.StartGame();

@@ -111,27 +111,27 @@ namespace PriveLio
 				{
 					switch(level.panels[i])
 					{
-						case (int)PANELS.MOVING_MOLE_PLATE:
+						case (int)PANELS.BOSS_1:
 						bSetPuzzle = true;
 						bosses[0].SetActive(true);
 						break;
-						case (int)PANELS.CLEAR_HIDDEN_PIECE:
+						case (int)PANELS.BOSS_2:
 						bSetPuzzle = true;
 						bosses[1].SetActive(true);
 						break;
-						case (int)PANELS.MARSHMALLOW:
+						case (int)PANELS.BOSS_3:
 						bSetPuzzle = true;
 						bosses[2].SetActive(true);
 						break;
-						case (int)PANELS.PORCELAIN_CUP_HIDE_PLATE:
+						case (int)PANELS.BOSS_5:
 						bSetPuzzle = true;
 						bosses[4].SetActive(true);
 						break;
-						case (int)PANELS.SINKER_PLATE:
+						case (int)PANELS.BOSS_6:
 						bSetPuzzle = true;
 						bosses[5].SetActive(true);
 						break;
-						case (int)PANELS.GOLDENTICKET:
+						case (int)PANELS.BOSS_PANEL:
 						bSetPuzzle = true;
 						SetChestPosition();
 						chest.SetActive(true);
@@ -148,7 +148,7 @@ namespace PriveLio
 				{
 					for(int i=0; i<9*9; ++i)
 					{
-						if(level.pieces[i] == (int)LEVELITEM.CLEAR_UNDERLAY)
+						if(level.pieces[i] == (int)PIECES.BOSS_4)
 						{
 							bosses[3].SetActive(true);
 							break;	
