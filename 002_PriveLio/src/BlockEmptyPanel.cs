@@ -11,10 +11,10 @@ using Holoville.HOTween;
 // 공간의 블럭(보드)을 나타내는 객체. 
 //----------------------------------------------------------------------
 
-public class BlockEmptyPanel : PanelDefinition
+public class EmptyPanel : PanelDefinition
 {
     //----- Methods -----
-    public BlockEmptyPanel()
+    public EmptyPanel()
     {
     }
 

@@ -397,16 +397,23 @@ public class Board
 	}
 
 	/// <summary>
-	/// The panel takes the hit if it breaks that way, then the piece if the panel lets it go; a
-	/// boss takes damage instead. Returns the score of the piece broken.
+	/// The panel takes the hit if it breaks that way, else the piece if the panel lets pieces be
+	/// hit: a cover breaking leaves its piece; a boss takes damage instead, a plate or a pie hands
+	/// the hit on to its own rules. Returns the score of the piece broken.
 	/// </summary>
 	int HitNow(bool isByMatch, bool isShowEffect, PieceDefinition hitPD, Point hitPt, int matchColor, bool isSplash, Action onComplete)
 	{
+		bool isPieceOpen = panel.IsDestroyablePiece();
 		if (PND is BossPanel) {
 			BossPanel boss = PND as BossPanel;
 			if (isSplash ? boss.CanDemageBySplashHit() : (hitPD != null && boss.CanDemageBySpecialPiece())) {
 				boss.DestroyPanel(panel, hitPt, matchColor, hitPD != null, null);
 			}
+		} else if (PND is PlatePanel) {
+			Wait(1);
+			(PND as PlatePanel).DestroyPanel(panel, () => Wait(-1));
+		} else if (PND is ColorPiePanel) {
+			(PND as ColorPiePanel).DestroyPanel(panel, matchColor);
 		} else if (isSplash ? panel.IsSplashHitable() : panel.IsDestroyable()) {
 			panel.Destroy(isByMatch, false, matchColor, null);
 		}
@@ -415,7 +422,7 @@ public class Board
 			if (isSplash ? boss.CanDemageBySplashHit() : boss.CanDemageBySpecialPiece()) {
 				boss.DestroyPiece(isSplash, boss.GetContinousHitCountForDemage(), matchColor, null);
 			}
-		} else if (IsFilled && panel.IsDestroyablePiece() && (isSplash ? piece.IsSplashHitable() : piece.IsDestroyable())) {
+		} else if (IsFilled && isPieceOpen && (isSplash ? piece.IsSplashHitable() : piece.IsDestroyable())) {
 			Wait(1);
 			IsNeedMatchCheck = false;
 			return piece.Destroy(isByMatch, true, false, hitPD, isShowEffect, matchColor, () => {

@@ -153,6 +153,7 @@ public class BoardPanel
 			Panel skin = CreateView(PrefabName(_myType), PND.isFront ? -1f : 1f);
 			skin.Init(_myType, Durability, ColorIndex, info);
 			skin.UpdatePanel(info, this);
+			if (skin is JamJar) (skin as JamJar).Reset(ColorIndex);
 			layers[(int)(PND.isFront ? TYPE.FRONT : TYPE.BACK)] = skin.gameObject;
 		}
 	}

@@ -1,7 +1,8 @@
 /*
  * Base of the four parts of a 2x2 burst cake: A is the root at the bottom left, B beside it, C
- * above it and D above B. The cake is solid, holds no piece and breaks by hits and by matches
- * beside it; each part that breaks is collected for the cake goal.
+ * above it and D above B. The cake is solid and holds no piece; a hit or a match beside any part
+ * takes a layer off every part at once, so the parts break together; each of B, C and D that
+ * breaks is collected for the cake goal.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,6 +41,30 @@ public abstract class BurstCakePanel : PanelDefinition
 			}
 		}
 		return cakes;
+	}
+
+	static bool bursting;
+
+	/// <summary>
+	/// The other parts take the same hit.
+	/// </summary>
+	public override float ShowHitEffect(BoardPanel bp, int matchColor)
+	{
+		if (!bursting) {
+			bursting = true;
+			foreach (Board bd in GetOtherCakes(bp)) {
+				bd.Panel.Destroy(false, true, matchColor);
+			}
+			bursting = false;
+		}
+		return 0f;
+	}
+
+	protected override void OnHit(BoardPanel bp)
+	{
+		if (!bursting) {
+			JMFRelay.FireOnChangeRemainBurstCake(GM.BurstCakeCount);
+		}
 	}
 
 	protected override void OnPanelDestroy(BoardPanel bp)

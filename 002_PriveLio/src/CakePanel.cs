@@ -1,6 +1,8 @@
 /*
  * Base of the four parts of a 2x2 cake: A is the root at the bottom left, B beside it, C above it
- * and D above B. The cake is solid, holds no piece and loses a layer per hit or match beside it.
+ * and D above B. The cake is solid and holds no piece; each part loses a topping per hit or match
+ * beside it, and once the cake has no topping left it is eaten whole. The cake goal counts the
+ * toppings left.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,6 +43,22 @@ public abstract class CakePanel : PanelDefinition
 		return cakes;
 	}
 
+	/// <summary>
+	/// The last topping gone takes the whole cake.
+	/// </summary>
+	protected override void OnHit(BoardPanel bp)
+	{
+		List<Board> cakes = GetOtherCakes(bp);
+		cakes.Add(bp.Owner);
+		if (cakes.Exists(bd => bd.Panel.Durability > 0)) {
+			JMFRelay.FireOnChangeRemainCake(GM.CakeCount);
+			return;
+		}
+		foreach (Board bd in cakes) {
+			bd.Panel.Destroy(false, true, -1);
+		}
+	}
+
 	protected override void OnPanelDestroy(BoardPanel bp)
 	{
 		EffectManager.ins.CrushBigBlocker(bp.Owner.Position);
@@ -56,8 +74,8 @@ public abstract class CakePanel : PanelDefinition
 	public override bool IsMatchable(BoardPanel bp) { return false; }
 	public override bool IsStealable(BoardPanel bp) { return false; }
 	public override bool IsSwitchable(BoardPanel bp) { return false; }
-	public override bool IsDestroyable(BoardPanel bp) { return true; }
-	public override bool IsSplashHitable(BoardPanel bp) { return true; }
+	public override bool IsDestroyable(BoardPanel bp) { return bp == null || bp.Durability > 0; }
+	public override bool IsSplashHitable(BoardPanel bp) { return bp == null || bp.Durability > 0; }
 	public override bool IsDestroyablePiece(BoardPanel bp) { return false; }
 	#endregion
 }

@@ -15,8 +15,11 @@ public class ColorIcingPanel : PanelDefinition
 
 	protected override void OnPanelDestroy(BoardPanel bp)
 	{
+		int remainCount = TotalCount - 1;
 		EffectManager.ins.CrushColorBlocker(bp.Owner.Position, bp.ColorIndex);
-		JMFRelay.FireOnChangeRemainIcing(TotalCount - 1);
+		MissionCollectManager.ins.AnimateGainColorBlocker(bp, MISSION_TYPE.COLOR_BLOCKER.ToString(), () => {
+			JMFRelay.FireOnChangeRemainIcing(remainCount);
+		});
 	}
 
 	#region implemented abstract members of PanelDefinition

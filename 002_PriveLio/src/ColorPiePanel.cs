@@ -1,17 +1,35 @@
 /*
- * Base of the colour pies: a solid cell with a slice for each colour, that bursts and clears the
- * board round it when all slices are gone (PiePump); it takes no other hits.
+ * Base of the colour pies: a solid cell holding a slice of each of the level's colours. A match
+ * of a colour beside the pie, or a hit of that colour, takes its slice; once every slice is gone
+ * the pie bursts and clears the board round it (PiePump). Its info keeps the colours taken.
  */
+using System.Collections.Generic;
 using UnityEngine;
 
 public abstract class ColorPiePanel : PanelDefinition
 {
+	public override object ConvertToPanelInfo(string data)
+	{
+		return new List<int>();
+	}
+
+	/// <summary>
+	/// A hit of the given colour takes that colour's slice.
+	/// </summary>
+	public void DestroyPanel(BoardPanel bp, int matchColor)
+	{
+		List<int> taken = bp.info as List<int>;
+		if (GM.ColorIndices.Contains(matchColor) && !taken.Contains(matchColor)) {
+			taken.Add(matchColor);
+		}
+	}
+
 	/// <summary>
 	/// Whether the pie has lost its last slice.
 	/// </summary>
 	public bool IsExplodable(BoardPanel bp)
 	{
-		return bp.Durability < 0;
+		return (bp.info as List<int>).Count >= GM.ColorCount;
 	}
 
 	public void ShowRainbowEffect(Board bd)

@@ -6,6 +6,12 @@ using UnityEngine;
 
 public class CookieCutterPanel : PanelDefinition
 {
+	public override float ShowHitEffect(BoardPanel bp, int matchColor)
+	{
+		EffectManager.ins.ShowColorAbsorberEffect(bp.Owner.Position, bp.ColorIndex);
+		return 0f;
+	}
+
 	#region implemented abstract members of PanelDefinition
 	public override bool IsSolid(BoardPanel bp) { return true; }
 	public override bool IsFallable(BoardPanel bp) { return false; }

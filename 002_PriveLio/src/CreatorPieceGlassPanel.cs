@@ -1,6 +1,6 @@
 /*
- * A glass cell that holds a piece of a set kind and colour, given by its Info: the piece index
- * in GameManager.PieceTypes and its colour (6: the kind's own).
+ * A glass cell whose starting piece is drawn from its Info: the weight of each piece kind by its
+ * index in GameManager.PieceTypes; the piece takes the kind's own colour (6).
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,10 +19,19 @@ public class CreatorPieceGlassPanel : PanelDefinition
 
 	public Dictionary<string, int> GetPieceInfo(Board bd)
 	{
-		Info info = bd.Panel.info as Info;
+		int[] prob = (bd.Panel.info as Info).PieceInfo;
+		int sum = 0;
+		foreach (int weight in prob) {
+			sum += weight;
+		}
+		int rnd = SeltaVex.BMTool.Rand(0, sum);
+		int index = 0;
+		while (index < prob.Length - 1 && rnd >= prob[index]) {
+			rnd -= prob[index++];
+		}
 		Dictionary<string, int> dict = new Dictionary<string, int>();
-		dict.Add("pieceIndex", info != null && info.PieceInfo.Length > 0 ? info.PieceInfo[0] : 0);
-		dict.Add("pieceColor", info != null && info.PieceInfo.Length > 1 ? info.PieceInfo[1] : 6);
+		dict.Add("pieceIndex", sum > 0 ? index : 0);
+		dict.Add("pieceColor", 6);
 		return dict;
 	}
 

@@ -663,6 +663,7 @@ public class CookieCutterPump : GamePump
             cookieCutters[i].Top.Hit();
 			cookieCutters[i].Panel.Destroy(false, true, cookieCutters[i].Panel.ColorIndex, (success) => { });
 			cookieCutters.Remove(cookieCutters[i]);
+			i--;
 		}
 
 		return GM.puzzlePump;
@@ -844,6 +845,12 @@ public class PiePump : GamePump
 					}
 
 					people.Add(neighbors[j]);
+				}
+
+				for (int j=0; j<people.Count; j++)
+				{
+					++this.explodeCount;
+					people[j].Hit(0.1f * depth, () => --this.explodeCount);
 				}
 
 				whiteListBds.AddRange(neighbors);

@@ -4,16 +4,19 @@
  */
 using System;
 using UnityEngine;
+using DG.Tweening;
 
 public class JamJarPanel : PanelDefinition
 {
 	/// <summary>
-	/// Bursts the jar's view, then lets the pump clear the cell.
+	/// Bursts the jar's view, then, the burst shown, lets the pump clear the cell.
 	/// </summary>
 	public void DestroyPanel(BoardPanel bp, Action onComplete)
 	{
 		bp.GO.GetComponent<JamJar>().ShowBlast();
-		if (onComplete != null) onComplete();
+		DOTween.Sequence().AppendInterval(0.2f).AppendCallback(() => {
+			if (onComplete != null) onComplete();
+		}).Play();
 	}
 
 	#region implemented abstract members of PanelDefinition

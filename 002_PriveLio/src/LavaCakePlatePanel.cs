@@ -1,41 +1,14 @@
 /*
- * A 2x2 plate under a lava cake that spreads pieces over the board after enough hits (the
- * Panel view counts them); Info.Index gives the cell's place, 0 the root at the bottom left.
+ * The plate under a lava cake: every turn with a hit on it fills the cake with a candy, and the
+ * fourth spreads the level's pieces over the board (the Panel view does both).
  */
+using System;
 using UnityEngine;
 
-public class LavaCakePlatePanel : PanelDefinition
+public class LavaCakePlatePanel : PlatePanel
 {
-	public class Info
+	public override void DestroyPanel(BoardPanel bp, Action onComplete)
 	{
-		public int Index { get; set; }
+		GetRootView(bp).DestroySpreaderPanel(bp, onComplete);
 	}
-
-	public override object ConvertToPanelInfo(string data)
-	{
-		return string.IsNullOrEmpty(data) ? null : JsonFx.Json.JsonReader.Deserialize<Info>(data);
-	}
-
-	/// <summary>
-	/// Lets its lava cake take a hit again in this turn.
-	/// </summary>
-	public void SetAvailableDestroy(BoardPanel bp)
-	{
-		Info info = bp.info as Info;
-		if (info != null && info.Index == 0) {
-			bp.GO.GetComponent<Panel>().SetAvailableDestroy();
-		}
-	}
-
-	#region implemented abstract members of PanelDefinition
-	public override bool IsSolid(BoardPanel bp) { return true; }
-	public override bool IsFallable(BoardPanel bp) { return false; }
-	public override bool IsFillable(BoardPanel bp) { return false; }
-	public override bool IsMatchable(BoardPanel bp) { return false; }
-	public override bool IsStealable(BoardPanel bp) { return false; }
-	public override bool IsSwitchable(BoardPanel bp) { return false; }
-	public override bool IsDestroyable(BoardPanel bp) { return false; }
-	public override bool IsSplashHitable(BoardPanel bp) { return false; }
-	public override bool IsDestroyablePiece(BoardPanel bp) { return false; }
-	#endregion
 }

@@ -366,7 +366,7 @@ public class MissionCollectManager : MonoBehaviour
             mt = MISSION_TYPE.CAGE;
         else if(
             bp._myType == PANELTYPE.BIG_BURST_BLOCKER_A
-            || bp._myType == PANELTYPE.BIG_BURST_BLOCKER_C
+            || bp._myType == PANELTYPE.BIG_BURST_BLOCKER_B
             || bp._myType == PANELTYPE.BIG_BURST_BLOCKER_C
             || bp._myType == PANELTYPE.BIG_BURST_BLOCKER_D
         )

@@ -1,41 +1,14 @@
 /*
- * A 2x2 plate under a pancake fountain that throws snow when hit (the Panel view does it);
- * Info.Index gives the cell's place, 0 the root at the bottom left.
+ * The plate under a pancake fountain: every turn with a hit on it the fountain gives up a pancake,
+ * which scores and counts for the snow goal (the Panel view does it).
  */
+using System;
 using UnityEngine;
 
-public class PancakeFountainPlatePanel : PanelDefinition
+public class PancakeFountainPlatePanel : PlatePanel
 {
-	public class Info
+	public override void DestroyPanel(BoardPanel bp, Action onComplete)
 	{
-		public int Index { get; set; }
+		GetRootView(bp).DestroyPanel(bp, onComplete);
 	}
-
-	public override object ConvertToPanelInfo(string data)
-	{
-		return string.IsNullOrEmpty(data) ? null : JsonFx.Json.JsonReader.Deserialize<Info>(data);
-	}
-
-	/// <summary>
-	/// Lets its pancake fountain take a hit again in this turn.
-	/// </summary>
-	public void SetAvailableDestroy(BoardPanel bp)
-	{
-		Info info = bp.info as Info;
-		if (info != null && info.Index == 0) {
-			bp.GO.GetComponent<Panel>().SetAvailableDestroy();
-		}
-	}
-
-	#region implemented abstract members of PanelDefinition
-	public override bool IsSolid(BoardPanel bp) { return true; }
-	public override bool IsFallable(BoardPanel bp) { return false; }
-	public override bool IsFillable(BoardPanel bp) { return false; }
-	public override bool IsMatchable(BoardPanel bp) { return false; }
-	public override bool IsStealable(BoardPanel bp) { return false; }
-	public override bool IsSwitchable(BoardPanel bp) { return false; }
-	public override bool IsDestroyable(BoardPanel bp) { return false; }
-	public override bool IsSplashHitable(BoardPanel bp) { return false; }
-	public override bool IsDestroyablePiece(BoardPanel bp) { return false; }
-	#endregion
 }

@@ -608,7 +608,7 @@ public class Panel : BMRecycler
             JMFRelay.OnPlayerMove += OnPlayerMove;
         }
 
-        if (myPanelType == PANELTYPE.BLOCK_SPREADER_AFTER_4_MATCH)
+        if (myPanelType == PANELTYPE.MULTI_BLOCKER_DISPENSER)
         {
             JMFRelay.OnGameReady += OnGameReady;
             JMFRelay.OnPlayerMove += OnPlayerMove;

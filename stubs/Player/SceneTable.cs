@@ -32,12 +32,21 @@ namespace Player
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").With(new ObjectSpec("mission", "Mission"), new ObjectSpec("bossMission", "Mission")),
 			};
-			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
+			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF"), new ObjectSpec("doubleLifeSugar", "tk2dSprite")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
 			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
 			Host.Prefabs["Puzzle"] = new ObjectSpec("Puzzle", "Puzzle").Array("sprites", 3);
 			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
+			// The panel views with prefabs of their own, and the things the plates carry.
+			Host.Prefabs["Panel"] = new ObjectSpec("Panel", "Panel").With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"));
+			Host.Prefabs["HiddenBlockCover"] = new ObjectSpec("HiddenBlockCover", "Land").Array("lifes", 3);
+			Host.Prefabs["JamJar"] = new ObjectSpec("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
+			Host.Prefabs["ColorPie5"] = new ObjectSpec("ColorPie5", "Panel");
+			Host.Prefabs["ColorPie6"] = new ObjectSpec("ColorPie6", "Panel");
+			Host.Prefabs["BlockSpreader"] = new ObjectSpec("BlockSpreader", "LavaCake").Array("candies", 4);
+			Host.Prefabs["PancakeFountain"] = new ObjectSpec("PancakeFountain", "PancakeFountain").Array("pancakes", 4);
+			Host.Prefabs["SpecialOfferEffect"] = new ObjectSpec("SpecialOfferEffect", "tk2dSprite");
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
 				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",

@@ -57,6 +57,14 @@ public static class TestGame
 		Host.Step();
 	}
 
+	// Runs frames until the condition holds, for at most the given seconds; tells whether it held.
+	public static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (int n = (int)(seconds * 60); n > 0 && !condition(); n--)
+			Host.Step();
+		return condition();
+	}
+
 	public static bool AllFilledAndStable(GameManager gm)
 	{
 		for (int i = 0; i < 81; i++)
