@@ -81,6 +81,7 @@ public class BombPiece : PieceDefinition
             MissionCollectManager.ins.CollectBoosterBlock(gp.Owner, gp.PD, SJ_COMBINE_TYPE.BOMB);
             if (GM.State != JMF_GAMESTATE.BONUS) { DataContainer.Data.gameData.record.BombLollipopCount ++;      DataContainer.Data.gameData.SaveContext();  }
         }
+        doNotShowEffect = false;
     }
 
     public override bool IsCombinable(GamePiece gp, GamePiece other)
@@ -96,7 +97,6 @@ public class BombPiece : PieceDefinition
         
         if (other.PD as TwotwoPiece != null)
         {
-            doNotShowEffect = true;
             return true;
         }
 
@@ -127,6 +127,7 @@ public class BombPiece : PieceDefinition
         }
         else if(other.PD as TwotwoPiece != null)
         {
+            doNotShowEffect = true;
             gp.Owner.Hit();
             (other.PD as TwotwoPiece).comboType = TwotwoPiece.Combination_type.BOMB_;
             other.Owner.Hit();

@@ -658,6 +658,7 @@ public class GameManager : MonoBehaviour
 			StopAllCoroutines ();
 		}
 		this.CurrentLevel = level;
+		this.isTwoTwoAvailiable = level.isTwoTwoGame;
 		this.colorIndices = this.GetColorIndices ();
 		this.Score = 0;
 		this.Moves = 0;

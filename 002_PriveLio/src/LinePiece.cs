@@ -9,8 +9,8 @@ using UnityEngine;
 public abstract class LinePiece : PieceDefinition
 {
 	/// <summary>
-	/// Set while a combination with a TwotwoPiece clears for this piece, which then shows nothing
-	/// of its own; a new piece of the kind clears it.
+	/// Set by a TwotwoPiece combination just before it hits this piece, which then shows nothing of
+	/// its own; the PerformPower it skips clears it.
 	/// </summary>
 	public bool doNotShowEffect;
 
@@ -65,6 +65,7 @@ public abstract class LinePiece : PieceDefinition
 	public override void PerformPower(GamePiece gp)
 	{
 		if (doNotShowEffect) {
+			doNotShowEffect = false;
 			return;
 		}
 		ShowLineEffect(gp.Owner);
@@ -88,6 +89,10 @@ public abstract class LinePiece : PieceDefinition
 		int score = gp.PD.destroyScore + other.PD.destroyScore;
 		from.RemovePiece(startDelay);
 		to.RemovePiece(startDelay);
+		if (to.ShadedDurability >= 0) {
+			to.ShadedDurability--;
+			score += GM.backlayersScore;
+		}
 		EffectManager.ins.ShowHorizontalLineEffect(to.Position, other.ColorIndex, false);
 		EffectManager.ins.ShowVerticalLineEffect(to.Position, other.ColorIndex, false);
 		foreach (JMF_DIRECTION ray in new[] { JMF_DIRECTION.LEFT, JMF_DIRECTION.RIGHT, JMF_DIRECTION.UP, JMF_DIRECTION.DOWN }) {

@@ -3,7 +3,8 @@
  * holds it there briefly, then moves it onto a chosen board and clears that board. If the piece
  * was swapped with a line, X or bomb piece, the landing also clears a row, a column, the diagonals
  * or a rhombus around that board. PerformCombinationPower stores the partner type in comboType.
- * DestoryTwoTwo reads comboType when the flight lands and then resets it to NONE. Targets come
+ * DestoryTwoTwo takes comboType at launch for its own flight, and PerformPower then resets it to
+ * NONE. Targets come
  * from two static lists shared by every instance, one built from unfinished missions and one from
  * plain pieces; GetDestroyTarget takes targets from them and rebuilds both when they run empty.
  * GameManager.howManyFlyingTwotwo goes up at each launch and down at each landing, so it counts
@@ -18,8 +19,8 @@ using UnityEngine;
 public class TwotwoPiece : PieceDefinition
 {
     /// <summary>
-    /// Written by PerformCombinationPower, read inside the landing callback of DestoryTwoTwo, then
-    /// set back to NONE once the landing is handled.
+    /// Written by PerformCombinationPower, taken by DestoryTwoTwo at launch, then set back to NONE
+    /// by PerformPower once its flights are launched.
     /// </summary>
     public Combination_type comboType;
     /// <summary>
@@ -78,6 +79,7 @@ public class TwotwoPiece : PieceDefinition
         {
             DestoryTwoTwo(gp);
         }
+        comboType = Combination_type.NONE;
     }
     /// <summary>
     /// Builds a DOTween sequence in two legs: a drift to a random nearby point while the effect
@@ -86,6 +88,7 @@ public class TwotwoPiece : PieceDefinition
     /// </summary>
     private void DestoryTwoTwo(GamePiece gp)
     {
+        var comboType = this.comboType;
         GameManager.howManyFlyingTwotwo += 1;
         // Both legs get random durations from the min/max ranges on TwotwoSpeedController, so
         // flights launched together drift apart in timing.
@@ -143,10 +146,12 @@ public class TwotwoPiece : PieceDefinition
             }
             else
             {
-                // A new Board is built from the target's point and position. Its PT and ColorIndex
-                // are passed as the origin of every hit below, and its direction and rhombus
-                // queries give the boards to hit.
+                // A new Board is built from the target's point and position, holding a piece of
+                // this piece's color until the hits are started. Its PT and ColorIndex are passed
+                // as the origin of every hit below, and its direction and rhombus queries give the
+                // boards to hit.
                 Board targetBoard = new Board(this.GM, _target.PT, _target.Position);
+                targetBoard.ResetPiece(GM.GetPieceType<VerticalPiece>(), gp.ColorIndex);
                 var effectPosition = _target.Position;
                 effectPosition.z = -50;
                 switch (comboType)
@@ -165,9 +170,6 @@ public class TwotwoPiece : PieceDefinition
                         BMSoundHelper.Play("line");
                         break;
                     case Combination_type.V_:
-                        // Only the vertical combo replaces the origin board's piece with a
-                        // VerticalPiece of this piece's color before the line effect.
-                        targetBoard.ResetPiece(GM.GetPieceType<VerticalPiece>(), gp.ColorIndex);
                         EffectManager.ins.ShowVerticalLineEffect(effectPosition,
                                                                    targetBoard.ColorIndex);
                         var vFilteredBoards = new List<Board>() { _target };
@@ -212,11 +214,10 @@ public class TwotwoPiece : PieceDefinition
                     default:
                         break;
                 }
+                targetBoard.RemovePiece();
             }
-            // The effect goes back to the pool after the hits are started. Resetting comboType
-            // makes the next activation fly plain unless another combo sets it again.
+            // The effect goes back to the pool after the hits are started.
             BMPool.Abandon(effect);
-            comboType = Combination_type.NONE;
         });
         seqForShoot.Play();
         BMSoundHelper.Play("twotwo");

@@ -19,8 +19,9 @@ using UnityEngine;
 public class XPiece : PieceDefinition
 {
     /// <summary>
-    /// Set by IsCombinable for a TwotwoPiece partner and cleared in OnPieceCreate; while true,
-    /// PerformPower and PerformLineXPower return without hitting or showing anything.
+    /// Set by PerformCombinationPower for a TwotwoPiece partner just before it hits this piece,
+    /// and cleared by the PerformPower that hit skips; while true, PerformPower and
+    /// PerformLineXPower return without hitting or showing anything.
     /// </summary>
     public bool doNotShowEffect;
 
@@ -168,6 +169,7 @@ public class XPiece : PieceDefinition
         // 이미 콤비네이션으로 호출됨.
         if (doNotShowEffect)
         {
+            doNotShowEffect = false;
             return;
   
         }
@@ -180,10 +182,6 @@ public class XPiece : PieceDefinition
         MissionCollectManager.ins.CollectBoosterBlock(gp.Owner, gp.PD, SJ_COMBINE_TYPE.X);
     }
 
-    /// <summary>
-    /// Only the TwotwoPiece case has a side effect: calling this check alone already suppresses
-    /// this piece's later power until OnPieceCreate resets the flag.
-    /// </summary>
     public override bool IsCombinable( GamePiece gp, GamePiece other )
     {
         if (other.PD as HorizontalPiece) return true;
@@ -192,7 +190,6 @@ public class XPiece : PieceDefinition
         if (other.PD as XPiece) return true;
         if (other.PD as TwotwoPiece)
         { 
-            doNotShowEffect = true;
             return true;
         }
         return false;
@@ -230,6 +227,7 @@ public class XPiece : PieceDefinition
         else if ((other.PD as TwotwoPiece))
         {            
             // 트윗(정적인 블럭)이 아닌 움직이는 x 블럭을 조합 시키기 위해 추가함.
+            doNotShowEffect = true;
             gp.Owner.Hit();
             var c = other.PD as TwotwoPiece;
             c.comboType = TwotwoPiece.Combination_type.X_;

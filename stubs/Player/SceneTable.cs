@@ -31,12 +31,17 @@ namespace Player
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").With(new ObjectSpec("mission", "Mission"), new ObjectSpec("bossMission", "Mission")),
+				new ObjectSpec("TwotwoSpeedController", "TwotwoSpeedController"),
 			};
 			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
 			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
 			Host.Prefabs["Puzzle"] = new ObjectSpec("Puzzle", "Puzzle").Array("sprites", 3);
+			// The special pieces' effects: the rainbow's spinning ring and its trails, the flying twotwo.
+			Host.Prefabs["RainbowAnimation"] = new ObjectSpec("RainbowAnimation").With(new ObjectSpec("Root").With(new ObjectSpec("RainbowImage", "tk2dSprite")));
+			Host.Prefabs["Trail2"] = new ObjectSpec("Trail2", "SpriteRenderer");
+			Host.Prefabs["Twotwo"] = new ObjectSpec("Twotwo", "DefaultEffect", "tk2dSprite", "tk2dSpriteAnimator").With(new ObjectSpec("TwotwoCombination", "tk2dSprite"));
 			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
