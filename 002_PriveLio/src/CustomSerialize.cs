@@ -283,7 +283,7 @@ public class CustomSerialize : MonoBehaviour {
 	/// Mirrors a cell index vertically on a 9 by 9 row-major grid: index 10 is column 1, row 1, and
 	/// maps to 1 + 9 * (8 - 1) = 64. Only indices 0 to 80 map back onto the grid.
 	/// </summary>
-	int ConvertFlipYIndex(int index)
+	public static int ConvertFlipYIndex(int index)
 	{
 		Point P = new Point(index % 9, index / 9);
 		return (P.x + 9 * (8 - P.y));

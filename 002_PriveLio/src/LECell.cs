@@ -150,6 +150,9 @@ public class LECell : MonoBehaviour
         
         UpdateCell();
         
+        if (LEHelper.CurrentItem == null)
+            return;
+
         string debug = LEHelper.CurrentItem.type.ToString();
         
         Debug.Log("OnPointerEnter : 타입 :: " + debug + " / 인덱스 :: " + LEHelper.CurrentItem.index);
@@ -382,7 +385,7 @@ public class LECell : MonoBehaviour
                     GlassPanelConditionIndex = leScene.winningConditions.GetRegenPieceConvertProbabilityIdx(probInfo);
                     break;
 
-                case 34 :
+                case 33 :
                     PancakeFountainPlatePanel.Info pancakeFountainInfo = JsonReader.Deserialize<PancakeFountainPlatePanel.Info>(panelInfo);
                     panelTargetImg.sprite = leScene.panels[panelIndex].variantImages[pancakeFountainInfo.Index].sprite;
                     panelTargetImg.color = leScene.panels[panelIndex].variantImages[pancakeFountainInfo.Index].color;
@@ -638,13 +641,13 @@ public class LECell : MonoBehaviour
             case 2 :
                 shadeImg.sprite = null;
                 backlayers = -1;
-                ResetPanel(23);
+                ResetPanel(2);
                 backPanelImg.sprite = item.Icon.sprite;
                 backPanelImg.color = item.Icon.color;
                 break;
 
             case 35:
-            case 37:
+            case 55:
             case 26:
                 RemovePanel();
                 defaultImg.gameObject.SetActive(true);
@@ -1347,7 +1350,7 @@ public class LECell : MonoBehaviour
 
     private bool IsTimeBomb()
     {
-        return pieceIndex == 7;
+        return pieceIndex == 14;
     }
 
     private bool CanPlacePiece()
@@ -1438,7 +1441,7 @@ public class LECell : MonoBehaviour
     
     private bool IsCookieCutter()
     {
-        return panelIndex == 37;
+        return panelIndex == 55;
     }
 
     public void Set2X2PanelData(Image image, int index, int strength, string infoString = "")

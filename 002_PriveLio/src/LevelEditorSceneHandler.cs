@@ -15,7 +15,8 @@ using UnityEngine.UI;
 using Data;
 
 /// <summary>
-/// The IGameScene hooks are empty, so entering or leaving the scene does no setup in this class.
+/// Entering the scene builds the board of LECells and shows the level given; DoDataExchange
+/// writes the board back into that level.
 /// </summary>
 public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHandler>, IGameScene, IHandlerBase
 {
@@ -81,14 +82,73 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
     }
     #region IGameScene implementation
 
+    /// <summary>
+    /// Writes the cells into the level's arrays (cell k to array index ConvertFlipYIndex(k));
+    /// puzzles, sinker goals, climber spawns and boss blockers become the lists the game reads.
+    /// </summary>
     public void DoDataExchange()
     {
-        
+        int n = cells.Count;
+        level.panels = new int[n];
+        level.strengths = new int[n];
+        level.backlayers = new int[n];
+        level.pieces = new int[n];
+        level.colors = new int[n];
+        level.panelInfos = new string[n];
+        level.conveyorInfos = new string[n];
+        level.startPieces = new bool[n];
+        level.dropDirections = new int[n];
+        level.fallBackTime = new int[n];
+        level.portalTypes = new int[n];
+        level.portalIndices = new int[n];
+        List<string> puzzleInfos = new List<string>();
+        List<int> sinkerGoal = new List<int>(), climberSpawn = new List<int>(), startBlockers = new List<int>(), angryBlockers = new List<int>();
 
+        foreach (LECell cell in cells)
+        {
+            int i = global::CustomSerialize.ConvertFlipYIndex(cell.Index);
+            level.panels[i] = cell.panelIndex;
+            level.strengths[i] = cell.pStrength;
+            level.backlayers[i] = cell.backlayers;
+            level.pieces[i] = cell.pieceIndex;
+            level.colors[i] = cell.colorIndex;
+            level.panelInfos[i] = cell.panelInfo;
+            level.conveyorInfos[i] = cell.conveyorInfo;
+            level.startPieces[i] = cell.startPiece;
+            level.dropDirections[i] = cell.dropDirection;
+            level.fallBackTime[i] = cell.FallbackTime;
+            level.portalTypes[i] = cell.portalType;
+            level.portalIndices[i] = cell.PortalIndex;
+
+            if (!string.IsNullOrEmpty(cell.puzzleInfo))
+                puzzleInfos.Add(cell.puzzleInfo);
+            if (cell.hasTreaserGoal)
+                sinkerGoal.AddRange(new[] { cell.X, cell.Y });
+            if (cell.hasPenguinSpawn)
+                climberSpawn.AddRange(new[] { cell.X, cell.Y });
+            if (cell.isBossStartBlocker)
+                startBlockers.Add(cell.Index);
+            if (cell.isBossAngryBlocker)
+                angryBlockers.Add(cell.Index);
+        }
+
+        level.puzzleInfos = puzzleInfos.Count > 0 ? puzzleInfos.ToArray() : null;
+        level.sinkerGoal = sinkerGoal.Count > 0 ? sinkerGoal.ToArray() : null;
+        level.climberSpawn = climberSpawn.Count > 0 ? climberSpawn.ToArray() : null;
+        level.startBlockers = startBlockers.Count > 0 ? startBlockers.ToArray() : null;
+        level.angryBlockers = angryBlockers.Count > 0 ? angryBlockers.ToArray() : null;
     }
 
+    /// <summary>
+    /// Builds the board once, then shows the Level given as param (a new, empty level when param
+    /// is none).
+    /// </summary>
     public void OnEnterScene(object param)
     {
+        if (cells.Count == 0)
+            MakeCells();
+
+        LoadLevel(param as Level ?? new Level());
     }
 
     public void OnLeaveScene()
@@ -96,6 +156,102 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
     }
 
     #endregion
+
+    /// <summary>
+    /// One copy of cellMold per cell under cellContainer, CELL_GAP_DISTANCE apart around its
+    /// centre, in board order (index x + 9y, y = 0 the bottom row), shared through LEHelper.Cells.
+    /// </summary>
+    private void MakeCells()
+    {
+        LEHelper.Cells = cells;
+
+        for (int y = 0; y < boardSize.y; y++)
+        {
+            for (int x = 0; x < boardSize.x; x++)
+            {
+                LECell cell = Instantiate(cellMold, cellContainer);
+                cell.name = "Cell" + cells.Count;
+                cell.transform.localPosition = new Vector3(x - (boardSize.x - 1) * 0.5f, y - (boardSize.y - 1) * 0.5f, 0.0f) * CELL_GAP_DISTANCE;
+                cells.Add(cell);
+                cell.Init(cells.Count - 1);
+                cell.gameObject.SetActive(true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Shows lv on the board: each cell takes its entries of the level's arrays (array index
+    /// ConvertFlipYIndex(k) for cell k; a missing array leaves the game's default) and then draws
+    /// itself, once every cell holds its data, as a puzzle draws over its neighbours.
+    /// </summary>
+    private void LoadLevel(Level lv)
+    {
+        level = lv;
+        LevelIdx = lv.GlobalIndex;
+        conditions.Repaint();
+
+        foreach (LECell cell in cells)
+        {
+            int i = global::CustomSerialize.ConvertFlipYIndex(cell.Index);
+            cell.ResetAll();
+            cell.panelIndex = At(lv.panels, i, 0);
+            cell.pStrength = At(lv.strengths, i, -1);
+            cell.backlayers = At(lv.backlayers, i, -1);
+            cell.pieceIndex = At(lv.pieces, i, 0);
+            cell.colorIndex = At(lv.colors, i, 0);
+            cell.panelInfo = At(lv.panelInfos, i, null) ?? string.Empty;
+            cell.conveyorInfo = At(lv.conveyorInfos, i, null) ?? string.Empty;
+            cell.startPiece = At(lv.startPieces, i, true);
+            cell.dropDirection = At(lv.dropDirections, i, 0);
+            cell.FallbackTime = At(lv.fallBackTime, i, 0);
+            cell.portalType = At(lv.portalTypes, i, 0);
+            cell.PortalIndex = At(lv.portalIndices, i, 0);
+            cell.hasTreaserGoal = HasPoint(lv.sinkerGoal, cell);
+            cell.hasPenguinSpawn = HasPoint(lv.climberSpawn, cell);
+            cell.isBossStartBlocker = lv.startBlockers != null && System.Array.IndexOf(lv.startBlockers, cell.Index) >= 0;
+            cell.isBossAngryBlocker = lv.angryBlockers != null && System.Array.IndexOf(lv.angryBlockers, cell.Index) >= 0;
+        }
+
+        if (lv.puzzleInfos != null)
+        {
+            foreach (string info in lv.puzzleInfos)
+                cells[PuzzleControl.ConvertToPuzzleInfo(info).CellIndex].puzzleInfo = info;
+        }
+
+        foreach (LECell cell in cells)
+            cell.UpdateForLoadedLevelData();
+    }
+
+    private static T At<T>(T[] values, int i, T none)
+    {
+        return values != null && i < values.Length ? values[i] : none;
+    }
+
+    /// <summary>
+    /// Whether the list of (x, y) pairs names the cell.
+    /// </summary>
+    private static bool HasPoint(int[] pairs, LECell cell)
+    {
+        for (int i = 0; pairs != null && i + 1 < pairs.Length; i += 2)
+        {
+            if (pairs[i] == cell.X && pairs[i + 1] == cell.Y)
+                return true;
+        }
+        return false;
+    }
+
+    /// <summary>
+    /// The save button: the board goes into the level, and the level's trimmed JSON into its
+    /// file of the A set, where DataMigration reads levels (the folder is made when missing).
+    /// </summary>
+    private void Save()
+    {
+        DoDataExchange();
+        string file = string.Format("Assets/Data/text/A/split/{0}.txt", LevelIdx);
+        Directory.CreateDirectory(Path.GetDirectoryName(file));
+        File.WriteAllText(file, this.CustomSerialize(level));
+        Debug.Log("Saved " + file);
+    }
 
     /// <summary>
     /// Changes lv in place before serializing, so the caller's Level keeps the resets after the

@@ -21,6 +21,7 @@ namespace Player
 				new ObjectSpec("Intro", "Intro"),
 				new ObjectSpec("MenuScene", "MenuSceneHandler"),
 				new ObjectSpec("GameServicePopup", "GameServicePopupHandler").Inactive(),
+				new ObjectSpec("EditorMenu", "Player.EditorMenu"),
 			};
 			// The board (GameManager first: the effects read it in their Awake); the piece and panel
 			// fields stay empty, so GameManager adds its definitions itself.
@@ -32,6 +33,7 @@ namespace Player
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").With(new ObjectSpec("mission", "Mission"), new ObjectSpec("bossMission", "Mission")),
 			};
+			EditorScene.Fill();
 			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));

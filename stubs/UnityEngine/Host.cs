@@ -33,7 +33,7 @@ namespace UnityEngine.Hosting
 		public Dictionary<string, int> Arrays = new Dictionary<string, int>();
 		public Vector3 LocalPosition;
 		public string Tag;
-		/// <summary>Field name to the name of another object of the same scene or prefab, set where Unity's scene wires it.</summary>
+		/// <summary>Field name (or an array field's name and element index, "tools3") to the name of another object of the same scene or prefab, set where Unity's scene wires it.</summary>
 		public Dictionary<string, string> Links = new Dictionary<string, string>();
 
 		public ObjectSpec(string name, params string[] scripts) { Name = name; Scripts.AddRange(scripts); }
@@ -208,6 +208,8 @@ namespace UnityEngine.Hosting
 		public static void MouseMove(Vector3 world) { Input.Mouse(world, 0); }
 		public static void MouseUp(Vector3 world) { Input.Mouse(world, -1); }
 		public static void KeyPress(KeyCode key) { Input.Press(key); }
+		/// <summary>The scroll wheel turned by delta in the next frame (Input.GetAxis("Mouse ScrollWheel")).</summary>
+		public static void Wheel(float delta) { Input.Scroll(delta); }
 		/// <summary>A click straight on the object: OnMouseDown, OnMouseUp, OnMouseUpAsButton.</summary>
 		public static void Tap(GameObject go)
 		{

@@ -1,7 +1,8 @@
 /*
  * Stands in for the Unity engine's Input, fed by the host: the mouse (button 0) at a world point,
  * seen by the game in screen pixels through the main camera, with down/up flags for one frame; a
- * key press held for one frame and released the next; one touch mirroring the mouse. Each frame
+ * key press held for one frame and released the next (Mouse1 is the right button, pressed as a
+ * key); the scroll wheel turned for one frame; one touch mirroring the mouse. Each frame
  * the loop sends OnMouseEnter/Over/Exit/Down/Drag/Up/UpAsButton to the object whose collider is
  * topmost under the mouse, as Unity does.
  */
@@ -39,6 +40,7 @@ namespace UnityEngine
 		static readonly HashSet<KeyCode> keysHeld = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
 		static readonly List<KeyCode> toRelease = new List<KeyCode>();
 		static Vector3 screen, world, lastScreen;
+		static float wheel;
 		static bool mouseKnown;
 		static GameObject over, pressedOn;
 
@@ -46,14 +48,14 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
-		public static bool GetKey(KeyCode key) { return key >= KeyCode.Mouse0 ? held[key - KeyCode.Mouse0] : keysHeld.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return key >= KeyCode.Mouse0 ? down[key - KeyCode.Mouse0] : keysDown.Contains(key); }
-		public static bool GetKeyUp(KeyCode key) { return key >= KeyCode.Mouse0 ? up[key - KeyCode.Mouse0] : keysUp.Contains(key); }
+		public static bool GetKey(KeyCode key) { return keysHeld.Contains(key) || key >= KeyCode.Mouse0 && held[key - KeyCode.Mouse0]; }
+		public static bool GetKeyDown(KeyCode key) { return keysDown.Contains(key) || key >= KeyCode.Mouse0 && down[key - KeyCode.Mouse0]; }
+		public static bool GetKeyUp(KeyCode key) { return keysUp.Contains(key) || key >= KeyCode.Mouse0 && up[key - KeyCode.Mouse0]; }
 		public static bool anyKey { get { return keysHeld.Count > 0 || held.Any(b => b); } }
 		public static bool anyKeyDown { get { return keysDown.Count > 0 || down.Any(b => b); } }
-		/// <summary>No device axes (wheel, sticks) reach the console host.</summary>
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
+		/// <summary>The scroll wheel ("Mouse ScrollWheel"); no other device axes reach the console host.</summary>
+		public static float GetAxis(string axisName) { return axisName == "Mouse ScrollWheel" ? wheel : 0f; }
+		public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 		public static bool multiTouchEnabled { get; set; } = true;
 
 		public static int touchCount { get { return held[0] || down[0] || up[0] ? 1 : 0; } }
@@ -72,6 +74,7 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++) held[i] = down[i] = up[i] = false;
 			keysHeld.Clear(); keysDown.Clear(); keysUp.Clear(); toRelease.Clear();
 			screen = world = lastScreen = Vector3.zero;
+			wheel = 0f;
 			mouseKnown = false;
 			over = pressedOn = null;
 		}
@@ -87,6 +90,8 @@ namespace UnityEngine
 			if (action > 0) held[0] = down[0] = true;
 			if (action < 0) { held[0] = false; up[0] = true; }
 		}
+
+		internal static void Scroll(float delta) { wheel = delta; }
 
 		internal static void Press(KeyCode key)
 		{
@@ -127,6 +132,7 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			lastScreen = screen;
+			wheel = 0f;
 			for (int i = 0; i < 3; i++) down[i] = up[i] = false;
 			keysDown.Clear();
 			keysUp.Clear();

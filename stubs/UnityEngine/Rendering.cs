@@ -224,8 +224,10 @@ namespace UnityEngine
 		public static bool Button(Rect position, string text) { return Pressed("button", text); }
 		public static bool Toggle(Rect position, bool value, string text) { return Pressed("toggle", text) ? !value : value; }
 
+		/// <summary>A label is matched as read: the spaces around it don't count.</summary>
 		internal static bool Pressed(string kind, string text)
 		{
+			text = text.Trim();
 			Host.Gui.Add(kind + ": " + text);
 			if (pressed != text) return false;
 			pressed = null;

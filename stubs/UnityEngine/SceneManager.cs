@@ -8,7 +8,8 @@
  * whose type is a GameObject, a Component or art gets the spec's link, else the child named after
  * the field, else the one component of that type in the scene, else a blank placeholder child
  * named after the field; an array or list gets the length the table gives (else its own, or 0)
- * and each element a child named after the field and its index.
+ * and each element the spec's link for the field name and index, else a child of that name. A UI
+ * Image with no sprite gets a blank placeholder sprite named after its object's path below the root.
  */
 using System;
 using System.Collections;
@@ -161,6 +162,7 @@ namespace UnityEngine.SceneManagement
 				while (work.Count > 0)
 				{
 					var (c, spec, depth) = work.Dequeue();
+					if (c is UI.Image image && !image.sprite) image.sprite = new Sprite { name = PathBelowRoot(c.transform) };
 					foreach (FieldInfo f in Object.SerializedFields(c.GetType()).Where(f => f.DeclaringType.Assembly != typeof(Object).Assembly).ToList())
 						FillField(c, f, spec, depth);
 				}
@@ -171,8 +173,7 @@ namespace UnityEngine.SceneManagement
 				Type ft = f.FieldType;
 				if (spec != null && spec.Links.TryGetValue(f.Name, out string target))
 				{
-					GameObject go = made.FirstOrDefault(m => m.go.name == target)?.go;
-					f.SetValue(c, go == null ? null : ft == typeof(GameObject) ? go : (object)go.GetComponent(ft));
+					f.SetValue(c, Linked(target, ft));
 					return;
 				}
 				bool list = ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>);
@@ -186,13 +187,27 @@ namespace UnityEngine.SceneManagement
 					for (int i = 0; i < n; i++)
 					{
 						object v = cur != null && i < cur.Count ? cur[i] : null;
-						if (Object.IsNull(v as Object)) v = Resolve(elem, f.Name + i, c, false, depth);
+						if (Object.IsNull(v as Object))
+							v = spec != null && spec.Links.TryGetValue(f.Name + i, out string link) ? Linked(link, elem) : Resolve(elem, f.Name + i, c, false, depth);
 						if (ft.IsArray) seq[i] = v; else seq.Add(v);
 					}
 					f.SetValue(c, seq);
 				}
 				else if (typeof(Object).IsAssignableFrom(ft) && Object.IsNull(f.GetValue(c) as Object))
 					f.SetValue(c, Resolve(ft, f.Name, c, true, depth));
+			}
+
+			object Linked(string name, Type t)
+			{
+				GameObject go = made.FirstOrDefault(m => m.go.name == name)?.go;
+				return go == null ? null : t == typeof(GameObject) ? go : (object)go.GetComponent(t);
+			}
+
+			static string PathBelowRoot(Transform t)
+			{
+				string path = t.name;
+				for (Transform p = t.parent; p != null && p.parent != null; p = p.parent) path = p.name + "/" + path;
+				return path;
 			}
 
 			/// <summary>No placeholder of the filling script's own type, and scripts only two levels deep.</summary>

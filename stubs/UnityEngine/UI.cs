@@ -1,7 +1,8 @@
 /*
  * Stands in for the Unity engine's uGUI (UnityEngine.UI: Graphic colour, Image sprite, Text,
- * Toggle) and the names the game imports from UnityEngine.EventSystems, UnityEngine.Events and
- * UnityEngine.SocialPlatforms. Images and texts say what they would draw through IShowable.
+ * Toggle), the EventTrigger and the names the game imports from UnityEngine.EventSystems,
+ * UnityEngine.Events and UnityEngine.SocialPlatforms. Images and texts say what they would draw
+ * through IShowable.
  */
 using UnityEngine.Hosting;
 
@@ -15,6 +16,16 @@ namespace UnityEngine.Events
 namespace UnityEngine.EventSystems
 {
 	public abstract class UIBehaviour : MonoBehaviour { }
+
+	/// <summary>
+	/// Its entries wired, as a scene wires them, to the methods of the same name on its object:
+	/// the mouse entering and leaving the object's collider sends OnPointerEnter and OnPointerExit.
+	/// </summary>
+	public class EventTrigger : MonoBehaviour
+	{
+		void OnMouseEnter() { SendMessage("OnPointerEnter", SendMessageOptions.DontRequireReceiver); }
+		void OnMouseExit() { SendMessage("OnPointerExit", SendMessageOptions.DontRequireReceiver); }
+	}
 }
 
 namespace UnityEngine.SocialPlatforms
