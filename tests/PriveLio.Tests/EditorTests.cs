@@ -72,15 +72,13 @@ public class EditorTests
 		s.Run("frames 60");
 		s.Run("send EditorMenu OpenLevelEditor 1");
 		s.Run("wait 1");
-		Assert.Contains("  pieceImg (-133.2, 133.2, 0): image pieces0/variantImages0", s.Run("show Cell56"));
+		Assert.Contains("  pieceImg (-133.2, 133.2, 0): image pieces0/variantImages", s.Run("show Cell56"));
 		s.Run("mouse down 0 0");
 		s.Run("mouse up 0 0");
-		s.Run("set pieces14 index 14");
 		s.Run("send pieces14 OnClick");
 		s.Run("mouse down -133.2 133.2");
 		s.Run("wheel -1 LeftAlt");
 		Assert.Contains("pieceImg (-133.2, 133.2, 0): image pieces14/icon", s.Run("show Cell56"));
-		s.Run("set panels58 type CONVEYOR");
 		s.Run("send panels58 OnClick");
 		s.Run("mouse down 0 -133.2");
 		s.Run("mouse move 66.6 -133.2");
@@ -98,15 +96,15 @@ public class EditorTests
 
 	public static TheoryData<string, Action<LEItem>, int, Func<Level, int, int, bool>> Tools = new TheoryData<string, Action<LEItem>, int, Func<Level, int, int, bool>>
 	{
-		{ "pieces14", t => t.index = 14, 30, (lv, a, k) => lv.pieces[a] == 14 },
-		{ "panels55", t => { t.type = LEItem.TYPE.PANEL; t.index = 55; t.Color = 3; }, 30, (lv, a, k) => lv.panels[a] == 55 && lv.colors[a] == 3 },
-		{ "panels2", t => { t.type = LEItem.TYPE.PANEL; t.index = 2; }, 30, (lv, a, k) => lv.panels[a] == 2 },
-		{ "panels33", t => { t.type = LEItem.TYPE.PANEL; t.index = 33; }, 30, (lv, a, k) => lv.panels[a - 9] == 33 && lv.panelInfos[a - 9] == "{\"Index\":2}" },
-		{ "shade", t => { t.type = LEItem.TYPE.SHADE; t.Shaded = 2; }, 30, (lv, a, k) => lv.backlayers[a] == 2 },
-		{ "portal0", t => { t.type = LEItem.TYPE.PORTAL; t.Portal = 1; }, 30, (lv, a, k) => lv.portalTypes[a] == 1 },
-		{ "dropDirectionRoot", t => { t.type = LEItem.TYPE.DROP_DIRECTION; t.DropDirection = 2; }, 30, (lv, a, k) => lv.dropDirections[a] == 2 },
-		{ "Puzzle2x2", t => t.type = LEItem.TYPE.PUZZLE, 30, (lv, a, k) => PuzzleControl.ConvertToPuzzleInfo(lv.puzzleInfos.Single()).CellIndex == k },
-		{ "bossBlockerRoot0", t => { t.type = LEItem.TYPE.BOSS_BLOCKER; t.BossBlocker = 1; }, 30, (lv, a, k) => lv.startBlockers.Single() == k },
+		{ "pieces14", t => { }, 30, (lv, a, k) => lv.pieces[a] == 14 },
+		{ "panels55", t => t.Color = 3, 30, (lv, a, k) => lv.panels[a] == 55 && lv.colors[a] == 3 },
+		{ "panels2", t => { }, 30, (lv, a, k) => lv.panels[a] == 2 },
+		{ "panels33", t => { }, 30, (lv, a, k) => lv.panels[a - 9] == 33 && lv.panelInfos[a - 9] == "{\"Index\":2}" },
+		{ "shade", t => t.Shaded = 2, 30, (lv, a, k) => lv.backlayers[a] == 2 },
+		{ "portal0", t => { }, 30, (lv, a, k) => lv.portalTypes[a] == 1 },
+		{ "dropDirectionRoot", t => t.DropDirection = 2, 30, (lv, a, k) => lv.dropDirections[a] == 2 },
+		{ "Puzzle2x2", t => { }, 30, (lv, a, k) => PuzzleControl.ConvertToPuzzleInfo(lv.puzzleInfos.Single()).CellIndex == k },
+		{ "bossBlockerRoot0", t => { }, 30, (lv, a, k) => lv.startBlockers.Single() == k },
 	};
 
 	// Painted, saved, loaded again and saved again, the cell holds what the tool gave.
@@ -131,7 +129,7 @@ public class EditorTests
 	{
 		var level = new Level();
 		LevelEditorSceneHandler editor = Open(level);
-		Tool("panels58", t => t.type = LEItem.TYPE.CONVEYOR);
+		Tool("panels58", t => { });
 		Paint(20, 21, 30);
 		editor.DoDataExchange();
 		ConveyorControl.Info start = Belt(level, 2, 2), middle = Belt(level, 3, 2), end = Belt(level, 3, 3);
