@@ -25,6 +25,7 @@ namespace Player
 			// the switch groups, the bosses; the three belts (their images by side) close the panels.
 			editor.With(Enumerable.Range(0, 37).Select(i => Tool("pieces" + i, "PIECE", i, i == 0 ? 8 : i == 34 ? 1 : i >= 8 && i <= 12 || i == 15 || i >= 26 && i <= 29 ? 5 : 0)).ToArray());
 			editor.With(Enumerable.Range(0, 56).Select(i => Tool("panels" + i, "PANEL", i, i == 2 ? 2 : new[] { 11, 18, 22, 30, 31, 33 }.Contains(i) ? 4 : i >= 40 && i <= 45 ? 6 : 0)).ToArray());
+			editor.Children.Find(t => t.Name == "panels31").Set("SwitchPanelGroupIndex", 1);
 			editor.With(Tool("Panel_Plate_Clockwise", "CONVEYOR", 56, 4), Tool("Panel_Plate_Counterclockwise", "CONVEYOR", 57, 4), Tool("panels58", "CONVEYOR", 58, 2),
 				Tool("shade", "SHADE", 0, 3), Tool("etc", "ETC", 0, 0), Tool("dropDirectionRoot", "DROP_DIRECTION", 0, 4),
 				Tool("bossBlockerRoot0", "BOSS_BLOCKER", 0, 0).Set("BossBlocker", 1), Tool("bossBlockerRoot1", "BOSS_BLOCKER", 1, 0).Set("BossBlocker", 2),
@@ -35,7 +36,7 @@ namespace Player
 				new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f),
 				editor,
 				new ObjectSpec("Board").With(new ObjectSpec("cellMold", "LECell", "BoxCollider", "EventTrigger").Inactive()
-					.With(new ObjectSpec("ConveyorPortal").With(Enumerable.Range(0, 4).Select(d => new ObjectSpec("Side" + d)).ToArray()))),
+					.With(new ObjectSpec("selectionImg", "Image").Inactive(), new ObjectSpec("ConveyorPortal").With(Enumerable.Range(0, 4).Select(d => new ObjectSpec("Side" + d)).ToArray()))),
 				new ObjectSpec("LevelDataFinder", "LevelDataFinder", "CustomSerialize"),
 			};
 		}

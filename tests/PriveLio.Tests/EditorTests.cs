@@ -149,11 +149,13 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void LevelArraysRunTopRowFirstAndCellsBottomRowFirst()
+	public void LevelArraysRunTopRowFirstAndCellsBottomRowFirstAndAGlassPanelKeepsItsPieces()
 	{
 		Assert.Equal(64, CustomSerialize.ConvertFlipYIndex(10));
-		var level = new Level { pieces = new int[81] };
+		var level = new Level { pieces = new int[81], panels = new int[81], panelInfos = new string[81] };
 		level.pieces[1] = 14;
+		level.panels[1] = 32;
+		level.panelInfos[1] = "{\"PieceInfo\":[20,6]}";
 		LevelEditorSceneHandler editor = Open(level);
 		LECell topLeftButOne = LEHelper.Cells[73];
 		Assert.Equal((1, 8, 14), (topLeftButOne.X, topLeftButOne.Y, topLeftButOne.pieceIndex));
@@ -161,6 +163,8 @@ public class EditorTests
 		level.pieces[1] = 0;
 		editor.DoDataExchange();
 		Assert.Equal(14, level.pieces[1]);
+		Assert.Equal("{\"PieceInfo\":[20,6]}", level.panelInfos[1]);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
