@@ -168,7 +168,7 @@ public class EditorTests
 	}
 
 	[Fact]
-	public void ConvertorRewritesOnlyTheLevelsWhosePieceItRemapsAndDataMigrationRenumbers()
+	public void BatchToolsConvertorRewritesOnlyRemappedLevelsDataMigrationRenumbersCustomSerializeWrites()
 	{
 		string dir = Folder();
 		Directory.CreateDirectory("Assets/Data/text/A/split");
@@ -183,6 +183,10 @@ public class EditorTests
 		Assert.Equal("{\"key\":\"ab\",", File.ReadAllText("Assets/Data/text/Convert/A/split/1.txt").Substring(0, 12));
 		Assert.Equal(14, JsonReader.Deserialize<Level>(File.ReadAllText("Assets/Data/text/Convert/A/split/1.txt")).blockSpreaderGeneratePiece);
 		Assert.False(File.Exists("Assets/Data/text/Convert/A/split/2.txt"));
+		var level = new Level { key = "a\tb" };
+		CustomSerialize serializer = UnityEngine.Object.FindObjectOfType<CustomSerialize>();
+		Assert.StartsWith("{\"key\":\"ab\",", serializer.FixDataCustomSerialize(level));
+		Assert.Same(level, serializer.Integration_DataUpLoad(level));
 
 		foreach (int a in new[] { 16, 31, 61, 76, 91, 106, 136, 156, 216, 236, 256, 296, 336, 376, 416, 456 })
 			File.WriteAllText("Assets/Data/text/A/split/" + a + ".txt", "{\"key\":\"L" + a + "\"}");
