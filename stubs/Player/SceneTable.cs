@@ -31,6 +31,7 @@ namespace Player
 				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8),
 				Popup("All3StarPopup").With(new ObjectSpec("openBtn", "tk2dSprite", "BoxCollider")), Popup("RewardAll3StarPopup"),
 				Popup("HowToPlayPopup"), Popup("BuyPopup"), Store(),
+				new ObjectSpec("EditorMenu", "Player.EditorMenu"),
 			};
 			// The board (GameManager first: the effects read it in their Awake); the piece and panel
 			// fields stay empty, so GameManager adds its definitions itself.
@@ -59,6 +60,7 @@ namespace Player
 				Popup("ContinuePopup").Array("missions", 4).With(Missions("Text")),
 				Popup("FailPopup"), Popup("PausePopup"), Popup("HowToPlayPopup"), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
 			};
+			EditorScene.Fill();
 			Host.Prefabs["Level"] = Button("Level", "Level", "OnClick", "PriveLio.LevelItem").Array("stars", 3).Array("bosses", 7)
 				.With(Each("bosses", 7, i => new ObjectSpec("bosses" + i).Inactive()));
 			Host.Prefabs["Badge"] = Button("Badge", "Badge", "OnClickBadge", "Badge");
