@@ -120,7 +120,8 @@ public class WorldMapSceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	#region Levels
 	void OnClickLevel(object[] param)
 	{
-		if (isMove)
+		// A popup's curtain covers the map.
+		if (isMove || Scene.IsPopupOpen())
 			return;
 
 		BMSoundHelper.Play("button_click");
@@ -164,7 +165,8 @@ public class WorldMapSceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 			});
 		}
 
-		if (level.record.Cleared && !root.gameData.record.Rated && !Director.ExposuredRate)
+		// Once a run, after a won game (a loss counts in StraightFailCount), until rated.
+		if (level.record.Cleared && level.record.StraightFailCount == 0 && !root.gameData.record.Rated && !Director.ExposuredRate)
 		{
 			Director.ExposuredRate = true;
 			Scene.QueuePopup("HavingFunPopup");
