@@ -16,6 +16,9 @@ public static class MissionHelper
 		case BLOCKER_TYPE.INCREASER_HOLDER:
 			sprite = "increaser_holder";
 			break;
+		case BLOCKER_TYPE.CHANGER_TO_NORMALBLOCK:
+			sprite = "changer_to_normalblock";
+			break;
 		default:
 			PriveLio.Diagnostics.Debugger.Assert(false, "MissionHelper.GetBlockerSpriteName : BLOCKER_TYPE is " + type);
 			break;
