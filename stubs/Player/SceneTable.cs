@@ -46,6 +46,7 @@ namespace Player
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
 				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
+				new ObjectSpec("TwotwoSpeedController", "TwotwoSpeedController"),
 				new ObjectSpec("ItemUseManager", "ItemUseManager"),
 				new ObjectSpec("PlayScene", "PlaySceneHandler"),
 				new ObjectSpec("TutorialOverlay", "TutorialOverlayHandler").Inactive().With(new ObjectSpec("maskPrefab", "tk2dUIMask", "BoxCollider").Inactive()),
@@ -74,12 +75,25 @@ namespace Player
 			Host.Prefabs["Hammer_Effect"] = new ObjectSpec("Hammer_Effect", "DefaultEffect").With(new ObjectSpec("Hammer"));
 			Host.Prefabs["IngameLineBreakerEffect"] = new ObjectSpec("IngameLineBreakerEffect", "DefaultEffect").With(new ObjectSpec("HoneyStick", "tk2dSprite"),
 				new ObjectSpec("Left", "tk2dSlicedSprite"), new ObjectSpec("Center", "tk2dSlicedSprite"), new ObjectSpec("Right", "tk2dSlicedSprite"));
-			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
+			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF"), new ObjectSpec("doubleLifeSugar", "tk2dSprite")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
 			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
 			Host.Prefabs["Puzzle"] = new ObjectSpec("Puzzle", "Puzzle").Array("sprites", 3);
+			// The special pieces' effects: the rainbow's spinning ring and its trails, the flying twotwo.
+			Host.Prefabs["RainbowAnimation"] = new ObjectSpec("RainbowAnimation").With(new ObjectSpec("Root").With(new ObjectSpec("RainbowImage", "tk2dSprite")));
+			Host.Prefabs["Trail2"] = new ObjectSpec("Trail2", "SpriteRenderer");
+			Host.Prefabs["Twotwo"] = new ObjectSpec("Twotwo", "DefaultEffect", "tk2dSprite", "tk2dSpriteAnimator").With(new ObjectSpec("TwotwoCombination", "tk2dSprite"));
 			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
+			// The panel views with prefabs of their own, and the things the plates carry.
+			Host.Prefabs["Panel"] = new ObjectSpec("Panel", "Panel").With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"));
+			Host.Prefabs["HiddenBlockCover"] = new ObjectSpec("HiddenBlockCover", "Land").Array("lifes", 3);
+			Host.Prefabs["JamJar"] = new ObjectSpec("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
+			Host.Prefabs["ColorPie5"] = new ObjectSpec("ColorPie5", "Panel");
+			Host.Prefabs["ColorPie6"] = new ObjectSpec("ColorPie6", "Panel");
+			Host.Prefabs["BlockSpreader"] = new ObjectSpec("BlockSpreader", "LavaCake").Array("candies", 4);
+			Host.Prefabs["PancakeFountain"] = new ObjectSpec("PancakeFountain", "PancakeFountain").Array("pancakes", 4);
+			Host.Prefabs["SpecialOfferEffect"] = new ObjectSpec("SpecialOfferEffect", "tk2dSprite");
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
 				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",
