@@ -12,7 +12,8 @@ namespace Data
 	public abstract class RecordContext<T> : IContext where T : class, new()
 	{
 		string contextKey;
-		T _record;
+		// A fresh record until Register reads the saved one (a level read from a file has none).
+		T _record = new T();
 
 		public T record { get { return _record; } }
 
@@ -30,8 +31,10 @@ namespace Data
 			_record = json == null ? new T() : JsonReader.Deserialize<T>(json);
 		}
 
+		// An object never registered (a level read from a file) has nowhere to save.
 		public void SaveContext()
 		{
+			if (contextKey == null) return;
 			JsonFileSystem.Instance.SaveContext(contextKey, JsonWriter.Serialize(_record));
 		}
 	}
