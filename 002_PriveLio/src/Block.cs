@@ -404,7 +404,7 @@ public class Block : BMRecycler
                 break;
 
             case PIECETYPE.CHAMELEON:
-                TotalCount_RandomChanger += indexMinus;
+                TotalCount_Chameleon += indexMinus;
                 break;
             case PIECETYPE.X:
                 break;

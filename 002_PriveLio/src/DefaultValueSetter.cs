@@ -185,6 +185,26 @@ public static class DefaultValueSetter
             _pd.imageNames = new string[] { "default_blocker" };
         }
 
+        else if (_pd is BoosterEffectAbsorberPiece)
+        {
+            _pd.createScore = 0;
+            _pd.destroyScore = 75;
+            _pd.isFallable = true;
+            _pd.isMatchable = false;
+            _pd.ignoreShuffle = true;
+            _pd.isDestroyable = true;
+            _pd.isSlidableSide = false;
+            _pd.isSplashHitable = true;
+            _pd.hasMatchCondition = false;
+            _pd.hasPerformPower = false;
+            _pd.retainmentTime = 0.0f;
+            _pd.destroyStartDelay = 0.0f;
+            _pd.startDelay = 0.0f;
+            _pd.sequenceDelay = 0.0f;
+            _pd.effectTime = 0.0f;
+            _pd.imageNames = new string[] { "booster_effect_absorber" };
+        }
+
         else if (_pd is PenguinPiece)
         {
             _pd.createScore = 0;

@@ -284,6 +284,7 @@ public class GamePiece
 
 			if(index != -1)
 			{
+				if(!(JMFUtils.GM.PieceTypes[index] is BlockerPiece)) MissionCollectManager.ins.CollectBlocker(_piece, _pd, Owner.PT);
 				Reset(JMFUtils.GM.PieceTypes[index], matchColor, false);
 				Owner.IsNeedMatchCheck = true;
 			}
@@ -301,9 +302,9 @@ public class GamePiece
 			Reset(JMFUtils.GM.PieceTypes[0], ColorIndex, false);
 			Owner.IsNeedMatchCheck = true;
 		}
-		else if(_pd.isSplashHitable)
+		else if(_pd is MysteryPiece)
 		{
-			MissionCollectManager.ins.CollectBlocker(_piece, _pd, Owner.PT);
+			(_pd as MysteryPiece).Reveal(this);
 		}
 	}
 	

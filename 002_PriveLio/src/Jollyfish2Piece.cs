@@ -1,7 +1,7 @@
 /*
  * Spawnable multi-layer blocker whose spawning follows the level's blockerInfos entry for its
  * type. Relay events keep the counters: OnGameReady resets them, OnPlayerMove counts moves while
- * TotalCount_DefaultBlocker is below maxCount, and OnBoardStable refills the per-settle allowance
+ * TotalCount_MultiBlocker is below maxCount, and OnBoardStable refills the per-settle allowance
  * and restarts the interval after a spawn. CanSpawn checks enable, interval, spawn line, board cap
  * and allowance in that order.
  */
@@ -49,7 +49,7 @@ public class Jollyfish2Piece : BlockerPiece
 	private void OnPlayerMove()
 	{
 		if (JMFUtils.GM.CurrentLevel.blockerInfos == null) return;
-		if (Block.TotalCount_DefaultBlocker < JMFUtils.GM.CurrentLevel.blockerInfos[(int)Type].maxCount)
+		if (Block.TotalCount_MultiBlocker < JMFUtils.GM.CurrentLevel.blockerInfos[(int)Type].maxCount)
 		{
 			interval++;
 		}

@@ -26,11 +26,6 @@ public class SpiralSnowPiece : BlockerPiece
 		JMFRelay.OnBoardStable		-= OnBoardStable;
 	}
 
-	protected override void OnPieceCreate(GamePiece gp)
-	{
-		HasCreatorSpiralPanel = false;
-	}
-
 	private void OnGameReady()
 	{
 		if (JMFUtils.GM.CurrentLevel.blockerInfos == null)
