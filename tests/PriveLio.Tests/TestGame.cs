@@ -1,6 +1,6 @@
 /*
- * Shared by the tests that play: a fresh start on the play scene with a level of the shipped data
- * on a board of set colours, and the Player's drag.
+ * Shared by the tests that play: a fresh start on the play scene (its overlay shown) with a level
+ * of the shipped data on a board of set colours, and the Player's drag.
  */
 using System;
 using Data;
@@ -35,6 +35,7 @@ public static class TestGame
 			setup(level);
 		SceneManager.LoadScene("PlayScene");
 		Host.Step();
+		Scene.ShowOverlay("PlayOverlay", null);
 		GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
 		gm.Reset(level);
 		gm.StartGame();
@@ -55,6 +56,14 @@ public static class TestGame
 		}
 		Host.MouseUp(to);
 		Host.Step();
+	}
+
+	// Runs frames until the condition holds, for at most the given seconds; tells whether it held.
+	public static bool RunUntil(Func<bool> condition, float seconds)
+	{
+		for (int n = (int)(seconds * 60); n > 0 && !condition(); n--)
+			Host.Step();
+		return condition();
 	}
 
 	public static bool AllFilledAndStable(GameManager gm)
