@@ -7,6 +7,7 @@
  *     new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7)
  *     Host.Prefabs["Level"] = new ObjectSpec("Level", "PriveLio.LevelItem");
  */
+using System;
 using System.Linq;
 using UnityEngine.Hosting;
 
@@ -85,12 +86,16 @@ namespace Player
 			Host.Prefabs["Trail2"] = new ObjectSpec("Trail2", "SpriteRenderer");
 			Host.Prefabs["Twotwo"] = new ObjectSpec("Twotwo", "DefaultEffect", "tk2dSprite", "tk2dSpriteAnimator").With(new ObjectSpec("TwotwoCombination", "tk2dSprite"));
 			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
-			// The panel views with prefabs of their own, and the things the plates carry.
-			Host.Prefabs["Panel"] = new ObjectSpec("Panel", "Panel").With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"));
-			Host.Prefabs["HiddenBlockCover"] = new ObjectSpec("HiddenBlockCover", "Land").Array("lifes", 3);
-			Host.Prefabs["JamJar"] = new ObjectSpec("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
-			Host.Prefabs["ColorPie5"] = new ObjectSpec("ColorPie5", "Panel");
-			Host.Prefabs["ColorPie6"] = new ObjectSpec("ColorPie6", "Panel");
+			// The panel views (the lava cake and the fountain on a plate's view come at play), and
+			// the things the plates carry.
+			Func<string, string, ObjectSpec> panelView = (name, script) => new ObjectSpec(name, script)
+				.With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"))
+				.Link("_4matchSpreader", "").Link("pancakeFountain", "");
+			Host.Prefabs["Panel"] = panelView("Panel", "Panel");
+			Host.Prefabs["HiddenBlockCover"] = panelView("HiddenBlockCover", "Land").Array("lifes", 3);
+			Host.Prefabs["JamJar"] = panelView("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
+			Host.Prefabs["ColorPie5"] = panelView("ColorPie5", "Panel");
+			Host.Prefabs["ColorPie6"] = panelView("ColorPie6", "Panel");
 			Host.Prefabs["BlockSpreader"] = new ObjectSpec("BlockSpreader", "LavaCake").Array("candies", 4);
 			Host.Prefabs["PancakeFountain"] = new ObjectSpec("PancakeFountain", "PancakeFountain").Array("pancakes", 4);
 			Host.Prefabs["SpecialOfferEffect"] = new ObjectSpec("SpecialOfferEffect", "tk2dSprite");
