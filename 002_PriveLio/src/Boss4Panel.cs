@@ -68,17 +68,13 @@ public class Boss4Panel : BossPanel
 
 	private void Move(List<Board> bossBds, System.Action callback)
 	{
-		// Random.Range with int arguments excludes the upper bound, so x and y fall in 0..8. A new
-		// pair is drawn until InvalidateBoard accepts the cell.
-		int x = Random.Range (0, 9), y = Random.Range (0, 9);
-
-		while (true) {
-			Debug.Log("move x "+x+" y : "+y);	
-			if( InvalidateBoard(GM[x, y])){
-				break;
-			}
-			x = Random.Range (0, 9); y = Random.Range (0, 9);
+		// A random cell that InvalidateBoard accepts; with none the boss stays where it is.
+		Board target = GetRandomBoard(InvalidateBoard);
+		if (target == null) {
+			if (callback != null)callback();
+			return;
 		}
+		int x = target.X, y = target.Y;
 				
 		// The copied settings come from the root of the first boss board's panel. Any piece with a
 		// live GameObject on the target is removed before the panel is reset.

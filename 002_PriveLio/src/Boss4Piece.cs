@@ -69,15 +69,13 @@ public class Boss4Piece : BossPiece {
 	private IEnumerator CoMove(List<Board> bossBds, System.Action callback)
 	{
 
-		// The target is chosen from 0..8 on both axes before anything visible changes.
-		int x = Random.Range (0, 9), y = Random.Range (0, 9);
-		
-		while (true) {
-			if( InvalidateBoard(GM[x, y])){
-				break;
-			}
-			x = Random.Range (0, 9); y = Random.Range (0, 9);
+		// The target is chosen before anything visible changes; with none the boss stays put.
+		Board target = BossPanel.GetRandomBoard(InvalidateBoard);
+		if (target == null) {
+			if (callback != null)callback();
+			yield break;
 		}
+		int x = target.X, y = target.Y;
 		
 		EffectManager.ins.ShowSmokeEffect(bossBds[0].Position);		
 		bossBds[0].RemovePiece(0);

@@ -89,16 +89,15 @@ public class Boss5Panel : BossPanel
 	
 	private void Move(List<Board> bossBds, System.Action callback)
 	{
-		// The anchor is drawn from 0..7, so x+1 and y+1 stay inside the 9×9 grid; e.g. x = 7 gives
-		// a right column of 8. All four cells of the block must pass InvalidateBoard.
-		int x = Random.Range (0, 8), y = Random.Range (0, 8);
-
-		while (true) {
-			if( InvalidateBoard(GM[x, y]) && InvalidateBoard(GM[x + 1, y]) && InvalidateBoard(GM[x, y+ 1]) && InvalidateBoard(GM[x+ 1, y+1]) ){
-				break;
-			}
-			x = Random.Range (0, 8); y = Random.Range (0, 8);
+		// A random anchor in 0..7, so x+1 and y+1 stay inside the 9×9 grid; e.g. x = 7 gives a right
+		// column of 8. All four cells of the block must pass InvalidateBoard; with no such block the
+		// boss stays where it is.
+		Board target = GetRandomBoard((bd) => bd.X < 8 && bd.Y < 8 && InvalidateBoard(bd) && InvalidateBoard(bd.Right) && InvalidateBoard(bd.Top) && InvalidateBoard(bd.Top.Right));
+		if (target == null) {
+			if (callback != null)callback();
+			return;
 		}
+		int x = target.X, y = target.Y;
 		
 		// Each quarter copies the matching quarter of the old block: root to (x, y), Right to
 		// (x+1, y), Top to (x, y+1) and Right.Top to (x+1, y+1).

@@ -88,7 +88,7 @@ public class BossForm : BMRecycler
             animators[4].gameObject.SetActive(true);
             animators[4].Play(clipName + "_chest");
 
-            coroutine = CoWaitTreasureBossAnimation(animators[2], "open");
+            coroutine = CoWaitTreasureBossAnimation(animators[3], "open");
             StartCoroutine(coroutine);
         }
         else if (clipName == "idle")

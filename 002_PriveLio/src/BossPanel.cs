@@ -332,7 +332,7 @@ public abstract class BossPanel : PanelDefinition
     public int GetAttackCountOnScreen()
     {
         int[] attackProbabilities;
-        if (Boss.Current.IsAngryMode)
+        if (Boss.Current.IsAngryIdleMode)
             attackProbabilities = GM.CurrentLevel.bossAngryAttackProbability;
         else
             attackProbabilities = GM.CurrentLevel.bossAttackProbability;
@@ -361,6 +361,22 @@ public abstract class BossPanel : PanelDefinition
         }
 
         return attackCount;
+    }
+
+    /// <summary>
+    /// A random cell that isValid accepts, each cell tried once; null when none does, so a board
+    /// with no room for the boss cannot hang the search.
+    /// </summary>
+    public static Board GetRandomBoard(Func<Board, bool> isValid)
+    {
+        Board found = null;
+        BMTool.ExecuteForEachRandomIndex(0, 80, (index) =>
+        {
+            Board bd = JMFUtils.GM[index % 9, index / 9];
+            found = isValid(bd) ? bd : null;
+            return found == null;
+        });
+        return found;
     }
 
     public bool InvalidateBoard(Board bd)

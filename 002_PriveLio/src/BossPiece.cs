@@ -409,7 +409,7 @@ using Holoville.HOTween;
         // 필드 내 공격으로 생성되는 블럭의 숫자 세기
         public int GetAttackCountOnScreen () {
             int[] attackProbabilities;
-            if (Boss.Current.IsAngryMode) {
+            if (Boss.Current.IsAngryIdleMode) {
                 attackProbabilities = GM.CurrentLevel.bossAngryAttackProbability;
             } else {
                 attackProbabilities = GM.CurrentLevel.bossAttackProbability;
