@@ -43,7 +43,7 @@ namespace Player
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
-					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress")),
+					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29)),
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
 				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
@@ -99,6 +99,8 @@ namespace Player
 			Host.Prefabs["BlockSpreader"] = new ObjectSpec("BlockSpreader", "LavaCake").Array("candies", 4);
 			Host.Prefabs["PancakeFountain"] = new ObjectSpec("PancakeFountain", "PancakeFountain").Array("pancakes", 4);
 			Host.Prefabs["SpecialOfferEffect"] = new ObjectSpec("SpecialOfferEffect", "tk2dSprite");
+			foreach (string form in new[] { "GreenBoss", "OrangeBoss", "RedBoss", "PurpleBoss", "BlueBoss", "YellowBoss", "TreasureBoss" })
+				Host.Prefabs[form] = new ObjectSpec(form, "BossForm").Array("animators", form == "TreasureBoss" ? 8 : 6);
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
 				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",
