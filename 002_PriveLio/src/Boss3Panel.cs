@@ -229,7 +229,9 @@ public class Boss3Panel : BossPanel
         if (x > 6) { isRight = false; }
 
         // The path starts with the current root and grows by one column while the next 2x2 passes
-        // InvalidateBoard; it holds at most 9 entries, so the boss moves at most 8 columns.
+        // InvalidateBoard, the boss's own cells aside (the first step overlaps them); it holds at
+        // most 9 entries, so the boss moves at most 8 columns.
+        Func<Board, bool> isFree = (b) => b != null && (b.PND == this || InvalidateBoard(b));
         for (int i = 0; i < 9 && bds.Count < 9; ++i)
         {
             // 방어 코드 : 최소 4칸까지 이동 유도 
@@ -245,8 +247,8 @@ public class Boss3Panel : BossPanel
             x = isRight == true ? x + 1 : x - 1;
             bd = GM[x, y];
 
-            if (bd != null && !bds.Contains(bd) && InvalidateBoard(bd) && InvalidateBoard(bd.Top)
-                           && InvalidateBoard(bd.Right) && InvalidateBoard(bd.Top.Right))
+            if (bd != null && !bds.Contains(bd) && isFree(bd) && isFree(bd.Top)
+                           && isFree(bd.Right) && isFree(bd.Top.Right))
             {
                 bds.Add(bd);
             }

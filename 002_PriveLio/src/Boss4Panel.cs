@@ -55,9 +55,7 @@ public class Boss4Panel : BossPanel
 	{
 		List<Board>	bossBds = GM.bossPump.bossBds;
 
-		if (callback != null) {
-			callback ();
-		}
+		StartCoroutine(Boss.Current.CoAnimateAppearBoss(callback));
 	}
 
 	public override void OnAttackAction(System.Action callback)
