@@ -65,15 +65,14 @@ public class PanelTests
 	{
 		GameManager gm = Play(level => Set(level, 6, 6, panel, strength), 2, 0, 1);
 		PanelDefinition pnd = gm[6, 6].PND;
-		GamePiece piece = gm[6, 6].Piece;
-		Assert.Equal(covers, piece != null);
+		Assert.Equal(covers, gm[6, 6].IsFilled);
 		for (int i = 0; i < strength; i++)
 		{
 			Assert.Same(pnd, gm[6, 6].PND);
 			gm[6, 6].Hit();
 		}
 		Assert.IsType<BasicPanel>(gm[6, 6].PND);
-		Assert.Same(piece, gm[6, 6].Piece);
+		Assert.Equal(covers, gm[6, 6].IsFilled);
 		Host.RunSeconds(1);
 		Assert.True(gm[6, 6].IsFilled);
 		Assert.Empty(Host.Errors);
