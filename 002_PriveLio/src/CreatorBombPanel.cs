@@ -4,17 +4,6 @@
  */
 using UnityEngine;
 
-public class CreatorBombPanel : PanelDefinition
+public class CreatorBombPanel : BaseCreatorPanel
 {
-	#region implemented abstract members of PanelDefinition
-	public override bool IsSolid(BoardPanel bp) { return false; }
-	public override bool IsFallable(BoardPanel bp) { return true; }
-	public override bool IsFillable(BoardPanel bp) { return true; }
-	public override bool IsMatchable(BoardPanel bp) { return false; }
-	public override bool IsStealable(BoardPanel bp) { return true; }
-	public override bool IsSwitchable(BoardPanel bp) { return false; }
-	public override bool IsDestroyable(BoardPanel bp) { return false; }
-	public override bool IsSplashHitable(BoardPanel bp) { return false; }
-	public override bool IsDestroyablePiece(BoardPanel bp) { return false; }
-	#endregion
 }
