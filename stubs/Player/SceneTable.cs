@@ -76,7 +76,7 @@ namespace Player
 			Host.Prefabs["Hammer_Effect"] = new ObjectSpec("Hammer_Effect", "DefaultEffect").With(new ObjectSpec("Hammer"));
 			Host.Prefabs["IngameLineBreakerEffect"] = new ObjectSpec("IngameLineBreakerEffect", "DefaultEffect").With(new ObjectSpec("HoneyStick", "tk2dSprite"),
 				new ObjectSpec("Left", "tk2dSlicedSprite"), new ObjectSpec("Center", "tk2dSlicedSprite"), new ObjectSpec("Right", "tk2dSlicedSprite"));
-			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF"), new ObjectSpec("doubleLifeSugar", "tk2dSprite")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
+			Host.Prefabs["Piece"] = new ObjectSpec("Piece", "Block").With(new ObjectSpec("blendTF"), new ObjectSpec("movebomb", "tk2dSprite"), new ObjectSpec("doubleLifeSugar", "tk2dSprite"), new ObjectSpec("climber", "tk2dSlicedSprite"), new ObjectSpec("movingMoleImage", "tk2dSlicedSprite")).Array("movingMoleMasks", 2).Array("chameleonSprites", 6).Array("chameleonMaterials", 6);
 			Host.Prefabs["BlockPoint"] = new ObjectSpec("BlockPoint", "BlockPoint").With(new ObjectSpec("text", "TextMeshPro", "MeshRenderer"));
 			Host.Prefabs["GainedMissionItem2"] = new ObjectSpec("GainedMissionItem2", "tk2dSprite").With(new ObjectSpec("Fonduechoco"));
 			Host.Prefabs["Shaded"] = new ObjectSpec("Shaded", "Shaded").Array("glassSprites", 3).Array("cocoaSprites", 3);
