@@ -397,9 +397,9 @@ public class Board
 	}
 
 	/// <summary>
-	/// The panel takes the hit if it breaks that way, else the piece if the panel lets pieces be
-	/// hit: a cover breaking leaves its piece; a boss takes damage instead, a plate or a pie hands
-	/// the hit on to its own rules. Returns the score of the piece broken.
+	/// The panel takes the hit if it breaks that way (a boss takes damage instead; a plate or a pie
+	/// hands the hit on to its own rules), then the piece if the panel let pieces be hit before
+	/// it: a cover that breaks leaves its piece. Returns the score of the piece broken.
 	/// </summary>
 	int HitNow(bool isByMatch, bool isShowEffect, PieceDefinition hitPD, Point hitPt, int matchColor, bool isSplash, Action onComplete)
 	{
