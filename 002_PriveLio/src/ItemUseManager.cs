@@ -81,7 +81,7 @@ public class ItemUseManager : MonoBehaviour
 				GameObject obj = hit.collider.gameObject;
 				if (GameObject.Find("TutorialOverlay") != null) {
 					PanelTracker pt = obj.GetComponent<PanelTracker>();
-					if (pt != null && pt.PT == new Point(4, 6) && JMFUtils.GM[pt.PT].IsStable) {
+					if (pt != null && pt.PT == new Point(4, 4) && JMFUtils.GM[pt.PT].IsStable) {
 						playOverlayHandler.UseHammer(pt.PT);
 						playOverlayHandler.ResetToggleItem();
 					}

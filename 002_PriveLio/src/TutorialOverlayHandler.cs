@@ -580,6 +580,7 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 
     IEnumerator CoProcessPhase(Phase p)
     {
+        yield return StartCoroutine(WaitForStable());
         PhaseEnter(p);
 
         while (!current.done)

@@ -43,14 +43,16 @@ namespace Player
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
-					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29)),
+					Mission("mission"), new ObjectSpec("missionMask", "tk2dUIMask"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29)),
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
 				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
 				new ObjectSpec("TwotwoSpeedController", "TwotwoSpeedController"),
 				new ObjectSpec("ItemUseManager", "ItemUseManager"),
 				new ObjectSpec("PlayScene", "PlaySceneHandler"),
-				new ObjectSpec("TutorialOverlay", "TutorialOverlayHandler").Inactive().With(new ObjectSpec("maskPrefab", "tk2dUIMask", "BoxCollider").Inactive()),
+				// The tutorial has its own camera and lies behind the board, so the board's raycasts (ItemUseManager's)
+				// reach the board; its masks (active clones of maskPrefab, PlayOverlay has its own missionMask) take `tap`.
+				new ObjectSpec("TutorialOverlay", "TutorialOverlayHandler").Inactive().At(0f, 0f, 20f).With(new ObjectSpec("cam", "Camera"), new ObjectSpec("maskPrefab", "tk2dUIMask", "BoxCollider")),
 				Popup("RibbonPopup").Array("missions", 4).With(Missions("Text")),
 				Popup("SoSweetPopup"),
 				Popup("ClearPopup").Array("stars", 3).Array("starBds", 3).Array("rewards", 3).Array("particles", 3).Array("rewardCoinTexts", 3).With(
