@@ -43,7 +43,7 @@ namespace Player
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
-					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29)),
+					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29).With(new ObjectSpec("progressFgMask", "tk2dUIMask"), new ObjectSpec("progressMask", "tk2dUIMask"))),
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
 				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),

@@ -58,12 +58,6 @@ public class BossTests
 		return () => won;
 	}
 
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			Host.RunSeconds(0.25f);
-	}
-
 	[Fact]
 	public void MatchesBesideA2x2BossTakeAHealthAMoveTheBarShowsItAndItsDefeatWins()
 	{
@@ -71,8 +65,8 @@ public class BossTests
 		// beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
 		GameManager gm = Play(BossLevel(40, 2, 0), 2, 3, 1, 3, 3, 1, 4, 2, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
 		Func<bool?> won = Outcome();
+		gm.playOverlayHandler.OnGameReady(1);
 		BossProgress bar = UnityEngine.Object.FindObjectOfType<BossProgress>();
-		bar.SetProgress();
 		Host.RunSeconds(1);
 		Drag(gm, 4, 2, 4, 3);
 		Host.RunSeconds(3);
@@ -101,6 +95,7 @@ public class BossTests
 	[InlineData(BOSS_ATTACK_TYPE.PANCAKE_1, 40, 0, 6, 0)]
 	[InlineData(BOSS_ATTACK_TYPE.PANCAKE_6, 11, 0, 6, 5)]
 	[InlineData(BOSS_ATTACK_TYPE.MYSTERY_HAT, 40, 1, 20, 0)]
+	[InlineData(BOSS_ATTACK_TYPE.MOVE_BOMB, 40, 1, 14, 0)]
 	public void TheBossAttacksOnItsMoveCountAndTheAttackLandsOnTheBoard(BOSS_ATTACK_TYPE kind, int boss, int isPiece, int number, int strength)
 	{
 		GameManager gm = Play(BossLevel(boss, 5, 2, new[] { isPiece, number, 6, strength, 1 }), 2, 0, 1);
@@ -150,6 +145,18 @@ public class BossTests
 		Assert.Equal(GAMEOVER_REASON.MOVE, gm.GameoverReason);
 	}
 
+	[Fact]
+	public void Boss3WalksAlongItsRowWhenItAppears()
+	{
+		GameManager gm = Play(BossLevel(42, 5, 2));
+		Host.RunSeconds(1);
+		Board root = gm.bossPump.bossBds[0];
+		Assert.NotEqual(3, root.X);
+		Assert.Equal(4, root.Y);
+		Assert.All(new[] { root.Right, root.Top, root.Top.Right }, bd => Assert.IsType<Boss3Panel>(bd.PND));
+		Assert.Equal(4, gm.bossPump.bossBds.Count);
+	}
+
 	/// <summary>
 	/// Boss 4 (panel and piece) jumps to a random free cell and boss 5 to a free 2x2; on a board of
 	/// walls there is none, and the search must end with the boss where it was.
@@ -167,6 +174,7 @@ public class BossTests
 					level.panels[i] = 2;
 		});
 		Host.RunSeconds(1);
+		Assert.True(Boss.Current.bossForm.gameObject.activeSelf);
 		Board[] bossBds = gm.bossPump.bossBds.ToArray();
 		Board root = bossBds[0];
 		Boss.Current.State = Boss.STATE.ANGRY_IDLE;
