@@ -174,7 +174,7 @@ public class BossTests
 					level.panels[i] = 2;
 		});
 		Host.RunSeconds(1);
-		Assert.True(Boss.Current.bossForm.gameObject.activeSelf);
+		Assert.True(Boss.Current.bossForm.gameObject.activeSelf); // shown by its start
 		Board[] bossBds = gm.bossPump.bossBds.ToArray();
 		Board root = bossBds[0];
 		Boss.Current.State = Boss.STATE.ANGRY_IDLE;
