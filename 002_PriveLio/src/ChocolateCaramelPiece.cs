@@ -72,7 +72,7 @@ public class ChocolateCaramelPiece : BlockerPiece {
             gp.Owner.Panel.GO.transform.localScale = originalScale * 0.25f;
             TweenParms tweenParms = new TweenParms().Prop("localScale", originalScale).Ease(EaseType.EaseOutBack);
             HOTween.To(gp.Owner.Panel.GO.transform, 0.5f, tweenParms);
-            CaramelPanel.IsCreatedThisTurn = false;
+            CaramelPanel.IsCreatedThisTurn = true;
         }
         BMSoundHelper.Play("dounut_destroy");
         EffectManager.ins.CrushIncreaserHolder(gp.Position);

@@ -38,6 +38,7 @@ public static class TestGame
 		Scene.ShowOverlay("PlayOverlay", null);
 		GameManager gm = UnityEngine.Object.FindObjectOfType<GameManager>();
 		gm.Reset(level);
+		gm.playOverlayHandler.OnGameReady(level.ViewIndex);
 		gm.StartGame();
 		Host.RunSeconds(0.5f);
 		return gm;
