@@ -7,6 +7,7 @@
  *     new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7)
  *     Host.Prefabs["Level"] = new ObjectSpec("Level", "PriveLio.LevelItem");
  */
+using System;
 using System.Linq;
 using UnityEngine.Hosting;
 
@@ -31,6 +32,7 @@ namespace Player
 				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8),
 				Popup("All3StarPopup").With(new ObjectSpec("openBtn", "tk2dSprite", "BoxCollider")), Popup("RewardAll3StarPopup"),
 				Popup("HowToPlayPopup"), Popup("BuyPopup"), Store(),
+				new ObjectSpec("EditorMenu", "Player.EditorMenu"),
 			};
 			// The board (GameManager first: the effects read it in their Awake); the piece and panel
 			// fields stay empty, so GameManager adds its definitions itself.
@@ -41,7 +43,7 @@ namespace Player
 				new ObjectSpec("EffectManager", "EffectManager").Array("colorPieceMaterialList", 6).Array("colorBlockerMaterialList", 6).Array("colorAbsorberMaterialList", 6),
 				new ObjectSpec("MissionCollectManager", "MissionCollectManager"),
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
-					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress")),
+					Mission("mission"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29)),
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
 				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
@@ -59,6 +61,7 @@ namespace Player
 				Popup("ContinuePopup").Array("missions", 4).With(Missions("Text")),
 				Popup("FailPopup"), Popup("PausePopup"), Popup("HowToPlayPopup"), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
 			};
+			EditorScene.Fill();
 			Host.Prefabs["Level"] = Button("Level", "Level", "OnClick", "PriveLio.LevelItem").Array("stars", 3).Array("bosses", 7)
 				.With(Each("bosses", 7, i => new ObjectSpec("bosses" + i).Inactive()));
 			Host.Prefabs["Badge"] = Button("Badge", "Badge", "OnClickBadge", "Badge");
@@ -83,15 +86,21 @@ namespace Player
 			Host.Prefabs["Trail2"] = new ObjectSpec("Trail2", "SpriteRenderer");
 			Host.Prefabs["Twotwo"] = new ObjectSpec("Twotwo", "DefaultEffect", "tk2dSprite", "tk2dSpriteAnimator").With(new ObjectSpec("TwotwoCombination", "tk2dSprite"));
 			Host.Prefabs["WordEffect"] = new ObjectSpec("WordEffect", "WordEffect").Array("lollipopObj", 3);
-			// The panel views with prefabs of their own, and the things the plates carry.
-			Host.Prefabs["Panel"] = new ObjectSpec("Panel", "Panel").With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"));
-			Host.Prefabs["HiddenBlockCover"] = new ObjectSpec("HiddenBlockCover", "Land").Array("lifes", 3);
-			Host.Prefabs["JamJar"] = new ObjectSpec("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
-			Host.Prefabs["ColorPie5"] = new ObjectSpec("ColorPie5", "Panel");
-			Host.Prefabs["ColorPie6"] = new ObjectSpec("ColorPie6", "Panel");
+			// The panel views (the lava cake and the fountain on a plate's view come at play), and
+			// the things the plates carry.
+			Func<string, string, ObjectSpec> panelView = (name, script) => new ObjectSpec(name, script)
+				.With(new ObjectSpec("factoryCenter", "tk2dSprite", "PortalAnimation"), new ObjectSpec("dropAnimation", "tk2dSprite", "tk2dSpriteAnimator"))
+				.Link("_4matchSpreader", "").Link("pancakeFountain", "");
+			Host.Prefabs["Panel"] = panelView("Panel", "Panel");
+			Host.Prefabs["HiddenBlockCover"] = panelView("HiddenBlockCover", "Land").Array("lifes", 3);
+			Host.Prefabs["JamJar"] = panelView("JamJar", "JamJar").Array("blasts", 3).Array("fgSprites", 2).Array("bgSprites", 2).Array("blastSprites", 6);
+			Host.Prefabs["ColorPie5"] = panelView("ColorPie5", "Panel");
+			Host.Prefabs["ColorPie6"] = panelView("ColorPie6", "Panel");
 			Host.Prefabs["BlockSpreader"] = new ObjectSpec("BlockSpreader", "LavaCake").Array("candies", 4);
 			Host.Prefabs["PancakeFountain"] = new ObjectSpec("PancakeFountain", "PancakeFountain").Array("pancakes", 4);
 			Host.Prefabs["SpecialOfferEffect"] = new ObjectSpec("SpecialOfferEffect", "tk2dSprite");
+			foreach (string form in new[] { "GreenBoss", "OrangeBoss", "RedBoss", "PurpleBoss", "BlueBoss", "YellowBoss", "TreasureBoss" })
+				Host.Prefabs[form] = new ObjectSpec(form, "BossForm").Array("animators", form == "TreasureBoss" ? 8 : 6);
 			foreach (string effect in new[] { "Crash_red", "Crash_yellow", "Crash_green", "Crash_blue", "Crash_purple", "Crash_orange",
 				"Line_red", "Line_yellow", "Line_green", "Line_blue", "Line_purple", "Line_orange", "Change_block", "SwipeEffect",
 				"TouchBlock", "Crash_cake", "Crash_ice", "Crash_shade_1", "Crash_shade_2", "Crash_shade_3", "Crash_blocker",
