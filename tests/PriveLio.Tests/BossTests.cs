@@ -65,7 +65,6 @@ public class BossTests
 		// beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
 		GameManager gm = Play(BossLevel(40, 2, 0), 2, 3, 1, 3, 3, 1, 4, 2, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
 		Func<bool?> won = Outcome();
-		gm.playOverlayHandler.OnGameReady(1);
 		BossProgress bar = UnityEngine.Object.FindObjectOfType<BossProgress>();
 		Host.RunSeconds(1);
 		Drag(gm, 4, 2, 4, 3);
