@@ -23,6 +23,8 @@ public class Board
 	static readonly int[] DX = { 0, 0, 1, 1, 1, 0, -1, -1, -1 };
 	static readonly int[] DY = { 0, 1, 1, 0, -1, -1, -1, 0, 1 };
 	static readonly JMF_DIRECTION[] ORTHOGONALS = { JMF_DIRECTION.UP, JMF_DIRECTION.DOWN, JMF_DIRECTION.LEFT, JMF_DIRECTION.RIGHT };
+	// Eighth turns from the way against the drop to its two diagonals, anticlockwise first.
+	static readonly int[] SIDES = { -1, 1 };
 
 	#region FIELDS
 	public JMF_DIRECTION dropDirection = JMF_DIRECTION.DOWN;
@@ -491,17 +493,43 @@ public class Board
 		IsNeedDropCheck = false;
 		Board top = GetStealTopBoard();
 		if (panel.IsFillable() && !IsFilled && IsStable) {
-			if (top != null && top.IsFilled && top.IsStable && top.Panel.IsStealable() && top.Piece.IsFallable()) {
-				GamePiece gp = top.Piece;
-				top.Piece = null;
-				Piece = gp;
-				DropIn();
+			if (top != null && top.CanGivePiece()) {
+				TakePiece(top, false);
 			} else if (top == null ? IsSpawnPoint() : (isCreatePieceInEmpty && !top.IsFilled)) {
 				Spawn();
 			}
 		}
 		if (top != null) {
 			top.StealPiece(isCreatePieceInEmpty);
+		}
+	}
+
+	/// <summary>
+	/// After the straight drops of a pass: an empty cell its own line cannot feed (up the line, over
+	/// empty cells, it meets a fixed cell, or it ends where no piece is made) takes a settled piece
+	/// that cannot fall straight from a diagonal neighbour beside its feeder, anticlockwise first.
+	/// A fixed piece right above (not a fixed panel) lets none past its side unless slidable-side.
+	/// </summary>
+	public void SlidePiece()
+	{
+		if (!panel.IsFillable() || IsFilled || !IsStable) {
+			return;
+		}
+		Board bd = this, top = GetStealTopBoard();
+		for (int n = 0; top != null && top.Panel.IsStealable() && !top.IsFilled && n < 81; n++) {
+			bd = top;
+			top = top.GetStealTopBoard();
+		}
+		if (top == null ? bd.IsSpawnPoint() : top.Panel.IsStealable() && (!top.IsFilled || top.Piece.IsFallable() || (bd == this && !top.Piece.IsSlidableSide()))) {
+			return;
+		}
+		JMF_DIRECTION against = Opposite(dropDirection);
+		foreach (int turn in SIDES) {
+			Board side = this[(JMF_DIRECTION)(((int)against + turn + 7) % 8 + 1)];
+			if (side != null && side.CanGivePiece() && side.IsEndOfDrop()) {
+				TakePiece(side, true);
+				return;
+			}
 		}
 	}
 
@@ -534,19 +562,40 @@ public class Board
 		}
 		ResetPiece(pd, pd.GetColorIndex());
 		piece.Position = Position + GM.GetDropDirection(dropDirection) * GM.Size;
-		DropIn();
+		DropIn(false);
 	}
 
-	void DropIn()
+	bool CanGivePiece()
+	{
+		return IsFilled && IsStable && panel.IsStealable() && piece.IsFallable();
+	}
+
+	void TakePiece(Board from, bool isDropFromSide)
+	{
+		GamePiece gp = from.Piece;
+		from.Piece = null;
+		Piece = gp;
+		DropIn(isDropFromSide);
+	}
+
+	/// <summary>
+	/// Whether a piece here has no further to fall: the cell it would feed is filled, fixed or fed
+	/// from elsewhere, or there is none.
+	/// </summary>
+	bool IsEndOfDrop()
 	{
 		Board next = this[dropDirection];
 		while (next != null && next.PND is EmptyPanel) {
 			next = next[dropDirection];
 		}
-		bool isEnd = next == null || next.IsFilled || !next.Panel.IsFillable() || next.GetStealTopBoard() != this;
+		return next == null || next.IsFilled || !next.Panel.IsFillable() || next.GetStealTopBoard() != this;
+	}
+
+	void DropIn(bool isDropFromSide)
+	{
 		State = STATE.DROP;
 		IsNeedMatchCheck = false;
-		piece.Drop(isEnd, false, dropDirection, () => {
+		piece.Drop(IsEndOfDrop(), isDropFromSide, dropDirection, () => {
 			State = STATE.STABLE;
 			IsNeedMatchCheck = true;
 		});

@@ -257,6 +257,7 @@ public class DropPump : GamePump
         
         foreach (Board bd in GM.Boards)
         {
+            bd.SlidePiece();
             bd.IsStealed = false;
         }
 

@@ -61,13 +61,13 @@ public class BossTests
 	[Fact]
 	public void MatchesBesideA2x2BossTakeAHealthAMoveTheBarShowsItAndItsDefeatWins()
 	{
-		// Row 3 under the boss gets yellows at (2,3), (3,3) and one at (4,2) to swap up; column 5
-		// beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
-		GameManager gm = Play(BossLevel(40, 2, 0), 2, 3, 1, 3, 3, 1, 4, 2, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
+		// Column 2 beside the boss gets yellows at (2,4), (2,5) for the one at (1,6) to swap right;
+		// column 5 beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
+		GameManager gm = Play(BossLevel(40, 2, 0), 2, 4, 1, 2, 5, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
 		Func<bool?> won = Outcome();
 		BossProgress bar = UnityEngine.Object.FindObjectOfType<BossProgress>();
 		Host.RunSeconds(1);
-		Drag(gm, 4, 2, 4, 3);
+		Drag(gm, 1, 6, 2, 6);
 		Host.RunSeconds(3);
 		Assert.Equal(1, gm.BossHealth);
 		Assert.Equal(4.09f / 2, bar.progressMask.size.x, 3);
@@ -111,16 +111,16 @@ public class BossTests
 	[Fact]
 	public void AtItsAngryHealthTheBossThrowsItsAngryBlockersThenAttacksFromItsAngryTable()
 	{
-		// Health 3, angry at 2: the yellows under the boss hit it once; the yellow swapped into row
+		// Health 3, angry at 2: the yellows beside the boss hit it once; the yellow swapped into row
 		// 0 then makes a move away from it. Two cages on the board fill the calm table's quota, so
 		// only the angry table's own count on screen lets its line pieces through.
 		GameManager gm = Play(level => {
 			BossLevel(40, 3, 2, new[] { 0, 9, 0, 0, 1 }, new[] { 1, 2, 6, 0, 1 })(level);
 			level.angryBlockers = new[] { 8 * 9, 8 + 8 * 9 }; // board indices, bottom row first
 			level.panels[Cell(0, 0)] = level.panels[Cell(8, 0)] = 9;
-		}, 2, 3, 1, 3, 3, 1, 4, 2, 1, 2, 0, 1);
+		}, 2, 4, 1, 2, 5, 1, 2, 0, 1);
 		Host.RunSeconds(1);
-		Drag(gm, 4, 2, 4, 3);
+		Drag(gm, 1, 6, 2, 6);
 		Host.RunSeconds(3);
 		Assert.Equal(2, gm.BossHealth);
 		Assert.Equal(Boss.STATE.ANGRY_IDLE, Boss.Current.State);

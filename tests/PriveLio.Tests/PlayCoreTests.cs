@@ -107,6 +107,23 @@ public class PlayCoreTests
 	}
 
 	[Fact]
+	public void AColumnUnderAFixedCoverRefillsBySliding()
+	{
+		// (4,3) and (4,2) start empty under a cage at (4,4), which their line cannot pass.
+		GameManager gm = Play(level =>
+		{
+			level.panels = new int[81];
+			level.startPieces = new bool[81];
+			for (int i = 0; i < 81; i++)
+				level.startPieces[i] = i % 9 != 4 || i / 9 < 5 || i / 9 > 6;
+			level.panels[4 + 4 * 9] = (int)PANELS.CAGE;
+		}, 2, 0, 1);
+		Assert.True(RunUntil(() => AllFilledAndStable(gm) && gm.Pump == gm.idlePump, 2));
+		Assert.IsType<CagePanel>(gm[4, 4].PND);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void LevelArraysRunTopRowFirst()
 	{
 		GameManager gm = Play(null, 0, 8, 4);
