@@ -76,6 +76,7 @@ public class RatePopupHandler : MonoBehaviour, IPopupWnd
 
         BMSoundHelper.Play("button_click", false);
         Scene.ClosePopup("RatePopup", null);
+        ShowThankyouPopup();
     }
 
     private void OnClickNO(tk2dUIItem item)

@@ -23,15 +23,17 @@ namespace Player
 				new ObjectSpec("MainScene", "WorldMapSceneHandler").With(new ObjectSpec("Main Camera", "Camera").Tagged("MainCamera").At(0f, 0f, -10f)),
 				new ObjectSpec("Intro", "Intro"),
 				new ObjectSpec("MenuScene", "MenuSceneHandler"),
-				new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7).Array("flowers", 2)
+				new ObjectSpec("WorldOverlay", "WorldOverlayHandler").Inactive().Array("attendItems", 7).Array("flowers", 2).Array("candies", 7)
 					.With(Each("candies", 7, i => new ObjectSpec("candies" + i, "Candy", "MeshRenderer"))),
 				Popup("LevelReadyPopup").Array("starBgs", 3).Array("stars", 3).Array("rewardCoinTexts", 3).Array("items", 3)
 					.With(Each("items", 3, i => Button("items" + i, "items" + i, "OnClickButton", "BoosterItem"))),
 				Popup("EpisodeClearPopup"), Popup("HavingFunPopup"), Popup("ADFreePopup"), Popup("QuitPopup"),
-				Popup("RatePopup"), Popup("SendFeedbackPopup"), Popup("ThankyouPopup"), Popup("SettingPopup"),
-				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8),
-				Popup("All3StarPopup").With(new ObjectSpec("openBtn", "tk2dSprite", "BoxCollider")), Popup("RewardAll3StarPopup"),
-				Popup("HowToPlayPopup"), Popup("BuyPopup"), Store(),
+				Popup("RatePopup"), Popup("SendFeedbackPopup"), Popup("ThankyouPopup"),
+				Popup("SettingPopup").With(Toggle("notification", "SettingPopup", "OnToggleDaily"), Toggle("sfx", "SettingPopup", "OnToggleSFX"), Toggle("bgm", "SettingPopup", "OnToggleBGM")),
+				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8)
+					.With(Each("items", 8, i => new ObjectSpec("items" + i, "DailyItem").With(new ObjectSpec("icon", "tk2dSprite")))),
+				Popup("All3StarPopup").With(Button("openBtn", "All3StarPopup", "OnClickOpen", "tk2dSprite")), Popup("RewardAll3StarPopup"),
+				HowToPlay(), Popup("BuyPopup"), Store(),
 				new ObjectSpec("EditorMenu", "Player.EditorMenu"),
 			};
 			// The board (GameManager first: the effects read it in their Awake); the piece and panel
@@ -59,7 +61,7 @@ namespace Player
 					Button("btnLevel", "ClearPopup", "OnClickLevel", "ClearPopupButton"), Button("btnNext", "ClearPopup", "OnClickNext", "ClearPopupButton"),
 					Button("btnReplay", "ClearPopup", "OnClickReplay", "ClearPopupButton")),
 				Popup("ContinuePopup").Array("missions", 4).With(Missions("Text")),
-				Popup("FailPopup"), Popup("PausePopup"), Popup("HowToPlayPopup"), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
+				Popup("FailPopup"), Popup("PausePopup"), HowToPlay(), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
 			};
 			EditorScene.Fill();
 			Host.Prefabs["Level"] = Button("Level", "Level", "OnClick", "PriveLio.LevelItem").Array("stars", 3).Array("bosses", 7)
@@ -121,6 +123,18 @@ namespace Player
 			return new ObjectSpec(name, scripts.Concat(new[] { "tk2dUIItem", "BoxCollider" }).ToArray()).Link("sendMessageTarget", target).Set("SendMessageOnClickMethodName", method);
 		}
 
+		/// <summary>A tk2d toggle button as the Unity scene wires it: a click flips it and sends method to the target object.</summary>
+		static ObjectSpec Toggle(string name, string target, string method)
+		{
+			return new ObjectSpec(name, "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider").Link("uiItem", name).Link("sendMessageTarget", target).Set("SendMessageOnToggleMethodName", method);
+		}
+
+		// Five pages side by side in the scroll page.
+		static ObjectSpec HowToPlay()
+		{
+			return Popup("HowToPlayPopup").With(new ObjectSpec("_scrollPage", "tk2dUIScrollPage").Array("pages", 5).With(Each("pages", 5, i => new ObjectSpec("pages" + i).At(i * 7f, 0f))));
+		}
+
 		// Goal slots: an icon (with its fondue overlay), a count text and a done mark each.
 		static ObjectSpec[] Missions(string text, string field = "missions")
 		{
@@ -130,12 +144,12 @@ namespace Player
 
 		static ObjectSpec Mission(string name) { return new ObjectSpec(name, "Mission").Array("multiTargets", 4).With(Missions("Count", "multiTargets")); }
 
-		// The store's ten items, one per STOREITEM but NONE, each with its button.
+		// The store's ten items, one per STOREITEM but NONE, each with its button named by its shop id ("35coins").
 		static ObjectSpec Store()
 		{
 			string[] ids = { "_35COINS", "_190COINS", "_385COINS", "_810COINS", "_2065COINS", "_4375COINS", "_ADSFREE", "_HONEYSPACK", "_JENNYSPACK", "_LOLLYPOLLYPACK" };
 			return Popup("StorePopup").Array("storeItems", 10).With(Each("storeItems", 10, i => new ObjectSpec("storeItems" + i, "StoreItem").Set("storeItem", ids[i])
-				.With(Button("Button", "StorePopup", "OnClickStoreItem"))));
+				.With(Button(ids[i].Substring(1).ToLower(), "StorePopup", "OnClickStoreItem"))));
 		}
 	}
 }

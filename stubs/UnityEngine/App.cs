@@ -1,7 +1,7 @@
 /*
  * Stands in for the Unity engine's Time (fixed frames of 1/60 s: time advances with the frames,
- * never with the wall clock), Application (paths, the platform, OpenURL and Quit recorded for the
- * host), SystemInfo and Debug (Log goes to Host.Log; LogError, LogException and failed asserts go
+ * never with the wall clock), Application (paths, the platform, OpenURL recorded for the host,
+ * Quit quitting as the host's Quit does), SystemInfo and Debug (Log goes to Host.Log; LogError, LogException and failed asserts go
  * to Host.Errors, and play goes on).
  */
 using System;
@@ -71,7 +71,7 @@ namespace UnityEngine
 			}
 		}
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); }
-		public static void Quit() { Host.QuitRequested = true; }
+		public static void Quit() { Host.Quit(); }
 		internal static void Reset() { targetFrameRate = -1; runInBackground = false; }
 	}
 

@@ -10,7 +10,8 @@
  * named after the field; an array or list gets the length the table gives (else its own, or 0)
  * and each element the spec's link for the field name and index, else a child of that name; a
  * value field (string, number, enum) gets the spec's value where the table sets one. A UI Image
- * with no sprite gets a blank placeholder sprite named after its object's path below the root.
+ * with no sprite gets a blank placeholder sprite named after its object's path below the root,
+ * and a renderer with no material a blank one named after its object, as a Unity renderer has one.
  */
 using System;
 using System.Collections;
@@ -116,6 +117,9 @@ namespace UnityEngine.SceneManagement
 			{
 				roots = specs.Select(s => Make(s, null, made)).ToList();
 				new Filler(made).Run();
+				// As in Unity, every renderer of the content has a material: a blank one named after its object.
+				foreach (Renderer r in roots.SelectMany(g => g.GetComponentsInChildren<Renderer>(true)).Where(r => r.sharedMaterial == null))
+					r.sharedMaterial = new Material { name = r.name };
 			}
 			finally
 			{

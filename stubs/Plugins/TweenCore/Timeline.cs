@@ -337,6 +337,7 @@ namespace StandIns.Tweening
 				case Vector2 v2: return new[] { v2.x, v2.y };
 				case Vector3 v3: return new[] { v3.x, v3.y, v3.z };
 				case Color c: return new[] { c.r, c.g, c.b, c.a };
+				case Quaternion q: return ToArray(q.eulerAngles);
 				default: throw new ArgumentException("Tween: cannot tween a value of type " + (v == null ? "null" : v.GetType().Name));
 			}
 		}
