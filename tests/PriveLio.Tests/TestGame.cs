@@ -1,8 +1,10 @@
 /*
  * Shared by the tests that play: a fresh start on the play scene (its overlay shown) with a level
- * of the shipped data on a board of set colours, and the Player's drag.
+ * of the shipped data on a board of set colours, and the Player's drag; and a Player session from
+ * the start on a save of its own, the world map shown.
  */
 using System;
+using System.IO;
 using Data;
 using UnityEngine;
 using UnityEngine.Hosting;
@@ -56,6 +58,24 @@ public static class TestGame
 		}
 		Host.MouseUp(to);
 		Host.Step();
+	}
+
+	/// <summary>A new save folder, holding these PlayerPrefs (a JSON object) if given.</summary>
+	public static string NewSave(string prefs = null)
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(dir);
+		if (prefs != null) File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), prefs);
+		return dir;
+	}
+
+	/// <summary>The Player from the start on that save, one second on: the world map is shown.</summary>
+	public static Player.Session Map(string dir)
+	{
+		var s = new Player.Session(dir);
+		s.Start();
+		s.Run("frames 60");
+		return s;
 	}
 
 	// Runs frames until the condition holds, for at most the given seconds; tells whether it held.
