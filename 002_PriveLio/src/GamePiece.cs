@@ -285,7 +285,7 @@ public class GamePiece
 			if(index != -1)
 			{
 				if(!(JMFUtils.GM.PieceTypes[index] is BlockerPiece)) MissionCollectManager.ins.CollectBlocker(_piece, _pd, Owner.PT);
-				Reset(JMFUtils.GM.PieceTypes[index], matchColor, false);
+				Reset(JMFUtils.GM.PieceTypes[index], matchColor >= 0 && matchColor < 6 ? matchColor : JMFUtils.GM.GetRandomColorIndex(), false);
 				Owner.IsNeedMatchCheck = true;
 			}
 			else if(_pd.isSplashHitable)

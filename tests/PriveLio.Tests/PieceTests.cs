@@ -215,6 +215,17 @@ public class PieceTests
 		Assert.Empty(Host.Errors);
 	}
 
+	// Two rainbows hit every cell with no colour: a sugar cookie still turns into a coloured piece.
+	[Fact]
+	public void ASugarCookieHitByAColourlessPowerTurnsIntoAColouredPiece()
+	{
+		GameManager gm = Play(null, Cells(0, 4, 4, 4, 5, 4, 4, 0, 0, 29));
+		Swipe(gm, 4, 4, 5, 4);
+		Assert.True(Is<NormalPiece>(gm, 0, 0));
+		Assert.InRange(gm[0, 0].ColorIndex, 0, 5);
+		Assert.Empty(Host.Errors);
+	}
+
 	[Fact]
 	public void AGlazedPieceHasTwoLives()
 	{
