@@ -215,6 +215,24 @@ public class PieceTests
 		Assert.Empty(Host.Errors);
 	}
 
+	// A blocker comes in from the top once the level's moves for it have passed: the second
+	// jollyfish counting them while fewer multi-blockers than its most are out (a spiral snow is),
+	// the spiral snow in any column when the level has a spiral creator.
+	[Theory]
+	[InlineData(1, 27, 1, 0, 1)]
+	[InlineData(0, 15, 2, 13, 2)]
+	public void ABlockerComesInWhenItsMovesHavePassed(int info, int kind, int most, int creator, int count)
+	{
+		GameManager gm = Play(level =>
+		{
+			level.blockerInfos = Enumerable.Range(0, 4).Select(i => new ImpressionInfo { enable = i == info, interval = 1, maxCount = most, spawnCount = 1 }).ToArray();
+			level.blockerSpawnColumn = creator > 0 ? new int[0] : null;
+			level.panels = Cells(0, 8, 8, creator);
+		}, Cells(0, 4, 4, 15), 2, 0, 1);
+		Swipe(gm, 3, 1, 3, 0);
+		Assert.Equal(count, gm.Boards.Count(bd => bd.PD == gm.PieceTypes[kind]));
+	}
+
 	// Two rainbows hit every cell with no colour: a sugar cookie still turns into a coloured piece.
 	[Fact]
 	public void ASugarCookieHitByAColourlessPowerTurnsIntoAColouredPiece()
