@@ -1,8 +1,8 @@
 /*
  * Stands in for the Unity engine's Time (fixed frames of 1/60 s: time advances with the frames,
  * never with the wall clock), Application (paths, the platform, OpenURL recorded for the host,
- * Quit quitting as the host's Quit does), SystemInfo and Debug (Log goes to Host.Log; LogError, LogException and failed asserts go
- * to Host.Errors, and play goes on).
+ * Quit quitting as the host's Quit does), SystemInfo and Debug (Log goes to Host.Log; LogError,
+ * LogException and failed asserts go to Host.Errors, and play goes on).
  */
 using System;
 using System.IO;
