@@ -58,23 +58,16 @@ public class BossTests
 		return () => won;
 	}
 
-	static void RunUntil(Func<bool> done, float seconds)
-	{
-		for (float t = 0; t < seconds && !done(); t += 0.25f)
-			Host.RunSeconds(0.25f);
-	}
-
 	[Fact]
 	public void MatchesBesideA2x2BossTakeAHealthAMoveTheBarShowsItAndItsDefeatWins()
 	{
-		// Row 3 under the boss gets yellows at (2,3), (3,3) and one at (4,2) to swap up; column 5
-		// beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
-		GameManager gm = Play(BossLevel(40, 2, 0), 2, 3, 1, 3, 3, 1, 4, 2, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
+		// Column 2 beside the boss gets yellows at (2,4), (2,5) for the one at (1,6) to swap right;
+		// column 5 beside it gets greens at (5,4), (5,5) and (6,6) to swap left.
+		GameManager gm = Play(BossLevel(40, 2, 0), 2, 4, 1, 2, 5, 1, 5, 4, 2, 5, 5, 2, 6, 6, 2);
 		Func<bool?> won = Outcome();
 		BossProgress bar = UnityEngine.Object.FindObjectOfType<BossProgress>();
-		bar.SetProgress();
 		Host.RunSeconds(1);
-		Drag(gm, 4, 2, 4, 3);
+		Drag(gm, 1, 6, 2, 6);
 		Host.RunSeconds(3);
 		Assert.Equal(1, gm.BossHealth);
 		Assert.Equal(4.09f / 2, bar.progressMask.size.x, 3);
@@ -101,6 +94,7 @@ public class BossTests
 	[InlineData(BOSS_ATTACK_TYPE.PANCAKE_1, 40, 0, 6, 0)]
 	[InlineData(BOSS_ATTACK_TYPE.PANCAKE_6, 11, 0, 6, 5)]
 	[InlineData(BOSS_ATTACK_TYPE.MYSTERY_HAT, 40, 1, 20, 0)]
+	[InlineData(BOSS_ATTACK_TYPE.MOVE_BOMB, 40, 1, 14, 0)]
 	public void TheBossAttacksOnItsMoveCountAndTheAttackLandsOnTheBoard(BOSS_ATTACK_TYPE kind, int boss, int isPiece, int number, int strength)
 	{
 		GameManager gm = Play(BossLevel(boss, 5, 2, new[] { isPiece, number, 6, strength, 1 }), 2, 0, 1);
@@ -117,16 +111,16 @@ public class BossTests
 	[Fact]
 	public void AtItsAngryHealthTheBossThrowsItsAngryBlockersThenAttacksFromItsAngryTable()
 	{
-		// Health 3, angry at 2: the yellows under the boss hit it once; the yellow swapped into row
+		// Health 3, angry at 2: the yellows beside the boss hit it once; the yellow swapped into row
 		// 0 then makes a move away from it. Two cages on the board fill the calm table's quota, so
 		// only the angry table's own count on screen lets its line pieces through.
 		GameManager gm = Play(level => {
 			BossLevel(40, 3, 2, new[] { 0, 9, 0, 0, 1 }, new[] { 1, 2, 6, 0, 1 })(level);
 			level.angryBlockers = new[] { 8 * 9, 8 + 8 * 9 }; // board indices, bottom row first
 			level.panels[Cell(0, 0)] = level.panels[Cell(8, 0)] = 9;
-		}, 2, 3, 1, 3, 3, 1, 4, 2, 1, 2, 0, 1);
+		}, 2, 4, 1, 2, 5, 1, 2, 0, 1);
 		Host.RunSeconds(1);
-		Drag(gm, 4, 2, 4, 3);
+		Drag(gm, 1, 6, 2, 6);
 		Host.RunSeconds(3);
 		Assert.Equal(2, gm.BossHealth);
 		Assert.Equal(Boss.STATE.ANGRY_IDLE, Boss.Current.State);
@@ -150,6 +144,18 @@ public class BossTests
 		Assert.Equal(GAMEOVER_REASON.MOVE, gm.GameoverReason);
 	}
 
+	[Fact]
+	public void Boss3WalksAlongItsRowWhenItAppears()
+	{
+		GameManager gm = Play(BossLevel(42, 5, 2));
+		Host.RunSeconds(1);
+		Board root = gm.bossPump.bossBds[0];
+		Assert.NotEqual(3, root.X);
+		Assert.Equal(4, root.Y);
+		Assert.All(new[] { root.Right, root.Top, root.Top.Right }, bd => Assert.IsType<Boss3Panel>(bd.PND));
+		Assert.Equal(4, gm.bossPump.bossBds.Count);
+	}
+
 	/// <summary>
 	/// Boss 4 (panel and piece) jumps to a random free cell and boss 5 to a free 2x2; on a board of
 	/// walls there is none, and the search must end with the boss where it was.
@@ -167,6 +173,7 @@ public class BossTests
 					level.panels[i] = 2;
 		});
 		Host.RunSeconds(1);
+		Assert.True(Boss.Current.bossForm.gameObject.activeSelf); // shown by its start
 		Board[] bossBds = gm.bossPump.bossBds.ToArray();
 		Board root = bossBds[0];
 		Boss.Current.State = Boss.STATE.ANGRY_IDLE;
