@@ -291,7 +291,7 @@ public class PopupTests
 		Assert.True(cam.position.y > 40f);
 		s.Run("send WorldOverlay OnClickMilestone");
 		s.Run("wait 0.5");
-		Assert.Contains("text \"Lv. 5 - 10\"", s.Run("show contentContainer"));
+		Assert.Contains("text \"Lv. 5 - 16\"", s.Run("show contentContainer"));
 		s.Run("tap Badge");
 		s.Run("wait 1");
 		Assert.Equal((0f, 0), (cam.position.y, Root.Data.currentTheme.Index));
