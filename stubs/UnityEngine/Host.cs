@@ -122,6 +122,8 @@ namespace UnityEngine.Hosting
 					if (!f.IsInitOnly) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
 					else if (!f.FieldType.IsValueType) kept.Add(new KeyValuePair<FieldInfo, object>(f, f.GetValue(null)));
 				}
+			// The static constructors draw from the seeded Random in the same order on every reset.
+			Random.InitState(0);
 			foreach (Type t in types)
 				if (t.TypeInitializer != null)
 				{
