@@ -354,7 +354,7 @@ public class PopupTests
 	{
 		Session s = Map(Save(4, ("Theme1", "{\"IsOpened\":true,\"GainedRewardHalfStarCount\":true,\"GainedRewardFullStarCount\":true}")));
 		WorldMapTheme[] themes = UnityEngine.Object.FindObjectsOfType<WorldMapTheme>().OrderBy(t => t.themeIndex).ToArray();
-		Assert.Equal(new[] { false, false, true, true }, themes.SelectMany(t => t.starBoxes).Select(b => b.gameObject.activeSelf));
+		Assert.Equal(new[] { false, false, true, true, true, true }, themes.SelectMany(t => t.starBoxes).Select(b => b.gameObject.activeSelf));
 		// Theme 2's first box wants its first episode's 15 stars.
 		s.Run("tap starBoxes0");
 		Assert.Contains("text \"0/15\"", s.Run("show starCount"));

@@ -21,13 +21,7 @@ public static class TestGame
 	/// </summary>
 	public static GameManager Play(Action<Level> setup, params int[] changes)
 	{
-		Player.SceneTable.Fill();
-		Host.Reset(typeof(GameManager).Assembly);
-		PlayerPrefs.DeleteAll();
-		DataContainer<Root>.SetPostfix("A");
-		Root root = DataContainer<Root>.Data;
-		root.Initialize();
-		Level level = root.themes[0].levels[0];
+		Level level = Fresh().themes[0].levels[0];
 		level.colors = new int[81];
 		for (int i = 0; i < 81; i++)
 			level.colors[i] = Pattern(i % 9, 8 - i / 9) + 1;
@@ -35,6 +29,24 @@ public static class TestGame
 			level.colors[changes[i] + (8 - changes[i + 1]) * 9] = changes[i + 2] + 1;
 		if (setup != null)
 			setup(level);
+		return Start(level);
+	}
+
+	/// <summary>A fresh start, as a new process with no save: the shipped data read.</summary>
+	public static Root Fresh()
+	{
+		Player.SceneTable.Fill();
+		Host.Reset(typeof(GameManager).Assembly);
+		PlayerPrefs.DeleteAll();
+		DataContainer<Root>.SetPostfix("A");
+		Root root = DataContainer<Root>.Data;
+		root.Initialize();
+		return root;
+	}
+
+	/// <summary>That level started on the play scene (its overlay shown), half a second on.</summary>
+	public static GameManager Start(Level level)
+	{
 		SceneManager.LoadScene("PlayScene");
 		Host.Step();
 		Scene.ShowOverlay("PlayOverlay", null);
