@@ -1,16 +1,6 @@
-/// <summary>
-/// Items sold in the buy popup, in the order of its price and count tables; the lower-case name is
-/// the wallet id.
-/// </summary>
-public enum BOOST_ITEM_TYPE
-{
-	HAMMER,
-	HONEY_BRUSH,
-	HONEY_STICK,
-	MAGIC_WAND,
-	CHANGE_LOLLIPOP,
-	MYSTIC_POWDER,
-	RAINBOW,
-	EXTRA_MOVE,
-	BOMB_LOLLIPOP,
-}
+/*
+ * The buy popup's and the boosters' item type is REWARD_ITEM_TYPE (CommonEnum.cs) under another
+ * name: the same items in the same order (the buy popup's price and count tables follow it), whose
+ * lower-case name is the wallet id.
+ */
+global using BOOST_ITEM_TYPE = REWARD_ITEM_TYPE;
