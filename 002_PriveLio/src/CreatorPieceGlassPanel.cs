@@ -19,18 +19,9 @@ public class CreatorPieceGlassPanel : PanelDefinition
 
 	public Dictionary<string, int> GetPieceInfo(Board bd)
 	{
-		int[] prob = (bd.Panel.info as Info).PieceInfo;
-		int sum = 0;
-		foreach (int weight in prob) {
-			sum += weight;
-		}
-		int rnd = SeltaVex.BMTool.Rand(0, sum);
-		int index = 0;
-		while (index < prob.Length - 1 && rnd >= prob[index]) {
-			rnd -= prob[index++];
-		}
+		int index = SeltaVex.BMTool.RandByWeight((bd.Panel.info as Info).PieceInfo);
 		Dictionary<string, int> dict = new Dictionary<string, int>();
-		dict.Add("pieceIndex", sum > 0 ? index : 0);
+		dict.Add("pieceIndex", Mathf.Max(index, 0));
 		dict.Add("pieceColor", 6);
 		return dict;
 	}

@@ -20,15 +20,8 @@ public class MysteryPiece : PieceDefinition
 	public void Reveal(GamePiece gp)
 	{
 		int[] weights = GM.CurrentLevel.randomchangerConvertProbability;
-		int sum = 0;
-		if (weights != null) {
-			foreach (int weight in weights) sum += weight;
-		}
-		PieceDefinition pd = GM.GetPieceType<NormalPiece>();
-		for (int i = 0, pick = sum > 0 ? SeltaVex.BMTool.Rand(0, sum) : -1; pick >= 0; i++) {
-			pick -= weights[i];
-			if (pick < 0) pd = GM.PieceTypes[i];
-		}
+		int index = weights != null ? SeltaVex.BMTool.RandByWeight(weights) : -1;
+		PieceDefinition pd = index >= 0 ? GM.PieceTypes[index] : GM.GetPieceType<NormalPiece>();
 		gp.Reset(pd, pd.isMatchable ? gp.ColorIndex : 0);
 		gp.Owner.IsNeedMatchCheck = true;
 	}

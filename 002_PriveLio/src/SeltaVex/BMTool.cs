@@ -27,6 +27,26 @@ namespace SeltaVex
 		}
 
 		/// <summary>
+		/// An index drawn by the weights given, or -1 when they add up to nothing.
+		/// </summary>
+		public static int RandByWeight(int[] weights)
+		{
+			int sum = 0;
+			foreach (int weight in weights)
+			{
+				sum += weight;
+			}
+			if (sum <= 0) return -1;
+			int pick = Rand(0, sum);
+			int index = 0;
+			while ((pick -= weights[index]) >= 0)
+			{
+				++index;
+			}
+			return index;
+		}
+
+		/// <summary>
 		/// Calls body with each index from first to last, both in, in random order, until it
 		/// returns false.
 		/// </summary>
