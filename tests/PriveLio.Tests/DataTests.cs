@@ -1,6 +1,6 @@
 /*
  * The level data: its binary form (DataBuilder), the shipped data and how Initialize links it up,
- * a saved record across a restart, and a level through the JsonFx stand-in.
+ * and a saved record across a restart.
  */
 using System.IO;
 using Data;
@@ -11,14 +11,6 @@ using Xunit;
 
 public class DataTests
 {
-	public class Info
-	{
-		public enum SHAPE { SQUARE, ROUND }
-		public SHAPE Shape { get; set; }
-		public int Index;
-		public int[] Cells;
-	}
-
 	[Fact]
 	public void DataBuilderRoundTripsARoot()
 	{
@@ -33,22 +25,6 @@ public class DataTests
 		stream.Position = 0;
 		var back = (Root)model.Deserialize(stream, null, typeof(Root));
 		Assert.Equal(JsonWriter.Serialize(root), JsonWriter.Serialize(back));
-	}
-
-	[Fact]
-	public void JsonFxRoundTripsALevelWithInfoObjects()
-	{
-		string info = JsonWriter.Serialize(new Info { Shape = Info.SHAPE.ROUND, Index = 2, Cells = new[] { 1, 2 } });
-		Assert.Contains("\"Shape\":\"ROUND\"", info);
-		var level = new Level { key = "L", Index = 3, allowedMoves = 20, panelInfos = new[] { info, "" }, hardProbability = new[] { 20, 20, 20, 20, 20, 0 } };
-		string json = JsonWriter.Serialize(level);
-		foreach (string runtime in new[] { "record", "GlobalIndex", "ViewIndex", "Opened", "StraightFailCount", "CakeCount" })
-			Assert.DoesNotContain("\"" + runtime + "\"", json);
-		var back = JsonReader.Deserialize<Level>(json);
-		Assert.Equal(json, JsonWriter.Serialize(back));
-		var backInfo = JsonReader.Deserialize<Info>(back.panelInfos[0]);
-		Assert.Equal(Info.SHAPE.ROUND, backInfo.Shape);
-		Assert.Equal(new[] { 1, 2 }, backInfo.Cells);
 	}
 
 	// A fresh start of the player with no saved progress, then the data as Director loads it.

@@ -9,6 +9,9 @@ using Data;
 using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 public static class TestGame
 {
