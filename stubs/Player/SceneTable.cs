@@ -30,7 +30,10 @@ namespace Player
 				Popup("EpisodeClearPopup"), Popup("HavingFunPopup"), Popup("ADFreePopup"), Popup("QuitPopup"),
 				Popup("RatePopup"), Popup("SendFeedbackPopup"), Popup("ThankyouPopup"),
 				Popup("SettingPopup").With(Toggle("notification", "SettingPopup", "OnToggleDaily"), Toggle("sfx", "SettingPopup", "OnToggleSFX"), Toggle("bgm", "SettingPopup", "OnToggleBGM")),
-				Popup("GameServicePopup"), Popup("DailySpinPopup").Array("lights", 2).Array("items", 8)
+				Popup("GameServicePopup").With(Button("signinBtn", "GameServicePopup", "OnClickSignIn"), Button("signoutBtn", "GameServicePopup", "OnClickSignOut"),
+					new ObjectSpec("leaderAndAchivBtn").With(Button("leaderboardBtn", "GameServicePopup", "OnClickLeaderboard"), Button("achievementBtn", "GameServicePopup", "OnClickAchievement")),
+					Button("closeBtn", "GameServicePopup", "OnClickClose")),
+				Popup("DailySpinPopup").Array("lights", 2).Array("items", 8)
 					.With(Each("items", 8, i => new ObjectSpec("items" + i, "DailyItem").With(new ObjectSpec("icon", "tk2dSprite")))),
 				Popup("All3StarPopup").With(Button("openBtn", "All3StarPopup", "OnClickOpen", "tk2dSprite")), Popup("RewardAll3StarPopup"),
 				HowToPlay(), Popup("BuyPopup"), Store(),

@@ -23,7 +23,7 @@ public class PopupTests
 	const string DAY = "yyyy/MM/dd";
 
 	// A save with levels 1..cleared won with three stars, and more PlayerPrefs.
-	static string Save(int cleared, params (string key, object value)[] more)
+	internal static string Save(int cleared, params (string key, object value)[] more)
 	{
 		var prefs = new Dictionary<string, object>();
 		for (int i = 1; i <= cleared; i++) prefs["Level" + i] = "{\"Cleared\":true,\"Grade\":3}";
@@ -299,7 +299,7 @@ public class PopupTests
 		s.Run("wait 1");
 		Assert.True(cam.position.y > 40f);
 		s.Run("send WorldOverlay OnClickGameService");
-		Assert.Equal(("GameServicePopup", true), (Top(), Active("signinBtn")));
+		Assert.Equal(("GameServicePopup", true), (Top(), Active("signoutBtn")));
 		Assert.Empty(Host.Errors);
 	}
 	#endregion

@@ -1,14 +1,13 @@
 /*
  * The store, ads and online services: billing answers unpaid unless a test's store pays, the
- * rewarded videos' three a day, the cloud save round trip, a quest's reward, the game-service popup
- * staying signed out (through the Player's scene loading), the consent screen.
+ * rewarded videos' three a day, the cloud save and load through the Player, a quest's reward, the
+ * game-service popup's sign-in and reports (through the Player), the consent screen.
  */
 using System;
 using System.Globalization;
 using System.IO;
 using com.amazon.device.iap.cpt;
 using Data;
-using Facebook.Unity;
 using PriveLio;
 using PriveLio.Quest;
 using PriveLio.Store;
@@ -117,31 +116,24 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void CloudSaveLoadsTheRecordsBackIntoAFreshStart()
+	public void CloudSaveMovesProgressToAnotherSaveFolderAndAnEmptyCloudLoadsNothing()
 	{
-		Start(true);
-		FB.IsLoggedIn = true;
-		Wallet.Gain("coin", 123, null);
-		Root.Data.gameData.record.ADFreeTotalExposeCount = 2;
-		Root.Data.gameData.SaveContext();
-		bool saved = false;
-		PlaytomicCloud.SaveUserDataToCloud(ok => saved = ok);
-		Host.RunFrames(2);
-		Assert.True(saved);
+		string from = PopupTests.Save(3, ("Wallet", "{\"coin\":50}")), to = TestGame.NewSave();
+		Session s = TestGame.Map(to);
+		string prefs = s.Run("prefs");
+		Assert.Contains("cloud load: false", s.Run("cloud load"));
+		Assert.Equal(prefs, s.Run("prefs"));
 
-		Start(true);
-		FB.IsLoggedIn = true;
-		Assert.Equal(0, Wallet.GetItemCount("coin"));
-		bool loaded = false;
-		PlaytomicCloud.LoadUserDataFromCloud(ok => loaded = ok);
-		Host.RunFrames(3);
-		Host.PressGui("ok");
-		Host.RunFrames(1);
-		Assert.True(loaded);
-
-		Start(false);
-		Assert.Equal((123, 2), (Wallet.GetItemCount("coin"), Root.Data.gameData.record.ADFreeTotalExposeCount));
-		Assert.Empty(Host.Errors);
+		Assert.Contains("cloud save: true", TestGame.Map(from).Run("cloud save"));
+		File.Copy(Path.Combine(from, "Playtomic.json"), Path.Combine(to, "Playtomic.json"));
+		s = TestGame.Map(to);
+		s.Run("cloud load");
+		Assert.Contains("cloud load: true", s.Run("gui ok"));
+		s.Run("quit");
+		s = TestGame.Map(to);
+		Assert.Contains("text \"50\"", s.Run("show coinCount"));
+		Assert.Contains("obj_levelball_clear", s.Run("show Level3"));
+		Assert.Contains("obj_levelball_stay", s.Run("show Level4"));
 	}
 
 	[Fact]
@@ -159,20 +151,16 @@ public class ServicesTests
 	}
 
 	[Fact]
-	public void GameServicePopupTriesToSignInAndStaysSignedOut()
+	public void GameServicePopupSignsInAndReportsTheSavesStarsAndOpenedThemes()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
-		var session = new Session(dir);
-		session.Start();
-		session.Run("frames 60");
-		Scene.ShowPopup("GameServicePopup");
-		GameServicePopupHandler popup = UnityEngine.Object.FindObjectOfType<GameServicePopupHandler>();
-		Assert.Equal((true, false, false), (popup.signinBtn.activeSelf, popup.signoutBtn.activeSelf, Scene.IsLocked));
-
-		popup.signoutBtn.SetActive(true);
-		session.Run("send Director OnApplicationPause false");
-		session.Run("wait 1");
-		Assert.Equal((true, false), (popup.signinBtn.activeSelf, popup.signoutBtn.activeSelf));
+		Session s = TestGame.Map(PopupTests.Save(7));
+		s.Run("send WorldOverlay OnClickGameService");
+		Assert.Contains("ShowLeaderboardUI: leaderboard.stars 21", s.Run("tap leaderboardBtn"));
+		string shown = s.Run("tap achievementBtn");
+		Assert.Contains("achievement.20stars 100%, com.privelio.ap.lollipop2match3.achievement.cagetown 100%", shown);
+		Assert.DoesNotContain("ticktockpark", shown);
+		s.Run("tap signoutBtn");
+		Assert.Equal((false, true), (Context.SocialPlatformBase.Authenticated, s.Run("show GameServicePopup").Contains("signinBtn")));
 		Assert.Empty(Host.Errors);
 	}
 

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Facebook SDK for Unity (Facebook.Unity.FB): Init completes at once and calls
- * back, ActivateApp needs an initialized SDK, and sign-in answers not signed in: a login request
- * calls back with a cancelled result and IsLoggedIn stays false.
+ * back, ActivateApp needs an initialized SDK, and a login request signs a local user in at once:
+ * IsLoggedIn turns true and the request calls back with a result that is not cancelled.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -29,8 +29,7 @@ namespace Facebook.Unity
 			get { return initialized; }
 		}
 
-		/// <summary>Only a test signs in (the tests alone see the internal setter).</summary>
-		public static bool IsLoggedIn { get; internal set; }
+		public static bool IsLoggedIn { get; private set; }
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null)
 		{
@@ -46,6 +45,7 @@ namespace Facebook.Unity
 
 		public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
 		{
+			IsLoggedIn = true;
 			if (callback != null) callback(new LoginResult());
 		}
 
@@ -53,7 +53,7 @@ namespace Facebook.Unity
 		{
 			public override string ToString()
 			{
-				return "Facebook login cancelled: not signed in";
+				return "Facebook login: signed in";
 			}
 		}
 	}
