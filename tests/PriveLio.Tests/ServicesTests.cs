@@ -129,8 +129,7 @@ public class ServicesTests
 		s = TestGame.Map(to);
 		s.Run("cloud load");
 		Assert.Contains("cloud load: true", s.Run("gui ok"));
-		s.Run("quit");
-		s = TestGame.Map(to);
+		s.Run("frames 60");
 		Assert.Contains("text \"50\"", s.Run("show coinCount"));
 		Assert.Contains("obj_levelball_clear", s.Run("show Level3"));
 		Assert.Contains("obj_levelball_stay", s.Run("show Level4"));
