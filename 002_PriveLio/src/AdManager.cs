@@ -1,16 +1,19 @@
 /*
- * The game's ad wrapper over Google Mobile Ads: Run asks for the banner and Stop takes it away;
- * SkipInterstitial keeps interstitials off for a while and ImpressionCount counts those shown
- * (nothing here asks for one); rewarded videos are asked for by zone (the video's ad unit), and
- * done tells whether the player watched to the reward.
+ * The game's ad wrapper over Google Mobile Ads: Run asks for the banner and an interstitial, and
+ * Stop takes the banner away; while running, each Unity scene loaded shows the interstitial loaded
+ * (then asks for the next), unless SkipInterstitial keeps them off for a while, and ImpressionCount
+ * counts those shown; rewarded videos are asked for by zone (the video's ad unit), and done tells
+ * whether the player watched to the reward.
  */
 using System;
 using GoogleMobileAds.Api;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public class AdManager : MonoBehaviour
 {
 	static BannerView banner;
+	InterstitialAd interstitial;
 	bool running;
 	float interstitialFreeUntil;
 	int impressionCount;
@@ -18,6 +21,16 @@ public class AdManager : MonoBehaviour
 	public int ImpressionCount
 	{
 		get { return impressionCount; }
+	}
+
+	void Awake()
+	{
+		SceneManager.sceneLoaded += OnSceneLoaded;
+	}
+
+	void OnDestroy()
+	{
+		SceneManager.sceneLoaded -= OnSceneLoaded;
 	}
 
 	public void Run(int appKey)
@@ -29,6 +42,25 @@ public class AdManager : MonoBehaviour
 			banner = new BannerView("banner", AdSize.SmartBanner, AdPosition.Bottom);
 			banner.LoadAd(new AdRequest());
 		}
+		if (interstitial == null)
+			RequestInterstitial();
+	}
+
+	void RequestInterstitial()
+	{
+		interstitial = new InterstitialAd("interstitial");
+		interstitial.LoadAd(new AdRequest());
+	}
+
+	void OnSceneLoaded(UnityEngine.SceneManagement.Scene loaded, LoadSceneMode mode)
+	{
+		if (!running || Time.realtimeSinceStartup < interstitialFreeUntil || !interstitial.IsLoaded())
+			return;
+
+		interstitial.Show();
+		++impressionCount;
+		Debug.Log("AdManager.ShowInterstitial " + impressionCount);
+		RequestInterstitial();
 	}
 
 	public void Stop()

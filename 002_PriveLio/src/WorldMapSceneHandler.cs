@@ -7,6 +7,7 @@
  * reward of an episode just finished, then HavingFun and ADFree where their gates allow, and the
  * ready popup of the level the play scene asked for (next or replay).
  */
+using System.Collections;
 using System.Collections.Generic;
 using Data;
 using Holoville.HOTween;
@@ -105,10 +106,20 @@ public class WorldMapSceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 		HOTween.To(cam, 0.5f, new TweenParms().Prop("localPosition", to).Ease(EaseType.EaseOutQuad).OnComplete(() => isMove = false));
 	}
 
+	/// <summary>
+	/// The map moves the next frame: the badge that sends this closes the milestone panel right
+	/// after, which a moving map would hold back.
+	/// </summary>
 	void GoToTheme(int themeIndex)
 	{
 		DataContainer<Root>.Data.currentTheme = DataContainer<Root>.Data.themes[themeIndex];
-		MoveTo(themes[themeIndex].transform.position.y, true);
+		StartCoroutine(CoMoveTo(themes[themeIndex].transform.position.y));
+	}
+
+	IEnumerator CoMoveTo(float y)
+	{
+		yield return null;
+		MoveTo(y, true);
 	}
 
 	void GoToLastLevel()

@@ -265,6 +265,20 @@ public class PopupTests
 	}
 
 	[Fact]
+	public void PastTheFirstRunsHoldTheSecondInterstitialBringsTheAdFreeOfferOnTheMap()
+	{
+		Session s = Map(Save(0));
+		s.Run("wait 180");
+		s.Run("tap Level1");
+		s.Run("send LevelReadyPopup OnClickPlay");
+		s.Run("wait 3");
+		s.Run("key Escape");
+		s.Run("send PausePopup OnClickQuit");
+		s.Run("wait 3");
+		Assert.Equal((2, "ADFreePopup"), (Context.AdManager.ImpressionCount, Top()));
+	}
+
+	[Fact]
 	public void AFinishedEpisodesRewardIsPaidBackOnTheMap()
 	{
 		Session s = Map(Save(2));
@@ -294,7 +308,7 @@ public class PopupTests
 		Assert.Contains("text \"Lv. 5 - 16\"", s.Run("show contentContainer"));
 		s.Run("tap Badge");
 		s.Run("wait 1");
-		Assert.Equal((0f, 0), (cam.position.y, Root.Data.currentTheme.Index));
+		Assert.Equal((0f, 0, false), (cam.position.y, Root.Data.currentTheme.Index, Active("customCurtain")));
 		s.Run("send WorldOverlay OnClickGoToLastLevel");
 		s.Run("wait 1");
 		Assert.True(cam.position.y > 40f);

@@ -1,8 +1,9 @@
 /*
- * Stands in for the Google Mobile Ads SDK's banner (BannerView) and rewarded video
- * (RewardBasedVideoAd), which the game's AdManager uses. No ad network answers here: a banner
- * request gets no fill, so no banner shows and it has no height; a rewarded video loads at once,
- * and shown on request it plays to its end at once, rewards the player and closes.
+ * Stands in for the Google Mobile Ads SDK's banner (BannerView), interstitial (InterstitialAd) and
+ * rewarded video (RewardBasedVideoAd), which the game's AdManager uses. No ad network answers here:
+ * a banner request gets no fill, so no banner shows and it has no height; an interstitial loads at
+ * once and, shown, closes at once, used up; a rewarded video loads at once, and shown on request
+ * it plays to its end at once, rewards the player and closes.
  */
 using System;
 
@@ -30,6 +31,20 @@ namespace GoogleMobileAds.Api
 		public float GetHeightInPixels() { return 0f; }
 
 		public void Destroy() { }
+	}
+
+	public class InterstitialAd
+	{
+		bool loaded;
+
+		public InterstitialAd(string adUnitId) { }
+
+		public void LoadAd(AdRequest request) { loaded = true; }
+
+		public bool IsLoaded() { return loaded; }
+
+		/// <summary>The loaded ad shows and closes at once; an interstitial shows once.</summary>
+		public void Show() { loaded = false; }
 	}
 
 	public class RewardBasedVideoAd
