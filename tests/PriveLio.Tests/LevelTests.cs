@@ -30,8 +30,7 @@ public class LevelTests
 			GameManager gm = Start(level);
 			Assert.True(RunUntil(() => AllFilledAndStable(gm) && gm.IsFinishDropAndMatch && (gm.Pump == gm.idlePump || gm.State != JMF_GAMESTATE.PLAY), 12), "level " + n + " stalls");
 			Assert.True(Host.Errors.Count == 0, "level " + n + ": " + string.Join("\n", Host.Errors));
-			// A level without a goal is cleared from the start (level 3, the score level).
-			Assert.True(level.isBossGame ? gm.playOverlayHandler.bossMission.gameObject.activeSelf : Counters(gm).Length > 0 || n == 3, "level " + n + " shows no goal");
+			Assert.True(level.isBossGame ? gm.playOverlayHandler.bossMission.gameObject.activeSelf : Counters(gm).Length > 0, "level " + n + " shows no goal");
 		}
 	}
 

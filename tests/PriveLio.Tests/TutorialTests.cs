@@ -1,9 +1,10 @@
 /*
- * The tutorial overlay as the Player drives it from the map: level 1's tutorial shows its text,
- * swipes complete its phases (a phase opens only on a stable board) and it closes
- * with play going on; skip closes it; level 9's hammer tutorial grants four hammers through its
- * reward popup, unlocks the button and smashes the cell it points at; a once-only tutorial never
- * shows again while level 1's, declared repeating, does; the boss's angry tutorial at level 16.
+ * The tutorial overlay as the Player drives it from the map: on levels 1-7 each phase shows its
+ * text, its highlighted swipe makes the piece it teaches and completes it (a phase opens only on a
+ * stable board), and the tutorial closes with play going on and the goal moved; skip closes it;
+ * level 9's hammer tutorial grants four hammers through its reward popup, unlocks the button and
+ * smashes the cell it points at; a once-only tutorial never shows again while level 1's, declared
+ * repeating, does; the boss's angry tutorial at level 16.
  */
 using System;
 using System.IO;
@@ -15,6 +16,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using Xunit;
 using static TestGame;
+using Phase = (string text, string move, string made);
 
 public class TutorialTests
 {
@@ -42,30 +44,66 @@ public class TutorialTests
 
 	static bool Open() { return GameObject.Find("TutorialOverlay") != null; }
 
-	[Fact]
-	public void LevelOnesTutorialShowsItsTextSwipesCompleteItAndPlayGoesOn()
+	// Each phase of the tutorials of levels 1-7: its text, the highlighted swipe (null: the next or
+	// done button) and the piece it teaches, there when the next phase opens.
+	static readonly (int level, Phase[] phases)[] Tutorials =
 	{
-		Session s = Playing(1);
-		Assert.Contains("text \"Match three candies of the same color!\"", s.Run("show msg"));
-		Assert.Equal(4, Masks());
-		s.Run("drag 4.41 4.41 5.88 4.41"); // its pivot (7,7) swiped: three reds down column 8
-		s.Run("wait 2");
-		Assert.Contains("cover the Marshmallow", s.Run("show msg"));
-		bool settled = false;
-		s.Run("drag 2.94 0 2.94 1.47"); // (6,4) up: three greens along row 5
-		JMFRelay.OnBoardStable += () => settled = true;
-		Assert.True(RunUntil(() => settled, 5));
-		// A match in the pause before the last phase: the phase waits for the board to settle.
-		s.Run("wait 0.3");
-		s.Run("drag -2.94 -4.41 -2.94 -5.88"); // (2,1) down: three reds along row 0
-		Assert.True(RunUntil(() => Masks() > 0, 5));
-		Assert.True(JMFUtils.GM.IsAllBoardStable);
-		Assert.Contains("text \"Keep covering the marshmallows.\"", s.Run("show msg"));
-		s.Run("send TutorialOverlay OnClickAny");
-		s.Run("wait 1");
-		Assert.False(Open());
-		Assert.Equal((JMF_GAMESTATE.PLAY, 3), (JMFUtils.GM.State, JMFUtils.GM.Moves));
-		Assert.Empty(Host.Errors);
+		(1, new Phase[] { ("Match three candies of the same color!", "drag 4.41 4.41 5.88 4.41", null), ("cover the Marshmallow", "drag 2.94 0 2.94 1.47", null), ("Keep covering the marshmallows.", null, null) }),
+		(2, new Phase[] { ("Match 4 of the same candies", "drag 1.47 4.41 1.47 2.94", "VerticalPiece"), ("Well done! Match again", "drag 1.47 4.41 1.47 2.94", null), ("Match the special lollipop more", null, null) }),
+		(3, new Phase[] { ("square shape to create a bee", "drag -1.47 1.47 -1.47 0", "TwotwoPiece"), ("Bees will always seek out", "drag 0 -2.94 0 -1.47", null), ("Make another Square match", "drag -2.94 -2.94 -1.47 -2.94", "TwotwoPiece"), ("let's match it", "drag -1.47 -4.41 0 -4.41", null) }),
+		(4, new Phase[] { ("make L shape", "drag -2.94 5.88 -2.94 4.41", "BombPiece"), ("Now use it", "drag -2.94 1.47 -2.94 0", null), ("make T shape", "drag 2.94 0 2.94 1.47", null), ("Match once more", "drag 2.94 0 2.94 -1.47", null), ("collect candies with various way", null, null) }),
+		(5, new Phase[] { ("Rainbow Lollipop will be appear", "drag 0 0 0 -1.47", "SpecialFive"), ("Match with Blue", "drag 0 -1.47 0 0", null) }),
+		(6, new Phase[] { ("Hit Big Marsh", "drag -1.47 -1.47 -1.47 0", "VerticalPiece"), ("with Line Breaker", "drag -1.47 -1.47 -1.47 -2.94", null), ("almost defeated Big Marsh", null, null) }),
+		(7, new Phase[] { ("Find Golden Candy!", null, null), ("next to the ground", "drag 1.47 5.88 1.47 4.41", null) }),
+	};
+
+	// The goal counters the mission HUD shows, and the boss's health.
+	static string Goal()
+	{
+		GameManager gm = JMFUtils.GM;
+		return string.Join(",", gm.playOverlayHandler.mission.multiTargets.Where(t => t.activeInHierarchy)
+			.Select(t => t.transform.Find("Count").GetComponent<TMPro.TextMeshPro>().text)) + "/" + gm.BossHealth;
+	}
+
+	[Fact]
+	public void EachTutorialPhaseOfLevelsOneToSevenCompletesWithItsHighlightedMoveAndPlayGoesOn()
+	{
+		foreach (var (level, phases) in Tutorials)
+		{
+			Session s = Playing(level);
+			string goal = Goal();
+			int moves = 0;
+			for (int i = 0; i < phases.Length; i++)
+			{
+				var (text, move, _) = phases[i];
+				Assert.True(RunUntil(() => Masks() > 0 && GameObject.Find("TutorialOverlay").GetComponent<TutorialOverlayHandler>().msg.text.Contains(text), 10), "level " + level + ": " + text);
+				Assert.True(JMFUtils.GM.IsAllBoardStable);
+				if (i > 0 && phases[i - 1].made != null)
+					Assert.Contains(JMFUtils.GM.Boards, b => b.IsFilled && b.PD.GetType().Name == phases[i - 1].made);
+				if (move == null)
+				{
+					s.Run("send TutorialOverlay OnClickAny");
+					continue;
+				}
+				s.Run(move);
+				moves++;
+				if (level == 1 && i == 1)
+				{
+					// A match in the pause before the last phase: the phase waits for the board to settle.
+					bool settled = false;
+					JMFRelay.OnBoardStable += () => settled = true;
+					Assert.True(RunUntil(() => settled, 5));
+					s.Run("wait 0.3");
+					s.Run("drag -2.94 -4.41 -2.94 -5.88"); // (2,1) down: three reds along row 0
+					moves++;
+				}
+			}
+			Assert.True(RunUntil(() => !Open(), 10), "level " + level + " keeps its tutorial open");
+			s.Run("wait 1");
+			Assert.Equal((JMF_GAMESTATE.PLAY, moves), (JMFUtils.GM.State, JMFUtils.GM.Moves));
+			Assert.NotEqual(goal, Goal());
+			Assert.Empty(Host.Errors);
+		}
 	}
 
 	[Fact]
