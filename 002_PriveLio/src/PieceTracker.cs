@@ -37,6 +37,7 @@ public class PieceTracker : MonoBehaviour
 	{
 		if (!isDragged) {
 			JMFRelay.FireOnClickPiece(PT);
+			JMFRelay.FireOnClickPanel(PT);
 		}
 	}
 

@@ -47,7 +47,7 @@ namespace Player
 				new ObjectSpec("PlayOverlay", "PlayOverlayHandler").Inactive().Array("itemButtons", 5).With(
 					Mission("mission"), new ObjectSpec("missionMask", "tk2dUIMask"), Mission("bossMission").With(new ObjectSpec("Progress", "BossProgress").Array("bars", 29).With(new ObjectSpec("progressFgMask", "tk2dUIMask"), new ObjectSpec("progressMask", "tk2dUIMask"))),
 					new ObjectSpec("ScoreProgress", "ScoreProgress").Array("stars", 3).With(Each("stars", 3, i => new ObjectSpec("stars" + i, "tk2dSprite").With(new ObjectSpec("Particle", "ParticleSystem"))))
-				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider")
+				).With(Each("itemButtons", 5, i => new ObjectSpec("itemButtons" + i, "ItemButton", "tk2dUIItem", "tk2dUIToggleButton", "BoxCollider").At((i - 2) * 1.5f, -8f)
 					.Link("uiItem", "itemButtons" + i).Link("sendMessageTarget", "PlayOverlay").Set("SendMessageOnToggleMethodName", "OnClickItem"))),
 				new ObjectSpec("TwotwoSpeedController", "TwotwoSpeedController"),
 				new ObjectSpec("ItemUseManager", "ItemUseManager"),
@@ -63,7 +63,7 @@ namespace Player
 					Button("btnLevel", "ClearPopup", "OnClickLevel", "ClearPopupButton"), Button("btnNext", "ClearPopup", "OnClickNext", "ClearPopupButton"),
 					Button("btnReplay", "ClearPopup", "OnClickReplay", "ClearPopupButton")),
 				Popup("ContinuePopup").Array("missions", 4).With(Missions("Text")),
-				Popup("FailPopup"), Popup("PausePopup"), HowToPlay(), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
+				Popup("FailPopup"), Popup("PausePopup").With(Toggle("sfx", "PausePopup", "OnToggleSFX"), Toggle("bgm", "PausePopup", "OnToggleBGM")), HowToPlay(), Popup("BuyPopup"), Popup("RewardPopup"), Store(),
 			};
 			EditorScene.Fill();
 			Host.Prefabs["Level"] = Button("Level", "Level", "OnClick", "PriveLio.LevelItem").Array("stars", 3).Array("bosses", 7)

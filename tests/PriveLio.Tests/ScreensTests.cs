@@ -2,7 +2,8 @@
  * The world map and the play scene as the Player drives them from the start: a level ball opens
  * its ready popup, Play starts the level, the shipped level 1 is won with its four swipes (SoSweet,
  * Clear, coins, the next level opened for good) or lost (Continue, Fail), five more moves for 30
- * coins, the pause popup's restart, an item used from the wallet; then the clear's coin rule.
+ * coins, the pause popup's restart, an item used from the wallet on a tapped cell or candy; then the
+ * clear's coin rule.
  */
 using System;
 using System.IO;
@@ -167,6 +168,17 @@ public class ScreensTests
 		Assert.Equal(0, Wallet.GetItemCount("honey_brush"));
 		s.Run("tap item_spreader_brush");
 		Assert.Equal(("BuyPopup", JMF_GAMESTATE.PAUSE), (Top(), JMFUtils.GM.State));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void AHoneyStickIsUsedOnATappedCandy()
+	{
+		Session s = Playing(NewSave("{\"GameData\": \"{\\\"HoneyStickUnlocked\\\":true}\", \"Wallet\": \"{\\\"honey_stick\\\":1}\"}"));
+		s.Run("tap item_spreader_stick");
+		s.Run("mouse down 0 0"); // the centre of the middle candy, (4,4)
+		Assert.Contains("UseItem : HoneyStick, Theme1_1", s.Run("mouse up 0 0"));
+		Assert.Equal(0, Wallet.GetItemCount("honey_stick"));
 		Assert.Empty(Host.Errors);
 	}
 
