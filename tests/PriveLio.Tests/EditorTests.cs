@@ -21,8 +21,7 @@ public class EditorTests
 	// A fresh start in a temporary working folder (the tools' paths are relative to it).
 	static string Folder()
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
+		string dir = NewSave();
 		Directory.SetCurrentDirectory(dir);
 		return dir;
 	}

@@ -13,10 +13,7 @@ public class PlayerTests
 {
 	static Session Started(string prefs = null)
 	{
-		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		if (prefs != null) File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), prefs);
-		var session = new Session(dir);
+		var session = new Session(TestGame.NewSave(prefs));
 		session.Start();
 		session.Run("frames 120");
 		return session;

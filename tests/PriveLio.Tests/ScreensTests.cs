@@ -14,6 +14,7 @@ using UnityEngine;
 using UnityEngine.Hosting;
 using UnityEngine.SceneManagement;
 using Xunit;
+using static TestGame;
 
 public class ScreensTests
 {
@@ -22,26 +23,10 @@ public class ScreensTests
 	static readonly string[] Swipes = { "drag 4.41 4.41 5.88 4.41", "drag 4.41 -1.47 5.88 -1.47", "drag -2.94 -4.41 -2.94 -5.88", "drag 2.94 -4.41 2.94 -5.88" };
 	const string Yellows = "drag -2.94 0 -2.94 -1.47";
 
-	static string NewSave(string prefs = null)
-	{
-		string dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(dir);
-		if (prefs != null) File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), prefs);
-		return dir;
-	}
-
-	static Session Started(string dir)
-	{
-		var s = new Session(dir);
-		s.Start();
-		s.Run("frames 60");
-		return s;
-	}
-
 	// From the map into level 1, its ribbon closed and the board playing.
 	static Session Playing(string dir)
 	{
-		Session s = Started(dir);
+		Session s = Map(dir);
 		s.Run("tap Level1");
 		s.Run("send LevelReadyPopup OnClickPlay");
 		s.Run("wait 2.5");
@@ -62,7 +47,7 @@ public class ScreensTests
 	[Fact]
 	public void TheMapShowsLockedAndOpenLevelsAndAnOpenOneOpensItsReadyPopup()
 	{
-		Session s = Started(NewSave());
+		Session s = Map(NewSave());
 		string map = s.Run("show MainScene");
 		Assert.Contains("Level1 (2.35, 5.95, -5)\n      background (2.35, 5.95, -5): sprite obj_levelball_stay", map.Replace("\r", ""));
 		Assert.Contains("Level2 (-0.52, 5.84, -5)\n      background (-0.52, 5.84, -5): sprite obj_levelball_lock", map.Replace("\r", ""));
@@ -98,7 +83,7 @@ public class ScreensTests
 		Assert.Contains("text \"Level 2\"", s.Run("show LevelReadyPopup"));
 		Assert.Empty(Host.Errors);
 
-		s = Started(dir);
+		s = Map(dir);
 		Assert.Contains("sprite obj_levelball_clear", s.Run("show Level1"));
 		Assert.Contains("sprite obj_levelball_stay", s.Run("show Level2"));
 		Assert.True(Root.Data.themes[0].levels[0].record.Cleared);

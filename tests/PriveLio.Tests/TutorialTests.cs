@@ -25,15 +25,7 @@ public class TutorialTests
 	// The map started on a save where the level before `level` is cleared; that level played.
 	static Session Playing(int level, string dir = null)
 	{
-		if (dir == null)
-		{
-			dir = Path.Combine(Path.GetTempPath(), "privelio-" + Guid.NewGuid().ToString("N"));
-			Directory.CreateDirectory(dir);
-			File.WriteAllText(Path.Combine(dir, "PlayerPrefs.json"), "{\"Level" + (level - 1) + "\": \"{\\\"Cleared\\\":true}\"}");
-		}
-		var s = new Session(dir);
-		s.Start();
-		s.Run("frames 60");
+		Session s = Map(dir ?? NewSave("{\"Level" + (level - 1) + "\": \"{\\\"Cleared\\\":true}\"}"));
 		s.Run("tap Level" + level);
 		s.Run("send LevelReadyPopup OnClickPlay");
 		s.Run("wait 3");
