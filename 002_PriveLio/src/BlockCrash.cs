@@ -68,11 +68,13 @@ public class BlockCrash : BMRecycler
         piece1.Stop();
         piece2.Stop();
         piece3.Stop();
+        piece4.Stop();
         powder1.Stop();
         powder2.Stop();
         circle1.Stop();
         circle2.Stop();
         circle3.Stop();
+        circle4.Stop();
         changeColor.Stop();
         cloud.Stop();
         booster.Stop();
