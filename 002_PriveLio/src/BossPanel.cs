@@ -125,6 +125,8 @@ public abstract class BossPanel : PanelDefinition
             }
             BMTool.ExecuteForEachRandomIndex(0, candidates.Count - 1, (index) =>
             {
+                if (attackCount <= 0)
+                    return false;
                 targetBoards.Add(candidates[index]);
                 attackCount--;
                 return attackCount > 0;
@@ -159,11 +161,6 @@ public abstract class BossPanel : PanelDefinition
                 Dictionary<string, object> paramMap = (Dictionary<string, object>)param;
                 Board target = (Board)paramMap["board"];
 
-                if(lastBoard == target)
-                {
-                    if(callback != null)
-                        callback();
-                }
                 ConvertBoard(target, attackInfo, color);
 
                 if (target.IsFilled && target.PD is TimeBombPiece)
@@ -174,6 +171,12 @@ public abstract class BossPanel : PanelDefinition
                         target.Piece.FallBackTime = 9;
 
                     target.IsNeedMatchCheck = true;
+                }
+
+                if(lastBoard == target)
+                {
+                    if(callback != null)
+                        callback();
                 }
             });
         }
@@ -320,7 +323,7 @@ public abstract class BossPanel : PanelDefinition
             PANELTYPE tType = BoardPanel.GetPanelType(pNext);
             attackBlock = BMPool.GetItem("Panel", GM.transform);
             int durability = attackInfo["strength"];
-            int pieceColorIndex = attackInfo["color"];            
+            int pieceColorIndex = color;            
             attackBlock.GetComponent<Panel>().Init(tType, durability, pieceColorIndex, null);
         }
 
