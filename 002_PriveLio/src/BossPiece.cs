@@ -199,6 +199,9 @@ using Holoville.HOTween;
                 // Each call adds the candidate at the given index and returns false once
                 // attackCount runs out, signalling that no more targets are wanted.
                 SeltaVex.BMTool.ExecuteForEachRandomIndex (0, candidates.Count - 1, (int index) => {
+                    if (attackCount <= 0) {
+                        return false;
+                    }
                     targetBoards.Add (candidates[index]);
                     attackCount--;
                     return attackCount > 0;
@@ -233,12 +236,6 @@ using Holoville.HOTween;
 
                 GameObject attackBlock = GetAttackBlock (attackInfo, color, target.Panel[BoardPanel.TYPE.DEFAULT].transform.localScale);
 				AnimateThrowBlock(attackBlock, target, (Board _bd) => {
-                    if (lastBoard == _bd) {
-                        if (callback != null) {
-                            callback ();
-                        }
-                    }
-
                     ConvertBoard (_bd, attackInfo, color);
                     // A time bomb placed by the attack gets the level's default fall-back time, or
                     // 9 when the level sets none, and is flagged for a match check.
@@ -249,6 +246,12 @@ using Holoville.HOTween;
                             _bd.Piece.FallBackTime = 9;
                         }
                         _bd.IsNeedMatchCheck = true;
+                    }
+
+                    if (lastBoard == _bd) {
+                        if (callback != null) {
+                            callback ();
+                        }
                     }
                 });
             }
@@ -395,7 +398,7 @@ using Holoville.HOTween;
                 PanelDefinition pnd = GM.PanelTypes[attackInfo["number"]];
                 string imageName;
                 if (pnd is ColorIcingPanel) {
-                    imageName = pnd.imageNames[attackInfo["color"]];
+                    imageName = pnd.imageNames[color];
                 } else {
                     imageName = pnd.imageNames[attackInfo["strength"]];
                 }
