@@ -106,8 +106,9 @@ public class BossProgress : MonoBehaviour
             float posX = -2.05f + blockSize * health;
             particle.transform.localPosition = new Vector3(posX, -0.89f, -3f);
 
-            // Each hit schedules its own hide after 1 s. When hits come close together, the
-            // earliest pending call hides the particle.
+            // Each hit replaces any pending hide with a new one after 1 s, so the particle
+            // stays a full second after the latest hit.
+            CancelInvoke("DisableParticle");
             Invoke("DisableParticle", 1f);
         }
     }
