@@ -324,7 +324,7 @@ public class ClearPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                     {
                         StartCoroutine(ShowCoinGainingEffect(gainedCoinCount));
                     }
-                    else if (gainedCoinCount == 0)
+                    else if (idx == starCount - 1)
                     {
                         canPopupClose = true;
                     }
