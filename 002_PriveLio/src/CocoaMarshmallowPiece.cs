@@ -181,7 +181,7 @@ public class CocoaMarshmallowPiece : PieceDefinition {
             bool flagHomoZero = true;
             if (bds.Count == hideBds.Count) {
                 for (int i = 0; i < bds.Count; i++) {
-                    if (!hideBds.Contains(bds[randomValue])) {
+                    if (!hideBds.Contains(bds[i])) {
                         flagHomoZero = false;
                         break;
                     }
