@@ -45,6 +45,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     private bool                    isGoldSpin;
     private bool                    didGetReward        = false;
     private bool                    didGetFirstReward   = false;
+    private bool                    isSecondSpin        = false;
 
     private static Dictionary<string, int> atm;
     public static bool isAlarm                      = true;
@@ -306,7 +307,9 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             claimBtn.SetActive(false);
 
             SetItem();
+            isSecondSpin        = true;
             SetDailySpinState();
+            isSecondSpin        = false;
 
             didGetFirstReward   = true;
             return;
@@ -460,7 +463,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         wheel.transform.localRotation   = Quaternion.identity;
         DateTime.TryParse(PlayerPrefs.GetString("dailyRewardDate"), out rewardTime);
 
-        if(Director.verScore > 114 || rewardTime < DateTime.Now)
+        if(Director.verScore > 114 || rewardTime < DateTime.Now || isSecondSpin)
         {
             isAlarm = false;
             timer.SetActive(false);
@@ -484,6 +487,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
             SetBlinkLight(true);
 
+            StopCoroutine("CoBlinkLights");
             StartCoroutine("CoBlinkLights");
         }
         else
