@@ -408,7 +408,7 @@ public class GamePiece
 					parms2 = new TweenParms ().Prop ("localScale", orgScale)
 													.Ease (EaseType.EaseInQuad)
 													;
-					seq.Insert (GM.bounceDuration, HOTween.To (GO.transform, GM.bounceDuration, parms2));
+					seq.Insert (GM.bounceDuration, HOTween.To (goTransform, GM.bounceDuration, parms2));
 				}
 				
 				seq.Play ();
@@ -551,6 +551,7 @@ public class GamePiece
 		if (go != null) {
 			DOTween.Complete(go.GetInstanceID());
 			DOTween.Kill(go.GetInstanceID() + 1);
+			HOTween.Kill(go.GetInstanceID());
 			
 			BMPool.Abandon (go);
 		}
@@ -871,6 +872,6 @@ public class GamePiece
 				return "booster_effect_absorber";
 		}
 		
-		return pHeads[colorIndex];
+		return pHeads[index < 0 ? colorIndex : index];
 	}
 }
