@@ -641,7 +641,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
             fileContents = fileContents.Replace("\t\"isHardLevel\": false,\n", string.Empty);
             // This second pattern covers isHardLevel written as the last property, which has no
             // trailing comma.
-            fileContents = fileContents.Replace("\t\"isHardLevel\": false\n", string.Empty);
+            fileContents = fileContents.Replace(",\n\t\"isHardLevel\": false\n", "\n");
         }
 
         // These lines are stripped whenever the value is false or zero, whatever the other flags
