@@ -232,6 +232,7 @@ public class LevelReadyPopupHandler : MonoBehaviour, IPopupWnd
     void OnClickClose(tk2dUIItem item)
     {
         BMSoundHelper.Play("button_click", false);
+        isLocked = false;
         Scene.ClosePopup("LevelReadyPopup", READY_RESULT.CLOSE);
     }
 
