@@ -593,6 +593,17 @@ public class Mission : MonoBehaviour
 			JMFRelay.OnChangeRemainCocoaMarshmallow -= OnChangeRemainCocoaMarshmallow;
 		if (JMFRelay.OnChangeRemainTwotwo != null)
 			JMFRelay.OnChangeRemainTwotwo -= OnChangeRemainTwotwo;
+		if (JMFRelay.OnChangeRemainPie != null)
+			JMFRelay.OnChangeRemainPie -= OnChangeRemainPie;
+		if (JMFRelay.OnChangeRemainGold != null)
+			JMFRelay.OnChangeRemainGold -= OnChangeRemainGold;
+		if (JMFRelay.OnChangeRemainPuzzle != null)
+			JMFRelay.OnChangeRemainPuzzle -= OnChangeRemainPuzzle;
+	}
+
+	void OnDestroy()
+	{
+		DeleteEvent();
 	}
 
 	#region OnTargetEvent
@@ -729,7 +740,7 @@ public class Mission : MonoBehaviour
 			
 			foreach( MissionInfo info in missionInfoList )
 			{
-				if( targetName == info.missionType.ToString() )
+				if( targetName == GetGoalName( info.missionType ) )
 				{
 					info.isCleared = true;
 				}
@@ -738,6 +749,20 @@ public class Mission : MonoBehaviour
 	}
 
 	#endregion
+
+	private static string GetGoalName(MISSION_TYPE type)
+	{
+		switch( type )
+		{
+		case MISSION_TYPE.SINKER1:			return SINKER_TYPE.SINKER_1.ToString();
+		case MISSION_TYPE.SINKER2:			return SINKER_TYPE.SINKER_2.ToString();
+		case MISSION_TYPE.SINKER3:			return SINKER_TYPE.SINKER_3.ToString();
+		case MISSION_TYPE.SINKER4:			return SINKER_TYPE.SINKER_4.ToString();
+		case MISSION_TYPE.SINKER5:			return SINKER_TYPE.SINKER_5.ToString();
+		case MISSION_TYPE.MULTI_BLOCKER:	return BLOCKER_TYPE.MULTI_BLOCKER_1.ToString();
+		default:							return type.ToString();
+		}
+	}
 
 	#region get Target
 
