@@ -48,14 +48,22 @@ public static class PlaytomicCloud
 			if (!FB.IsLoggedIn)
 			{
 				var permissions = new List<string>() { "public_profile", "email" };
+				bool loginFinished = false;
 				FB.LogInWithReadPermissions(permissions, r =>
 				{
 					Debug.Log(r);
+					loginFinished = true;
 				});
 
-				while (!FB.IsLoggedIn)
+				while (!FB.IsLoggedIn && !loginFinished)
 				{
 					yield return 0; // wait until FB login
+				}
+
+				if (!FB.IsLoggedIn)
+				{
+					callback(null, new PResponse());
+					yield break;
 				}
 			}
 		}
@@ -115,7 +123,7 @@ public static class PlaytomicCloud
 					if (dict.ContainsKey(SECTION))
 					{
 						var slot = dict[SECTION] as Dictionary<string, object>[];
-						if (slot != null)
+						if (slot != null && slot.Length > 0)
 						{
 							PriveLio.Diagnostics.Debugger.Assert(slot.Length > 0);
 							localDict = slot[0]["value"] as Dictionary<string, object>;
@@ -128,6 +136,8 @@ public static class PlaytomicCloud
 						response.success = false;
 					}
 				}
+
+				isLoaded = response.success;
 
 				if (!response.success)
 				{
@@ -425,7 +435,11 @@ public static class PlaytomicCloud
 								for (int i = 1; i < fields.Length; i++)
 								{
 									var curDic = retObj as Dictionary<string, object>;
-									retObj = curDic[fields[i]];
+									if (curDic == null || !curDic.TryGetValue(fields[i], out retObj))
+									{
+										retObj = null;
+										break;
+									}
 								}
 							}
 						}
