@@ -90,6 +90,8 @@ namespace PriveLio.Quest{
 			if(quest.State == STATE.NONE){
 				quest.EndTracking();
 			}
+			
+			quests.Remove(quest);
 	      
 		}
 		
