@@ -172,9 +172,7 @@ public class RibbonPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 } else if (level.hardProbability != null) {
                     count = new List<int> (level.hardProbability);
                 }
-            }
-
-            if (3 <= level.StraightFailCount && level.StraightFailCount <= 4) {
+            } else if (3 <= level.StraightFailCount && level.StraightFailCount <= 4) {
                 if (level.normalProbability != null) {
                     count = new List<int> (level.normalProbability);
                 } else if (level.hardProbability != null) {
