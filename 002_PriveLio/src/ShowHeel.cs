@@ -201,7 +201,7 @@ public class ShowHeel : MonoBehaviour
             else
             {
                 pos = new Vector3(Random.Range(-1f, 1f), 0, 0);
-                marshmallows[i].transform.localPosition = new Vector3(Random.Range(-1f, 1f), 0f, 0f);
+                marshmallows[i].transform.localPosition = pos;
                 pos.y += -0.6f;
                 marshmallowShadows[i].transform.localPosition = pos;
 
