@@ -330,7 +330,8 @@ public class SpecialFive : PieceDefinition
 
 		yield return new WaitForSeconds(0.01f);
 		
-		deathNote.Add(to);
+		if (!deathNote.Contains(to))
+			deathNote.Add(to);
 
 		BMSoundHelper.Play("rainbow_effect");
 
