@@ -44,11 +44,12 @@ public class TimeOrMove : MonoBehaviour {
 		if(remainMove > 0 && remainMove == WARNING_MOVE_AMOUNT && JMFUtils.GM.AllowedMoves >= 20 && JMFUtils.GM.State != JMF_GAMESTATE.BONUS) {
 			BMSoundHelper.Play("alert5move");
 			warningMessage.SetActive(true);
+			Vector3 originPos = warningMessage.transform.localPosition;
 			Vector3 startPos = warningMessage.transform.localPosition;
 			startPos.x -= 15;
 			Vector3 targetPos = warningMessage.transform.localPosition;
 			targetPos.x -= 15;
-			Holoville.HOTween.Sequence seq = new Holoville.HOTween.Sequence(new Holoville.HOTween.SequenceParms().OnComplete(delegate () { warningMessage.SetActive(false); }));
+			Holoville.HOTween.Sequence seq = new Holoville.HOTween.Sequence(new Holoville.HOTween.SequenceParms().OnComplete(delegate () { warningMessage.transform.localPosition = originPos; warningMessage.SetActive(false); }));
 			seq.Append(Holoville.HOTween.HOTween.From(warningMessage.transform, 0.5f, new Holoville.HOTween.TweenParms().Prop("localPosition", startPos).Ease(Holoville.HOTween.EaseType.EaseOutBack)));
 			seq.Insert(4f, Holoville.HOTween.HOTween.To(warningMessage.transform, 1f, new Holoville.HOTween.TweenParms().Prop("localPosition", targetPos).Ease(Holoville.HOTween.EaseType.EaseOutBack)));
 			seq.Play();
