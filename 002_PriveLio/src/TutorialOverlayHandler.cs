@@ -1343,7 +1343,7 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
         // 마스크 해제
         Scene.SendMessage<PlayOverlayHandler>("CloseMissionMask", null);
 
-        GameObject.Destroy(mask);
+        GameObject.Destroy(mask.gameObject);
 
         SetButton(false, false, true, -dlgBound + 2.3f, 4.7f);
         firstPhase = MakeExplicitBlockPhase(new int[]
@@ -1601,7 +1601,7 @@ public class TutorialOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
         // 마스크 해제
         Scene.SendMessage<PlayOverlayHandler>("CloseMissionMask", null);
 
-        GameObject.Destroy(mask);
+        GameObject.Destroy(mask.gameObject);
 
         SetButton(false, false, true, -dlgBound + 2.3f, 4.7f);
         firstPhase = MakeExplicitBlockPhase(new int[]
