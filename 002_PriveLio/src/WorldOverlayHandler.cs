@@ -278,10 +278,25 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		}
 		else
 		{
+		    int levelCnt = 0;
 		    for (int i = 0, iCnt = badges.Count; i < iCnt; i++)
 		    {
 		        badges[i].Reset(DataContainer<Data.Root>.Data.themes[i]);
+		        levelCnt += DataContainer<Data.Root>.Data.themes[i].levels.Length;
 		    }
+
+		    Vector3 badgePos = new Vector3(-0.4f, 4.5f + badges.Count * 7, -2);
+		    for (int i = badges.Count, iCnt = DataContainer<Data.Root>.Data.themes.Length; i < iCnt && levelCnt < WorldMapSceneHandler.lastLevel; i++)
+		    {
+		        Badge badgeItem = BMPool.GetItem<Badge>("Badge", scroll.contentContainer.transform);
+		        badgeItem.Reset(DataContainer<Data.Root>.Data.themes[i]);
+		        badgeItem.transform.localPosition = badgePos;
+		        badgePos.y += 7;
+		        badges.Add(badgeItem);
+		        levelCnt += DataContainer<Data.Root>.Data.themes[i].levels.Length;
+		    }
+
+		    scroll.ContentLength = badges.Count * 7 + 1;
 		}
 	}
 
