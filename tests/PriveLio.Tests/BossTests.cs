@@ -108,6 +108,20 @@ public class BossTests
 		Assert.True(Host.Errors.Count == 0, string.Join("\n", Host.Errors));
 	}
 
+	// Two cages already on the board fill the quota of two on screen: the move's attack throws none.
+	[Fact]
+	public void AFullQuotaOnScreenStopsTheAttack()
+	{
+		GameManager gm = Play(level => {
+			BossLevel(40, 5, 2, new[] { 0, 9, 0, 0, 1 })(level);
+			level.panels[Cell(0, 0)] = level.panels[Cell(8, 0)] = 9;
+		}, 2, 0, 1);
+		Host.RunSeconds(1);
+		Drag(gm, 3, 1, 3, 0);
+		Host.RunSeconds(6);
+		Assert.Equal(2, gm.Boards.Count(bd => bd.PND == gm.PanelTypes[9]));
+	}
+
 	[Fact]
 	public void AtItsAngryHealthTheBossThrowsItsAngryBlockersThenAttacksFromItsAngryTable()
 	{

@@ -281,6 +281,18 @@ public class PieceTests
 		Assert.DoesNotContain(gm.Boards, bd => bd.PD is TreasurePiece);
 	}
 
+	// The last collectible of a kind's goal clears that goal.
+	[Fact]
+	public void TheLastCollectibleOfAKindClearsItsGoal()
+	{
+		GameManager gm = Play(level => { level.isCollectSinkerGame = true; level.sinkers = new[] { 1, 2, 0, 0, 0, 0 }; level.sinkerGoal = new[] { 4, 0 }; },
+			Cells(0, 4, 1, 8), 3, 0, O, 5, 0, O, 6, 0, O);
+		Swipe(gm, 3, 0, 4, 0);
+		Host.RunSeconds(2);
+		Assert.True(Mission.missionInfoList.Single(m => m.missionType == MISSION_TYPE.SINKER1).isCleared);
+		Assert.False(Mission.missionInfoList.Single(m => m.missionType == MISSION_TYPE.SINKER2).isCleared);
+	}
+
 	[Fact]
 	public void ATimeBombAtZeroFailsTheLevel()
 	{
