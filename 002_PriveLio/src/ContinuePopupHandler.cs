@@ -81,7 +81,7 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         int cointCount  = Wallet.GetItemCount("coin");
         coin.text       = string.Format("{0:#,###0}", cointCount);
 
-        title.text      = GetTileByFailReason(JMFUtils.GM.GameoverReason);
+        title.text      = GetTitleByFailReason(JMFUtils.GM.GameoverReason);
 
         ArrangeMission(level);
 
@@ -458,22 +458,22 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         missionCount++;
     }
 
-    private string GetTileByFailReason(GAMEOVER_REASON reason)
+    private string GetTitleByFailReason(GAMEOVER_REASON reason)
     {
-        string tile = "Out Of Moves!";
+        string titleText = "Out Of Moves!";
 
         switch (reason)
         {
             case GAMEOVER_REASON.TIMEBOMB:
-                tile = "The Bomb Burst!";
+                titleText = "The Bomb Burst!";
                 title.fontSize  = 7;
                 break;
             case GAMEOVER_REASON.MOVE:
-                tile = "Out Of Moves!";
+                titleText = "Out Of Moves!";
                 title.fontSize  = 8;
                 break;
             case GAMEOVER_REASON.NO_MORE_TO_MATCH:
-                tile = "No More To Match";
+                titleText = "No More To Match";
                 title.fontSize  = 6.5f;
                 break;
             default:
@@ -481,6 +481,6 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 break;
         }
 
-        return tile;
+        return titleText;
     }
 }

@@ -62,19 +62,19 @@ public class ConveyorPump : GamePump
 		}
 		
 		List<Board> keyList = new List<Board>(conveyors.Keys);
-		Board keyIndex = keyList[0];
+		Board groupKey = keyList[0];
 		GamePiece headPiece = null;
 		bool foundHead = false;
 		while(keyList.Count > 0)
 		{
 			GamePiece veryHead = null;
-			if(keyIndex == null)
+			if(groupKey == null)
 			{
-				keyIndex = keyList[0];
+				groupKey = keyList[0];
 			}
-			keyList.Remove(keyIndex);
-			List<Board> group = conveyors[keyIndex];
-			keyIndex = null;
+			keyList.Remove(groupKey);
+			List<Board> group = conveyors[groupKey];
+			groupKey = null;
 			if(!IsMovable(group))
 			{
 				continue;
@@ -118,7 +118,7 @@ public class ConveyorPump : GamePump
 								ConveyorControl.Info inPortalInfo = inPortal.conveyorInfo as ConveyorControl.Info;
 								if(inPortalInfo.PortalIndex == conf.PortalIndex)
 								{
-										keyIndex = keyList[i2];
+										groupKey = keyList[i2];
 									break;
 								}
 								inPortal = null;

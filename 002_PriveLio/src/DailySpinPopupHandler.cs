@@ -50,7 +50,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     private static Dictionary<string, int> atm;
     public static bool isAlarm                      = true;
 
-    private int                     mForceReward        = -1;
+    private int                     rewardIndex        = -1;
 
     void Update()
     {
@@ -115,8 +115,8 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         claimBtn.SetActive( false );
         
         float anlge         = 0;
-        GetRandomElement( ref mForceReward, out anlge);
-        StartCoroutine(CoPlay(mForceReward, anlge, FinishAnimation));
+        GetRandomElement( ref rewardIndex, out anlge);
+        StartCoroutine(CoPlay(rewardIndex, anlge, FinishAnimation));
     }
 
     int GetRandomElement(ref int ElementIdx, out float Angle)
@@ -253,7 +253,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             JPMAlarm.RegisterSpinner();
         }
 
-        mForceReward                = -1;
+        rewardIndex                = -1;
     }
 
     void AnimationReward()
@@ -276,15 +276,15 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     void SetRewardItem()
     {
-        if (mForceReward == -1) {
+        if (rewardIndex == -1) {
             return;
         }
 
-        itemIcon.spriteName = itemSpriteNames[mForceReward];
-        float scale         = GetIconScale(itemSpriteNames[mForceReward]) * 1.5f;
+        itemIcon.spriteName = itemSpriteNames[rewardIndex];
+        float scale         = GetIconScale(itemSpriteNames[rewardIndex]) * 1.5f;
         itemIcon.scale      = new Vector3(scale, scale, 1);
-        itemCount.text      = string.Format("x{0}", itemCounts[mForceReward]);
-        Wallet.Gain(itemids[mForceReward], itemCounts[mForceReward], "dailyspin");
+        itemCount.text      = string.Format("x{0}", itemCounts[rewardIndex]);
+        Wallet.Gain(itemids[rewardIndex], itemCounts[rewardIndex], "dailyspin");
     }
 
     void OnClosePopup()

@@ -407,7 +407,7 @@ public class MatchPump : GamePump
 		Debugger.Assert(linkedSquares != null, "GameManager.Match : Square List is null.");
 
 		int matchScore = 0;
-		int scorePooCount = bd.Piece.ColorIndex;
+		int matchColorIndex = bd.Piece.ColorIndex;
         bool showHitEffect = false;
 		PieceDefinition matchedPiece = bd.Piece.PD;
 
@@ -467,13 +467,13 @@ public class MatchPump : GamePump
 				allMatchedBoards.Add(member);
 			}
 
-			GM.IncreaseScore(matchScore, bd.PT, scorePooCount);
+			GM.IncreaseScore(matchScore, bd.PT, matchColorIndex);
 			
 			linkedCubesX.Clear();
 			linkedCubesY.Clear();
 			linkedSquares.Clear();
 
-            GM.SplashHit(allMatchedBoards, scorePooCount);
+            GM.SplashHit(allMatchedBoards, matchColorIndex);
 			BMSoundHelper.Play("3m", false, 1.0f);
 			return true;
 		}
@@ -831,7 +831,7 @@ public class PiePump : GamePump
 		{
 			for (int i=0; i<explodePies.Count; i++)
 			{
-				List<Board> people = new List<Board>();
+				List<Board> targets = new List<Board>();
 				List<Board> neighbors = explodePies[i].GetBoardsFromDistance(depth);
 				for (int j=0; j<neighbors.Count; j++)
 				{
@@ -845,13 +845,13 @@ public class PiePump : GamePump
 						continue;
 					}
 
-					people.Add(neighbors[j]);
+					targets.Add(neighbors[j]);
 				}
 
-				for (int j=0; j<people.Count; j++)
+				for (int j=0; j<targets.Count; j++)
 				{
 					++this.explodeCount;
-					people[j].Hit(0.1f * depth, () => --this.explodeCount);
+					targets[j].Hit(0.1f * depth, () => --this.explodeCount);
 				}
 
 				whiteListBds.AddRange(neighbors);

@@ -84,33 +84,33 @@ public class ItemButton : MonoBehaviour {
 	}
 
 	public void UpdateItem() {
-		int itemIndex = 0;
+		int count = 0;
 		switch (itemType)
 		{
 		case GAME_ITEM.HAMMER:
-			itemIndex = Wallet.GetItemCount("hammer");
+			count = Wallet.GetItemCount("hammer");
 			break;
 		case GAME_ITEM.HONEY_BRUSH:
-			itemIndex = Wallet.GetItemCount("honey_brush");
+			count = Wallet.GetItemCount("honey_brush");
 			break;
 		case GAME_ITEM.HONEY_STICK:
-			itemIndex = Wallet.GetItemCount("honey_stick");
+			count = Wallet.GetItemCount("honey_stick");
 			break;
 		case GAME_ITEM.MAGIC_WAND:
-			itemIndex = Wallet.GetItemCount("magic_wand");
+			count = Wallet.GetItemCount("magic_wand");
 			break;
 		case GAME_ITEM.CHANGE_LOLLIPOP:
-			itemIndex = Wallet.GetItemCount("change_lollipop");
+			count = Wallet.GetItemCount("change_lollipop");
 			break;
 		case GAME_ITEM.MYSTIC_POWDER:
-			itemIndex = Wallet.GetItemCount("mystic_powder");
+			count = Wallet.GetItemCount("mystic_powder");
 			break;
 		default:
 			break;
 		}
 		
-		if (itemIndex > 0) {
-			itemCount.text = itemIndex.ToString();
+		if (count > 0) {
+			itemCount.text = count.ToString();
 
 			plusIcon.SetActive(false);
 			countRoot.SetActive(true);

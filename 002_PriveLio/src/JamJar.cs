@@ -137,23 +137,23 @@ public class JamJar : Panel
     /// </summary>
     private float GetAmount(int fillLevel)
     {
-        float width = 60;
+        float height = 60;
 
         switch (fillLevel)
         {
             case 0:
-                width = 23;
+                height = 23;
                 break;
 
             case 1:
-                width = 40;
+                height = 40;
                 break;
 
             case 2:
-                width = 60;
+                height = 60;
                 break;
         }
 
-        return width;
+        return height;
     }
 }

@@ -83,7 +83,7 @@ public class Jollyfish2Piece : BlockerPiece
 		// the level data.
 		if (JMFUtils.GM.CurrentLevel.blockerSpawnColumn == null) JMFUtils.GM.CurrentLevel.blockerSpawnColumn = JMFUtils.GM.CurrentLevel.defaultSpawnColumn;
 
-		bool bFlag = false;
+		bool onSpawnLine = false;
 
 		// The cell's drop direction decides the axis: vertical drops match X against the list,
 		// sideways drops match Y; for example, dropping DOWN at (3,0) matches entry 3.
@@ -92,18 +92,18 @@ public class Jollyfish2Piece : BlockerPiece
 		{
 			if( dir == JMF_DIRECTION.UP || dir == JMF_DIRECTION.DOWN ) {
 				if (JMFUtils.GM.CurrentLevel.blockerSpawnColumn[i] == pt.X) {
-					bFlag = true;
+					onSpawnLine = true;
 					break;
 				}
 			} else {
 				if (JMFUtils.GM.CurrentLevel.blockerSpawnColumn[i] == pt.Y) {
-					bFlag = true;
+					onSpawnLine = true;
 					break;
 				}
 			}
 		}
 
-		if (bFlag == false) return false;
+		if (onSpawnLine == false) return false;
 		if (Block.TotalCount_MultiBlocker >= Mathf.Max(1, JMFUtils.GM.CurrentLevel.blockerInfos[index].maxCount)) return false;
 		if (spawnableCount > 0)
 		{

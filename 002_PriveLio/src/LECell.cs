@@ -245,9 +245,9 @@ public class LECell : MonoBehaviour
             leScene = LevelEditorSceneHandler.Instance;
         }
         
-        bool isGoldPiece = !CanPlacePiece() || !startPiece;
+        bool noPieceShown = !CanPlacePiece() || !startPiece;
         
-        if (isGoldPiece)
+        if (noPieceShown)
         {
             pieceImg.sprite = null;
             goldImg.sprite = null;
@@ -354,9 +354,9 @@ public class LECell : MonoBehaviour
             }
         }
 
-        bool newPanelInfo = !string.IsNullOrEmpty(panelInfo);
+        bool hasPanelInfo = !string.IsNullOrEmpty(panelInfo);
 
-        if (newPanelInfo)
+        if (hasPanelInfo)
         {
             switch (panelIndex)
             {
@@ -407,9 +407,9 @@ public class LECell : MonoBehaviour
             }
         }
 
-        bool newConveyorInfo = !string.IsNullOrEmpty(conveyorInfo);
+        bool hasConveyorInfo = !string.IsNullOrEmpty(conveyorInfo);
 
-        if (newConveyorInfo)
+        if (hasConveyorInfo)
         {
             ConveyorControl.Info convInfo = JsonReader.Deserialize<ConveyorControl.Info>(conveyorInfo);
             DrawConveyor(convInfo);
@@ -453,9 +453,9 @@ public class LECell : MonoBehaviour
         dropDirectionImg.color = leScene.dropDirectionRoot.variantImages[dropDirection].color;
         dropDirectionImg.transform.rotation = leScene.dropDirectionRoot.variantImages[dropDirection].transform.rotation;
 
-        bool newPuzzleInfo = !string.IsNullOrEmpty(puzzleInfo);
+        bool hasPuzzleInfo = !string.IsNullOrEmpty(puzzleInfo);
 
-        if (newPuzzleInfo)
+        if (hasPuzzleInfo)
         {
             PuzzleControl.Info pzlInfo = JsonReader.Deserialize<PuzzleControl.Info>(puzzleInfo);
             DrawPuzzle(pzlInfo);
@@ -956,9 +956,9 @@ public class LECell : MonoBehaviour
             LEHelper.EndConveyorDrawing();
         }
 
-        bool newConveyorInfo = !string.IsNullOrEmpty(conveyorInfo);
+        bool hasConveyorInfo = !string.IsNullOrEmpty(conveyorInfo);
 
-        if (newConveyorInfo)
+        if (hasConveyorInfo)
         {
             float scroll = Input.GetAxis("Mouse ScrollWheel");
             

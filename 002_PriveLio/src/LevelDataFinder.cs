@@ -46,26 +46,26 @@ public class LevelDataFinder : MonoBehaviour {
 
 	/// <summary>
 	/// Looks the current piece up in the table: 15 becomes 5 and the method returns true. An
-	/// unmapped piece is logged, left as is, and returns false. Cnt is the file number and is used
+	/// unmapped piece is logged, left as is, and returns false. fileNumber is the file number and is used
 	/// only in the log.
 	/// </summary>
-	private bool ChgIntegrationIndex(Data.Level levels, int Cnt)
+	private bool ChgIntegrationIndex(Data.Level level, int fileNumber)
 	{
 		int targetIntegrationIndex = 0;
 
 		bool CheckReturn = false;
 
-		CheckReturn = IntegrationIndex_Piece.TryGetValue(levels.blockSpreaderGeneratePiece, out targetIntegrationIndex);
+		CheckReturn = IntegrationIndex_Piece.TryGetValue(level.blockSpreaderGeneratePiece, out targetIntegrationIndex);
 	
 		if (CheckReturn)
 		{
-			int oldIntegrationIndex = levels.blockSpreaderGeneratePiece;
-			levels.blockSpreaderGeneratePiece = targetIntegrationIndex;
-			Debug.Log("Success Piece_Chg - Pos :" + Cnt +  " Old_idx :" + oldIntegrationIndex + " New_idx :"+ targetIntegrationIndex);
+			int oldIntegrationIndex = level.blockSpreaderGeneratePiece;
+			level.blockSpreaderGeneratePiece = targetIntegrationIndex;
+			Debug.Log("Success Piece_Chg - Pos :" + fileNumber +  " Old_idx :" + oldIntegrationIndex + " New_idx :"+ targetIntegrationIndex);
 		}
 		else
 		{
-			Debug.Log("NOT Find Piece_index :" + levels.blockSpreaderGeneratePiece  + " Index pos:");
+			Debug.Log("NOT Find Piece_index :" + level.blockSpreaderGeneratePiece  + " Index pos:");
 		}
 
 
@@ -84,18 +84,18 @@ public class LevelDataFinder : MonoBehaviour {
 			string from = string.Format("{0}/{1}.txt", fromTextPath, i);
 			string to	= string.Format("{0}/{1}.txt", toTextPath,	 i);
 			
-			Data.Level levels = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
+			Data.Level level = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
 			
-			if (null != levels)
+			if (null != level)
 			{						
 
-				bool CheckSucess= ChgIntegrationIndex(levels, i);
+				bool CheckSucess= ChgIntegrationIndex(level, i);
 						
 				// Only levels whose piece was remapped are written, so the output folder holds
 				// just the converted files.
 				if (CheckSucess)
 				{				
-					string WriteText = FixedDataFormatUpdate(levels);
+					string WriteText = FixedDataFormatUpdate(level);
 					File.WriteAllText(to, WriteText);
 				}
 
@@ -123,15 +123,15 @@ public class LevelDataFinder : MonoBehaviour {
 			string from = string.Format("{0}/{1}.txt", fromTextPath, i);
 
 			
-			Data.Level levels = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
+			Data.Level level = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
 			
-			if (null != levels)
+			if (null != level)
 			{	
 
 
 				// Builds text such as "Finder_Index :3 , 7 , " and overwrites Finder_Index.txt in
 				// toTextPath with it.
-				FinderText += levels.Index +" , ";			
+				FinderText += level.Index +" , ";			
 					
 
 			}
@@ -150,13 +150,13 @@ public class LevelDataFinder : MonoBehaviour {
 
 //------------------------------------------------------------------
 
-	private bool SetHardProbability(Data.Level levels, int Cnt)
+	private bool HasHardProbability(Data.Level level, int fileNumber)
 	{
 		int targetIntegrationIndex = 0;
 		bool CheckReturn = false;
 
 		// Only checks for null; the level is not changed whatever the result.
-		if (levels.hardProbability == null)
+		if (level.hardProbability == null)
 		{
 			CheckReturn = false;
 		}
@@ -171,12 +171,12 @@ public class LevelDataFinder : MonoBehaviour {
 		}
 		else
 		{
-			Debug.Log("NOT HardProbability : Level_Name :" + Cnt + ".txt");
+			Debug.Log("NOT HardProbability : Level_Name :" + fileNumber + ".txt");
 		}
 		return CheckReturn;	//일치정보 부재시 false
 	}
 
-	private void Finder_SetEmptyHardProbability()
+	private void Finder_EmptyHardProbability()
 	{
 
 		
@@ -186,32 +186,32 @@ public class LevelDataFinder : MonoBehaviour {
 			string from = string.Format("{0}/{1}.txt", fromTextPath, i);
 			string to	= string.Format("{0}/{1}.txt", toTextPath,	 i);
 			
-			Data.Level levels = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
+			Data.Level level = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
 			
-			if (null != levels)
+			if (null != level)
 			{	
 
-				SetHardProbability(levels, i);
+				HasHardProbability(level, i);
 
 			}
 
 		}
 	}
 //------------------------------------------------------------------
-	private bool FindEmptySpecificBlockProbability(Data.Level levels, int Cnt)
+	private bool FindEmptySpecificBlockProbability(Data.Level level, int fileNumber)
 	{
 		int targetIntegrationIndex = 0;
 		bool CheckReturn = false;
 
 		// Returns true for a missing array or one with entries; only an array that exists with
 		// zero rows is logged and returns false.
-		if (levels.specificBlockGenerate == null)
+		if (level.specificBlockGenerate == null)
 		{
 			CheckReturn = true;
 		}
 		else
 		{
-			if (levels.specificBlockGenerate.GetLength(0)>0)
+			if (level.specificBlockGenerate.GetLength(0)>0)
 			{
 				CheckReturn = true;			
 			}
@@ -228,7 +228,7 @@ public class LevelDataFinder : MonoBehaviour {
 		}
 		else
 		{
-			Debug.Log("NOT EmptySpecificBlockProbability : Level_Name :" + Cnt + ".txt");
+			Debug.Log("NOT EmptySpecificBlockProbability : Level_Name :" + fileNumber + ".txt");
 		}
 
 		
@@ -243,12 +243,12 @@ public class LevelDataFinder : MonoBehaviour {
 			string from = string.Format("{0}/{1}.txt", fromTextPath, i);
 			string to	= string.Format("{0}/{1}.txt", toTextPath,	 i);
 			
-			Data.Level levels = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
+			Data.Level level = JsonReader.Deserialize<Data.Level>(File.ReadAllText(from));
 			
-			if (null != levels)
+			if (null != level)
 			{	
 
-				FindEmptySpecificBlockProbability(levels, i);
+				FindEmptySpecificBlockProbability(level, i);
 		
 			}
 
@@ -270,7 +270,7 @@ public class LevelDataFinder : MonoBehaviour {
 		}
 		if (GUILayout.Button("Finder_HardProbability Data "))
 		{
-			Finder_SetEmptyHardProbability();
+			Finder_EmptyHardProbability();
 		}
 		if (GUILayout.Button("Finder_specificBlockGen Data"))
 		{

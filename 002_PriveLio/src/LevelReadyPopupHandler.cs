@@ -153,14 +153,14 @@ public class LevelReadyPopupHandler : MonoBehaviour, IPopupWnd
             hardLevelPopupFrame.SetActive(false);
         }
 
-        int[] REWARD_COIN_GAME;
+        int[] rewardCoins;
         if (level.isBossGame == true || level.isHardLevel == true)
         {
-            REWARD_COIN_GAME = ClearPopupHandler.REWARD_COIN_HARD;
+            rewardCoins = ClearPopupHandler.REWARD_COIN_HARD;
         }
         else
         {
-            REWARD_COIN_GAME = ClearPopupHandler.REWARD_COIN;
+            rewardCoins = ClearPopupHandler.REWARD_COIN;
         }
 
 
@@ -175,7 +175,7 @@ public class LevelReadyPopupHandler : MonoBehaviour, IPopupWnd
                 starBgs[i].spriteName = "img_starbox1_popup";
             }
 
-            rewardCoinTexts[i].text = REWARD_COIN_GAME[i].ToString();
+            rewardCoinTexts[i].text = rewardCoins[i].ToString();
         }
 
 

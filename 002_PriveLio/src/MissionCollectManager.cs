@@ -34,21 +34,21 @@ public class MissionCollectManager : MonoBehaviour
             return;
 
         Board bd = GM[_pt];
-        BLOCKER_TYPE tt = ((_pd as BlockerPiece) as BlockerPiece).Type;
+        BLOCKER_TYPE blockerType = ((_pd as BlockerPiece) as BlockerPiece).Type;
 
-        int index = (int)tt;
+        int index = (int)blockerType;
         int remainCount = 0;
 
         GM.BlockerCounts[index]++;
         remainCount = GM.CurrentLevel.blockers[index] - GM.BlockerCounts[index];
         if (remainCount >= 0)
         {
-            JMFRelay.FireOnCollectBlocker(tt, remainCount);
-            AnimateGainBlocker(go, bd, _pd, tt, remainCount );
+            JMFRelay.FireOnCollectBlocker(blockerType, remainCount);
+            AnimateGainBlocker(go, bd, _pd, blockerType, remainCount );
         }
     }
 
-    private void AnimateGainBlocker(GameObject go, Board bd, PieceDefinition pd, BLOCKER_TYPE tt, int remainCount)
+    private void AnimateGainBlocker(GameObject go, Board bd, PieceDefinition pd, BLOCKER_TYPE blockerType, int remainCount)
     {
         tk2dSprite sr = BMPool.GetItem<tk2dSprite>("GainedMissionItem2");
         sr.transform.Find("Fonduechoco").gameObject.SetActive(false);
@@ -59,7 +59,7 @@ public class MissionCollectManager : MonoBehaviour
 
         MissionCollecting(param, delegate ()
         {
-            JMFRelay.FireOnCollectBlockerForDisplay(tt, remainCount);
+            JMFRelay.FireOnCollectBlockerForDisplay(blockerType, remainCount);
         });
     }
 
@@ -150,11 +150,11 @@ public class MissionCollectManager : MonoBehaviour
             }
         }));
 
-        TweenParms bp = new TweenParms()
+        TweenParms parms = new TweenParms()
             .Prop("position", p);
-        seq.Insert(0f, HOTween.To(sr.transform, 0.3f, bp));
-        bp = new TweenParms().Prop("localScale", new Vector3(0.5f, 0.5f, 1f));
-        seq.Insert(0f, HOTween.To(sr.transform, 0.3f, bp));
+        seq.Insert(0f, HOTween.To(sr.transform, 0.3f, parms));
+        parms = new TweenParms().Prop("localScale", new Vector3(0.5f, 0.5f, 1f));
+        seq.Insert(0f, HOTween.To(sr.transform, 0.3f, parms));
         seq.Play();
 
     }

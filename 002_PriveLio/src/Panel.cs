@@ -70,7 +70,7 @@ public class Panel : BMRecycler
         {
             #region -[] OnDisable()
 
-            OnDisableTest();
+            UnsubscribeRelayEvents();
 
             pancakeFountain = null;
 
@@ -591,10 +591,10 @@ public class Panel : BMRecycler
         myPanelType = _myType;
         gameObject.name = _myType.ToString();
 
-        OnEnableTest();
+        SubscribeRelayEvents();
     }
 
-    void OnEnableTest()
+    void SubscribeRelayEvents()
     {
         if (bossPanelList.Contains(myPanelType))
         {
@@ -615,7 +615,7 @@ public class Panel : BMRecycler
         }
     }
 
-    void OnDisableTest()
+    void UnsubscribeRelayEvents()
     {
         if (bossPanelList.Contains(myPanelType))
         {
@@ -880,8 +880,8 @@ public class Panel : BMRecycler
 
                 JMFUtils.autoScalePadded(obj);
                 Vector3 ls = obj.transform.localScale;
-                Vector3 gp = targets[i].Position;
-                gp.z -= 10f;
+                Vector3 targetPos = targets[i].Position;
+                targetPos.z -= 10f;
 
                 obj.transform.localPosition = new Vector3(0, ls.y * .5f, -5);
                 effects.Add(obj);
@@ -895,7 +895,7 @@ public class Panel : BMRecycler
                 seq.Insert(0f, HOTween.To(obj.transform, 0.55f, parms));
 
                 parms = new TweenParms()
-                    .Prop("position", gp)
+                    .Prop("position", targetPos)
                     .Ease(EaseType.Linear);
 
                 seq.Insert(0.1f, HOTween.To(obj.transform, 0.6f, parms));

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public class PenguinPiece : PieceDefinition
 {
-	private int climberGenerateInterval = 0;
+	private int movesSinceSpawn = 0;
 	private int spawnableCount = 0;
 	private bool spawned = false;
 	private void OnEnable()
@@ -27,14 +27,14 @@ public class PenguinPiece : PieceDefinition
 	private void OnGameReady()
 	{
 		spawned = false;
-		climberGenerateInterval = 0;
+		movesSinceSpawn = 0;
 		spawnableCount = Mathf.Max(1, JMFUtils.GM.CurrentLevel.climberGenerateInterval);
 	}
 	private void OnPlayerMove()
 	{
 		if (Block.TotalCount_climber < JMFUtils.GM.CurrentLevel.climberMaxOnScreen)
 		{
-			climberGenerateInterval++;
+			movesSinceSpawn++;
 		}
 	}
 	private void OnBoardStable()
@@ -43,7 +43,7 @@ public class PenguinPiece : PieceDefinition
 
 		if (spawned)
 		{
-			climberGenerateInterval = 0;
+			movesSinceSpawn = 0;
 			spawned = false;
 		}
 	}
@@ -72,7 +72,7 @@ public class PenguinPiece : PieceDefinition
 
 	public bool IsChanceOfSpawn()
 	{
-		if (climberGenerateInterval < JMFUtils.GM.CurrentLevel.climberGenerateInterval) return false;
+		if (movesSinceSpawn < JMFUtils.GM.CurrentLevel.climberGenerateInterval) return false;
 		if (Block.TotalCount_climber >= Mathf.Max(0, JMFUtils.GM.CurrentLevel.climberMaxOnScreen)) return false;
 		if( JMFUtils.GM.CurrentLevel.isClearClimberGame ) {
 			// In clear-climber levels, on-board plus destroyed climbers may not exceed the target:

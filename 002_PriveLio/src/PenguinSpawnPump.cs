@@ -165,10 +165,10 @@ public class PenguinSpawnPump : GamePump
 
     private void ShowPenguinSpawnEffect(Board bd, Action<Board> onComplete)
 	{
-		Vector3 temp = bd.Piece.GO.transform.localScale;
+		Vector3 scale = bd.Piece.GO.transform.localScale;
 		bd.Piece.GO.transform.localScale = Vector3.zero;
 		
-		Tween t = bd.Piece.GO.transform.DOScale(temp, 0.5f).SetEase(Ease.OutBack).OnComplete(() => 
+		Tween t = bd.Piece.GO.transform.DOScale(scale, 0.5f).SetEase(Ease.OutBack).OnComplete(() => 
 		{
 			if(onComplete != null) 
 			{

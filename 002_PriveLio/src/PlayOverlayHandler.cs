@@ -276,19 +276,19 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
         GetBoardByDirection(ref boards, b, JMF_DIRECTION.LEFT, 0.8f, 0f, GAME_ITEM.HONEY_BRUSH, ref burstCakes);
         GetBoardByDirection(ref boards, b, JMF_DIRECTION.RIGHT, 0.8f, 0f, GAME_ITEM.HONEY_BRUSH, ref burstCakes);
 
-        Board tl = b;
-        Board tr = b;
+        Board leftEnd = b;
+        Board rightEnd = b;
         for (int i = 0, e = boards.Count; i < e; ++i) {
-            if (tl.X > boards[i].X) {
-                tl = boards[i];
+            if (leftEnd.X > boards[i].X) {
+                leftEnd = boards[i];
             }
-            if (tr.X < boards[i].X) {
-                tr = boards[i];
+            if (rightEnd.X < boards[i].X) {
+                rightEnd = boards[i];
             }
         }
 
 
-        EffectManager.ins.CrushBlocksUsingIngameLineBreaker(tl.Position, tr.X - tl.X, true, 0.8f);
+        EffectManager.ins.CrushBlocksUsingIngameLineBreaker(leftEnd.Position, rightEnd.X - leftEnd.X, true, 0.8f);
         BMSoundHelper.Play("line", false,1f);
 
         Scene.CurrentScene().SendMessage("MarkOnUseItem", "HoneyBrush");
@@ -307,18 +307,18 @@ public class PlayOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase {
         GetBoardByDirection(ref boards, b, JMF_DIRECTION.UP, 0.8f, 0f, GAME_ITEM.HONEY_STICK, ref burstCakes);
         GetBoardByDirection(ref boards, b, JMF_DIRECTION.DOWN, 0.8f, 0f, GAME_ITEM.HONEY_STICK, ref burstCakes);
 
-        Board tl = b;
-        Board tr = b;
+        Board bottomEnd = b;
+        Board topEnd = b;
         for (int i = 0, e = boards.Count; i < e; ++i) {
-            if (tl.Y > boards[i].Y) {
-                tl = boards[i];
+            if (bottomEnd.Y > boards[i].Y) {
+                bottomEnd = boards[i];
             }
-            if (tr.Y < boards[i].Y) {
-                tr = boards[i];
+            if (topEnd.Y < boards[i].Y) {
+                topEnd = boards[i];
             }
         }
 
-        EffectManager.ins.CrushBlocksUsingIngameLineBreaker(tr.Position, tr.Y - tl.Y, false, 0.8f);
+        EffectManager.ins.CrushBlocksUsingIngameLineBreaker(topEnd.Position, topEnd.Y - bottomEnd.Y, false, 0.8f);
         BMSoundHelper.Play("line", false,1f);
         
         Scene.CurrentScene().SendMessage("MarkOnUseItem", "HoneyStick");

@@ -326,7 +326,7 @@ public static class PlaytomicCloud
 
 	#region load user and apply
 
-	static void loadUserDataFromCloudInternal2(bool loadConfirmed, Action<bool> callback)
+	static void applyCloudUserData(bool loadConfirmed, Action<bool> callback)
 	{
 		if (loadConfirmed)
 		{
@@ -363,12 +363,12 @@ public static class PlaytomicCloud
 
 				PriveLio.Platform.SystemAlert("PlaytomicCloud", msg, "ok", "cancel", ok =>
 				{
-					loadUserDataFromCloudInternal2(ok, callback);
+					applyCloudUserData(ok, callback);
 				});
 			}
 			else
 			{
-				loadUserDataFromCloudInternal2(true, callback);
+				applyCloudUserData(true, callback);
 			}
 		}
 		else
@@ -486,12 +486,12 @@ public static class PlaytomicCloud
 		{
 			// playtomic doesn't support append mode for json, only override mode now.
 			// http://www.w3resource.com/mongodb/mongodb-update.php : Embedded/Nested Documents
-			var retrieveFields = new Dictionary<string, object>();
-			retrieveFields["value." + string.Join(".", fields.Skip(1).ToArray())] = val;
+			var updateFields = new Dictionary<string, object>();
+			updateFields["value." + string.Join(".", fields.Skip(1).ToArray())] = val;
 			Debug.Log("value." + string.Join(".", fields.Skip(1).ToArray()));
 
 			var doc = new Dictionary<string, object>();
-			doc["$set"] = retrieveFields; // override and create if not exist
+			doc["$set"] = updateFields; // override and create if not exist
 			postdata.Add("doc", doc);
 		}
 

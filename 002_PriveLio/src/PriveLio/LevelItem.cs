@@ -20,7 +20,7 @@ namespace PriveLio
 
 		Data.Theme theme;
 		public Data.Level level;
-		string[]  bgColors = {"bigboss", "cocoa", "goldbar", "marshmallong", "mug", "normal", "choco"};
+		string[]  symbolNames = {"bigboss", "cocoa", "goldbar", "marshmallong", "mug", "normal", "choco"};
 		public void UpdateItem(Data.Theme _theme, Data.Level _level)
 		{
 			Debugger.Assert(_theme != null);
@@ -103,7 +103,7 @@ namespace PriveLio
 				return;
 			}
 
-			bool bSetPuzzle = false;
+			bool bossShown = false;
 
 			if(level.panels != null)
 			{
@@ -112,37 +112,37 @@ namespace PriveLio
 					switch(level.panels[i])
 					{
 						case (int)PANELS.BOSS_1:
-						bSetPuzzle = true;
+						bossShown = true;
 						bosses[0].SetActive(true);
 						break;
 						case (int)PANELS.BOSS_2:
-						bSetPuzzle = true;
+						bossShown = true;
 						bosses[1].SetActive(true);
 						break;
 						case (int)PANELS.BOSS_3:
-						bSetPuzzle = true;
+						bossShown = true;
 						bosses[2].SetActive(true);
 						break;
 						case (int)PANELS.BOSS_5:
-						bSetPuzzle = true;
+						bossShown = true;
 						bosses[4].SetActive(true);
 						break;
 						case (int)PANELS.BOSS_6:
-						bSetPuzzle = true;
+						bossShown = true;
 						bosses[5].SetActive(true);
 						break;
 						case (int)PANELS.BOSS_PANEL:
-						bSetPuzzle = true;
+						bossShown = true;
 						SetChestPosition();
 						chest.SetActive(true);
 						break;
 					}
-					if(bSetPuzzle == true)
+					if(bossShown == true)
 						break;
 				}
 			}
 
-			if(bSetPuzzle == false)
+			if(bossShown == false)
 			{
 				if(level.pieces != null)
 				{
@@ -206,9 +206,9 @@ namespace PriveLio
 		{
 			LEVEL_TYPE levelType = GetLevelType();
 
-			Debugger.Assert((int)levelType < bgColors.Length);
+			Debugger.Assert((int)levelType < symbolNames.Length);
 
-			symbol.spriteName = "img_levelsymbol_"+bgColors[(int)levelType];
+			symbol.spriteName = "img_levelsymbol_"+symbolNames[(int)levelType];
 			if(level.isHardLevel == true || level.Opened == true)
 			{
 				symbol.transform.localPosition = new Vector3(-0.02f, 0.25f, -1f);
