@@ -363,10 +363,10 @@ public class Block : BMRecycler
 
     void ChangeTotalCount(PIECETYPE _myType, bool isCountdown)
     {
-        int indexMinus = 1;
+        int countDelta = 1;
         if(isCountdown)
         {
-            indexMinus = -1;
+            countDelta = -1;
         }
 
         switch (_myType)
@@ -388,57 +388,57 @@ public class Block : BMRecycler
                 {
                     JMFRelay.OnPlayerMove += this.OnPlayerMoveInMovebombStage;
                 }
-                TotalCount_MoveBomb += indexMinus;
+                TotalCount_MoveBomb += countDelta;
                 break;
             case PIECETYPE.BONUS_X:
                 break;
             case PIECETYPE.DEFAULT_BLOCKER:
-                TotalCount_DefaultBlocker += indexMinus;
+                TotalCount_DefaultBlocker += countDelta;
                 break;
             case PIECETYPE.CLIMBER:
-                TotalCount_climber += indexMinus;
+                TotalCount_climber += countDelta;
                 break;
             case PIECETYPE.RANDOM_CHANGER:
-                TotalCount_RandomChanger += indexMinus;
+                TotalCount_RandomChanger += countDelta;
                 JMFRelay.onChangeRemainMystery(TotalCount_RandomChanger);
                 break;
 
             case PIECETYPE.CHAMELEON:
-                TotalCount_Chameleon += indexMinus;
+                TotalCount_Chameleon += countDelta;
                 break;
             case PIECETYPE.X:
                 break;
             case PIECETYPE.MULTI_BLOCKER_1:
-                TotalCount_MultiBlocker += indexMinus;
+                TotalCount_MultiBlocker += countDelta;
                 break;
             case PIECETYPE.MULTI_BLOCKER_2:
-                TotalCount_MultiBlocker += indexMinus;
+                TotalCount_MultiBlocker += countDelta;
                 break;
             case PIECETYPE.BONUS_BOMB:
                 break;
             case PIECETYPE.SINKER_1:
-                TotalCount_Sinker1 += indexMinus;
+                TotalCount_Sinker1 += countDelta;
                 break;
             case PIECETYPE.SINKER_2:
-                TotalCount_Sinker2 += indexMinus;
+                TotalCount_Sinker2 += countDelta;
                 break;
             case PIECETYPE.SINKER_3:
-                TotalCount_Sinker3 += indexMinus;
+                TotalCount_Sinker3 += countDelta;
                 break;
             case PIECETYPE.SINKER_4:
-                TotalCount_Sinker4 += indexMinus;
+                TotalCount_Sinker4 += countDelta;
                 break;
             case PIECETYPE.SINKER_5:
-                TotalCount_Sinker5 += indexMinus;
+                TotalCount_Sinker5 += countDelta;
                 break;
             case PIECETYPE.INCREASER_HOLDER:
-                TotalCount_IncreaseHolder += indexMinus;
+                TotalCount_IncreaseHolder += countDelta;
                 break;
             case PIECETYPE.CHANGER_TO_NORMALBLOCK:
-                TotalCount_changer_to_normalblock += indexMinus;
+                TotalCount_changer_to_normalblock += countDelta;
                 break;
             case PIECETYPE.DOUBLE_LIFE:
-                TotalCount_DoubleLife += indexMinus;
+                TotalCount_DoubleLife += countDelta;
                 break;
             case PIECETYPE.HIDDEN_BLOCK:
                 break;
@@ -447,11 +447,11 @@ public class Block : BMRecycler
             case PIECETYPE.MOVING_MOLE:
                 break;
             case PIECETYPE.TWOTWO:
-                TotalCount_TwoTwo += indexMinus;
+                TotalCount_TwoTwo += countDelta;
                 JMFRelay.onChangeRemainTwotwo(TotalCount_TwoTwo);
                 break;
             case PIECETYPE.BOOSTER_EFFECT_ABSORBER:
-                TotalCount_BoosterEffectAbsorber += indexMinus;
+                TotalCount_BoosterEffectAbsorber += countDelta;
                 break;
             default:
                 break;

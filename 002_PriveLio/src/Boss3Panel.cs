@@ -4,7 +4,7 @@
  * boss one column at a time along its row. Each step clears the old cells, removes pieces in the
  * new cells and gives them this panel definition with the saved per-cell info. GM.bossPump then
  * rebuilds its boss board list. ThrowBlock picks a random free 2x2 area and animates four blocks
- * onto it, converting each board when its block lands. InvalidateBoard is the shared test for
+ * onto it, converting each board when its block lands. IsValidBoard is the shared test for
  * cells that may be walked onto or hit.
  */
 using System;
@@ -68,15 +68,15 @@ public class Boss3Panel : BossPanel
         Board targetBoard;
 
         // Up to 20 random corners are tried, and a corner is taken only if it and its Top, Right
-        // and Top.Right neighbours all pass InvalidateBoard; if all 20 fail, the list was cleared
+        // and Top.Right neighbours all pass IsValidBoard; if all 20 fail, the list was cleared
         // on the last miss, so the private ThrowBlock only runs the callback.
         for (int i = 0; i < 20; i++)
         {
             targetBoard = GM[x, y];
-            if (targetBoard != null && InvalidateBoard(targetBoard)
-                           && InvalidateBoard(targetBoard.Top)
-                           && InvalidateBoard(targetBoard.Right)
-                           && InvalidateBoard(targetBoard.Top.Right))
+            if (targetBoard != null && IsValidBoard(targetBoard)
+                           && IsValidBoard(targetBoard.Top)
+                           && IsValidBoard(targetBoard.Right)
+                           && IsValidBoard(targetBoard.Top.Right))
             {
                 // The order is corner, top, right, top-right, so the last board thrown at, which
                 // triggers the callback, is the top-right cell.
@@ -229,9 +229,9 @@ public class Boss3Panel : BossPanel
         if (x > 6) { isRight = false; }
 
         // The path starts with the current root and grows by one column while the next 2x2 passes
-        // InvalidateBoard, the boss's own cells aside (the first step overlaps them); it holds at
+        // IsValidBoard, the boss's own cells aside (the first step overlaps them); it holds at
         // most 9 entries, so the boss moves at most 8 columns.
-        Func<Board, bool> isFree = (b) => b != null && (b.PND == this || InvalidateBoard(b));
+        Func<Board, bool> isFree = (b) => b != null && (b.PND == this || IsValidBoard(b));
         for (int i = 0; i < 9 && bds.Count < 9; ++i)
         {
             // 방어 코드 : 최소 4칸까지 이동 유도 
@@ -318,7 +318,7 @@ public class Boss3Panel : BossPanel
     /// Returns true for a usable cell: not null, not a time bomb, not a boss cell and not one of
     /// the listed panel types, which are matched by exact type.
     /// </summary>
-    public bool InvalidateBoard(Board bd)
+    public bool IsValidBoard(Board bd)
     {
         if (bd != null
             && !bd.PND.GetType().Equals(typeof(EmptyPanel))

@@ -1,7 +1,7 @@
 /*
  * Runs a single-cell boss panel that splash hits and special pieces can damage, and that never
  * moves, falls or matches like a normal cell. On an attack turn the boss jumps to a random cell
- * that InvalidateBoard accepts, and copies its panel settings there. ThrowBlock blasts every board
+ * that IsValidBoard accepts, and copies its panel settings there. ThrowBlock blasts every board
  * along the four diagonals of the first boss board at once. It then clears the old boss boards and
  * has the boss pump rebuild them.
  */
@@ -66,8 +66,8 @@ public class Boss4Panel : BossPanel
 
 	private void Move(List<Board> bossBds, System.Action callback)
 	{
-		// A random cell that InvalidateBoard accepts; with none the boss stays where it is.
-		Board target = GetRandomBoard(InvalidateBoard);
+		// A random cell that IsValidBoard accepts; with none the boss stays where it is.
+		Board target = GetRandomBoard(IsValidBoard);
 		if (target == null) {
 			if (callback != null)callback();
 			return;

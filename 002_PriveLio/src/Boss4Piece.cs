@@ -1,6 +1,6 @@
 /*
  * Moves the BOSS4 boss as a piece: on each attack it vanishes from the first boss board and
- * reappears on a random cell that InvalidateBoard accepts. Spawning, moving and damage by splash
+ * reappears on a random cell that IsValidBoard accepts. Spawning, moving and damage by splash
  * or special pieces are all allowed.
  */
 using UnityEngine;
@@ -70,7 +70,7 @@ public class Boss4Piece : BossPiece {
 	{
 
 		// The target is chosen before anything visible changes; with none the boss stays put.
-		Board target = BossPanel.GetRandomBoard(InvalidateBoard);
+		Board target = BossPanel.GetRandomBoard(IsValidBoard);
 		if (target == null) {
 			if (callback != null)callback();
 			yield break;

@@ -90,9 +90,9 @@ public class Boss5Panel : BossPanel
 	private void Move(List<Board> bossBds, System.Action callback)
 	{
 		// A random anchor in 0..7, so x+1 and y+1 stay inside the 9×9 grid; e.g. x = 7 gives a right
-		// column of 8. All four cells of the block must pass InvalidateBoard; with no such block the
+		// column of 8. All four cells of the block must pass IsValidBoard; with no such block the
 		// boss stays where it is.
-		Board target = GetRandomBoard((bd) => bd.X < 8 && bd.Y < 8 && InvalidateBoard(bd) && InvalidateBoard(bd.Right) && InvalidateBoard(bd.Top) && InvalidateBoard(bd.Top.Right));
+		Board target = GetRandomBoard((bd) => bd.X < 8 && bd.Y < 8 && IsValidBoard(bd) && IsValidBoard(bd.Right) && IsValidBoard(bd.Top) && IsValidBoard(bd.Top.Right));
 		if (target == null) {
 			if (callback != null)callback();
 			return;

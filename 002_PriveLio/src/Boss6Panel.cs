@@ -1,7 +1,7 @@
 /*
  * Walks a 2×2 boss along a random path of up to nine positions, one step every 0.05 s. The start
  * (after the appear animation), angry mode and attack turns all run CoMove. CoMove first plans the
- * whole path from the current root, checking each 2×2 block with InvalidateBoard. It then steps
+ * whole path from the current root, checking each 2×2 block with IsValidBoard. It then steps
  * along the path, clearing the old block and stamping the saved panel info onto the new one.
  * Finally it resets the boss pump.
  */
@@ -131,7 +131,7 @@ public class Boss6Panel : BossPanel
             
             // && stops at the first failure, so bd.Top is known to be non-null before bd.Top.Right
             // is read. The block anchored at bd must be new to the path and fully accepted.
-            if (bd != null && !bds.Contains(bd) && InvalidateBoard(bd) && InvalidateBoard(bd.Top) && InvalidateBoard(bd.Right) && InvalidateBoard(bd.Top.Right))
+            if (bd != null && !bds.Contains(bd) && IsValidBoard(bd) && IsValidBoard(bd.Top) && IsValidBoard(bd.Right) && IsValidBoard(bd.Top.Right))
             {
                 x = bd.PT.X; y = bd.PT.Y;
                 prev2Rand = prevRand;
@@ -194,7 +194,7 @@ public class Boss6Panel : BossPanel
     /// True when the board exists and its panel definition is none of the listed types. The
     /// exact-type comparison means subclasses of those types are not excluded.
     /// </summary>
-    public bool InvalidateBoard(Board bd)
+    public bool IsValidBoard(Board bd)
     {
         if (bd != null && !bd.PND.GetType().Equals(typeof(EmptyPanel)) && !bd.PND.GetType().Equals(typeof(CreatorPanel)) &&
             !bd.PND.GetType().Equals(typeof(CreatorSpiralPanel)) && !bd.PND.GetType().Equals(typeof(CreatorPiecePanel)) && 

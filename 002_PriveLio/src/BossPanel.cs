@@ -382,7 +382,7 @@ public abstract class BossPanel : PanelDefinition
         return found;
     }
 
-    public bool InvalidateBoard(Board bd)
+    public bool IsValidBoard(Board bd)
     {
         if (bd.PND.GetType().Equals(typeof(EmptyPanel))
             || bd.PND.GetType().Equals(typeof(CreatorPanel))

@@ -315,7 +315,7 @@ using Holoville.HOTween;
         // {"isPiece" : 0 or 1, "number" : number index, "color" : 0 or 1~5, "strength" : 0~3}
         public Dictionary<string, int> GetBossAttackInfo () {
             int sum = 0;
-            int randIndex = 0;
+            int accrue = 0;
 
             int[] attackProbabilities;
             if (Boss.Current.IsAngryIdleMode) {
@@ -333,8 +333,8 @@ using Holoville.HOTween;
             int color = -1;
             int strength = -1;
             for (int i = 0, len = attackProbabilities.Length; i < len; i += 5) {
-                randIndex += attackProbabilities[i + 4];
-                if (rand < randIndex) {
+                accrue += attackProbabilities[i + 4];
+                if (rand < accrue) {
                     isPiece = attackProbabilities[i];
                     number = attackProbabilities[i + 1];
                     color = attackProbabilities[i + 2];
@@ -494,7 +494,7 @@ using Holoville.HOTween;
         /// <summary>
         /// True when the board holds a piece that is not a boss piece.
         /// </summary>
-        public bool InvalidateBoard (Board bd) {
+        public bool IsValidBoard (Board bd) {
             if(bd.IsFilled && !(bd.PD is BossPiece)) {
                 return true;
             }

@@ -103,24 +103,24 @@ public class ChocolateCaramelPiece : BlockerPiece {
             // the level.
             JMFUtils.GM.CurrentLevel.blockerSpawnColumn = JMFUtils.GM.CurrentLevel.defaultSpawnColumn;
         }
-        bool temp = false;
+        bool onSpawnLine = false;
         JMF_DIRECTION dropDirection = JMFUtils.GM[pt].dropDirection;
         foreach(var num in JMFUtils.GM.CurrentLevel.blockerSpawnColumn) {
             // Up or down drops compare the list with the column (X); sideways drops compare it
             // with the row (Y).
             if (dropDirection == JMF_DIRECTION.UP || dropDirection == JMF_DIRECTION.DOWN) {
                 if (num == pt.X) {
-                    temp = true;
+                    onSpawnLine = true;
                     break;
                 }
             } else {
                 if (num == pt.Y) {
-                    temp = true;
+                    onSpawnLine = true;
                     break;
                 }
             }
         }
-        if (!temp) {
+        if (!onSpawnLine) {
             return false;
         }
         

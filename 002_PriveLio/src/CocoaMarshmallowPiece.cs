@@ -178,16 +178,16 @@ public class CocoaMarshmallowPiece : PieceDefinition {
         }
         else if(bds.Count > 1) {
             int randomValue = Random.Range(0, bds.Count);
-            bool flagHomoZero = true;
+            bool skipReroll = true;
             if (bds.Count == hideBds.Count) {
                 for (int i = 0; i < bds.Count; i++) {
                     if (!hideBds.Contains(bds[i])) {
-                        flagHomoZero = false;
+                        skipReroll = false;
                         break;
                     }
                 }
             }
-            if (!flagHomoZero) {
+            if (!skipReroll) {
                 string valuesGone = string.Empty;
                 int repeat = 0;
                 // Rerolls while the pick is a board hidden this move, giving up after 100 tries

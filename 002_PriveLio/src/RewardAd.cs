@@ -4,7 +4,7 @@ using static PriveLio.Context;
 
 public static class RewardAd
 {
-    public static int TORAL_ADREWARD = 3;
+    public static int TOTAL_ADREWARD = 3;
 
     public static bool IsAdInterstitialReward(string popupName)
     {
@@ -46,7 +46,7 @@ public static class RewardAd
                 PlayerPrefs.Save();
                 b = true;
             }
-            else if (cnt < TORAL_ADREWARD)
+            else if (cnt < TOTAL_ADREWARD)
             {
                 b = true;
             }

@@ -163,33 +163,33 @@ public class RibbonPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             SetMissionInfo (ref missionCount, 0.85f, "icon_goal_ch", level.chameleonTargetCount.ToString (), false);
 
         if (level.isClearMultiColorBlocker) {
-            List<int> count = new List<int> () { 100, 100, 100, 100, 100, 100 };
+            List<int> colorProbabilities = new List<int> () { 100, 100, 100, 100, 100, 100 };
             if (level.StraightFailCount >= 5 || level.record.Cleared) {
                 if (level.easyProbability != null) {
-                    count = new List<int> (level.easyProbability);
+                    colorProbabilities = new List<int> (level.easyProbability);
                 } else if (level.normalProbability != null) {
-                    count = new List<int> (level.normalProbability);
+                    colorProbabilities = new List<int> (level.normalProbability);
                 } else if (level.hardProbability != null) {
-                    count = new List<int> (level.hardProbability);
+                    colorProbabilities = new List<int> (level.hardProbability);
                 }
             } else if (3 <= level.StraightFailCount && level.StraightFailCount <= 4) {
                 if (level.normalProbability != null) {
-                    count = new List<int> (level.normalProbability);
+                    colorProbabilities = new List<int> (level.normalProbability);
                 } else if (level.hardProbability != null) {
-                    count = new List<int> (level.hardProbability);
+                    colorProbabilities = new List<int> (level.hardProbability);
                 }
             } else if (level.hardProbability != null) {
-                count = new List<int> (level.hardProbability);
+                colorProbabilities = new List<int> (level.hardProbability);
             }
 
-            for (int i = 0; i < count.Count; i++) {
-                if (count [i] == 0) {
-                    count.RemoveAt (i--);
+            for (int i = 0; i < colorProbabilities.Count; i++) {
+                if (colorProbabilities [i] == 0) {
+                    colorProbabilities.RemoveAt (i--);
                 }
             }
 
-            Debugger.Assert (count.Count >= 5, "colorpie error - lv : " + level.GlobalIndex);
-            SetMissionInfo (ref missionCount, 0.85f, "icon_goal_colorpie" + count.Count.ToString (), level.multiColorBlockerTargetCount.ToString (), false);
+            Debugger.Assert (colorProbabilities.Count >= 5, "colorpie error - lv : " + level.GlobalIndex);
+            SetMissionInfo (ref missionCount, 0.85f, "icon_goal_colorpie" + colorProbabilities.Count.ToString (), level.multiColorBlockerTargetCount.ToString (), false);
         }
 
         if (level.isClearHiddenPiece)

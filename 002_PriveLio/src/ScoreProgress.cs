@@ -78,11 +78,11 @@ public class ScoreProgress : MonoBehaviour
 	{
 		for (int i = 0; i < stars.Length; i++)
 		{
-			bool isArchive = i < achieveIndex;
+			bool isAchieved = i < achieveIndex;
 
-			stars[i].spriteName = isArchive ? "obj_star_progress_on" : "obj_star_progress_off";
+			stars[i].spriteName = isAchieved ? "obj_star_progress_on" : "obj_star_progress_off";
 
-			if (isArchive && !isAchievedScores[i])
+			if (isAchieved && !isAchievedScores[i])
 			{
 				stars[i].transform.GetComponentInChildren<ParticleSystem>().Play();
 				isAchievedScores[i] = true;

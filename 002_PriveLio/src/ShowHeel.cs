@@ -162,10 +162,10 @@ public class ShowHeel : MonoBehaviour
 
             bool b = true;
 
-            var preVet = GetPathPosition(i);
-            for (int j = 0; j < preVet.Length; j++)
+            var storedPath = GetPathPosition(i);
+            for (int j = 0; j < storedPath.Length; j++)
             {
-                if (preVet[j] != path[j])
+                if (storedPath[j] != path[j])
                 {
                     b = false;
                     break;

@@ -185,16 +185,16 @@ public class SpecialEffect2 : MonoBehaviour {
 		Vector3 stickPos = spreaderStick.gameObject.transform.localPosition;
 		Vector3 rightPos = spreaderLines[2].gameObject.transform.localPosition;
 
-		float stickVector = 0.0205f * dimension;
-		float rightVector = 0.022f * dimension;
+		float rightLineOffset = 0.0205f * dimension;
+		float stickOffset = 0.022f * dimension;
 
 		seq = new Sequence(new SequenceParms().OnComplete(delegate ()
 		{
 			spreaderStick.gameObject.transform.localPosition = stickPos;
 			spreaderLines[2].gameObject.transform.localPosition = rightPos;
 		}));
-		seq.Insert(0f, HOTween.To(spreaderLines[2].gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(rightPos.x, rightPos.y - stickVector, rightPos.z))));
-		seq.Insert(0f, HOTween.To(spreaderStick.gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(stickPos.x, stickPos.y - rightVector, stickPos.z))));
+		seq.Insert(0f, HOTween.To(spreaderLines[2].gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(rightPos.x, rightPos.y - rightLineOffset, rightPos.z))));
+		seq.Insert(0f, HOTween.To(spreaderStick.gameObject.transform, duration, new TweenParms().Prop("localPosition", new Vector3(stickPos.x, stickPos.y - stickOffset, stickPos.z))));
 		seq.Insert(0f, HOTween.To(spreaderLines[1], duration, new TweenParms().Prop("dimensions", new Vector2(60, dimension))));
 		seq.Insert(duration * 0.5f, HOTween.To(spreaderLines[0], duration, new TweenParms().Prop("color", new Color(1, 1, 1, 0))));
 		seq.Insert(duration * 0.5f, HOTween.To(spreaderLines[1], duration, new TweenParms().Prop("color", new Color(1, 1, 1, 0))));

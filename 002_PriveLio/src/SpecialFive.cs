@@ -196,10 +196,10 @@ public class SpecialFive : PieceDefinition
 			
 			from.RemovePiece(startDelay);
 			
-			List<PieceDefinition> shuffles = new List<PieceDefinition>();
-			shuffles.Add(GM.GetPieceType<TwotwoPiece>());
+			List<PieceDefinition> twotwos = new List<PieceDefinition>();
+			twotwos.Add(GM.GetPieceType<TwotwoPiece>());
 
-			StartCoroutine(CoPerformRainbowCombination(to, other.ColorIndex, shuffles));
+			StartCoroutine(CoPerformRainbowCombination(to, other.ColorIndex, twotwos));
 			
 			return 2f;
 		}

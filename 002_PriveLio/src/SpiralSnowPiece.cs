@@ -86,21 +86,21 @@ public class SpiralSnowPiece : BlockerPiece
 			if (JMFUtils.GM.CurrentLevel.blockerSpawnColumn == null)
 				JMFUtils.GM.CurrentLevel.blockerSpawnColumn = JMFUtils.GM.CurrentLevel.defaultSpawnColumn;
 
-			bool err = false;
+			bool spawnable = false;
 			JMF_DIRECTION dropDir = JMFUtils.GM[pt].dropDirection;
 			foreach (int column in JMFUtils.GM.CurrentLevel.blockerSpawnColumn) {
 				if (dropDir == JMF_DIRECTION.UP || dropDir == JMF_DIRECTION.DOWN) {
 					if (column == pt.X) {
-						err = true; break;
+						spawnable = true; break;
 					}
 				} else {
 					if (column == pt.Y) {
-						err = true; break;
+						spawnable = true; break;
 					}
 				}
 			}
 
-			if (!err) return false;
+			if (!spawnable) return false;
 		}
 		
 		if (Block.TotalCount_DefaultBlocker < Mathf.Max(1, JMFUtils.GM.CurrentLevel.blockerInfos[index].minCount)) {

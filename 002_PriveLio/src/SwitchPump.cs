@@ -96,8 +96,8 @@ public class SwitchPump : GamePump
 				continue;
 			}
 			
-			SwitchPanel parent = (bd.PND as SwitchPanel);
-			int groupIndex = parent.GetGroupIndex(bd.Panel);
+			SwitchPanel switchPanel = (bd.PND as SwitchPanel);
+			int groupIndex = switchPanel.GetGroupIndex(bd.Panel);
 			
 			List<Board> group;
 			if(switchGroups.ContainsKey(groupIndex))

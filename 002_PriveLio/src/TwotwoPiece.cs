@@ -354,15 +354,15 @@ public class TwotwoPiece : PieceDefinition
 
         // bd is a ref parameter, which a lambda cannot capture. The board, its definition and its
         // color are copied to locals, so the callback uses the values from before the hit.
-        var sawBd = bd;
-        var sawPd = bd.PD;
-        var sawColor = bd.ColorIndex;
+        var savedBoard = bd;
+        var savedPD = bd.PD;
+        var savedColor = bd.ColorIndex;
         score = createScore;
         score += bd.Hit(true, true, () =>
         {
             // If the matched board held a MysteryPiece, no TwotwoPiece is placed there.
-            if (!(sawPd is MysteryPiece))
-                sawBd.ResetPiece(this, sawColor);
+            if (!(savedPD is MysteryPiece))
+                savedBoard.ResetPiece(this, savedColor);
         });
 
 

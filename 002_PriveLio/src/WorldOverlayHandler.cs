@@ -194,13 +194,13 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		System.DateTime rewardTime = new System.DateTime();
 		System.DateTime.TryParse(PlayerPrefs.GetString("dailyBonusDate", System.DateTime.Today.ToString()), out rewardTime);
 	
-		int nowDate = (System.DateTime.Today - rewardTime).Days;
+		int daysSinceBonusDate = (System.DateTime.Today - rewardTime).Days;
 
-		if (nowDate == 0) {
+		if (daysSinceBonusDate == 0) {
 			dailyBonusWarnning.SetActive(true);
 		} else {
 			dailyBonusWarnning.SetActive(false);
-			if(nowDate == -1) {
+			if(daysSinceBonusDate == -1) {
 				StartCoroutine("CoDailyBonusTimer");
 			}
 		}
@@ -485,13 +485,13 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		rewardIndex = PlayerPrefs.GetInt ("dailyBonusIndex", 0) % 7;
 		System.DateTime.TryParse(PlayerPrefs.GetString("dailyBonusDate", System.DateTime.Today.ToString()), out rewardTime);
 
-		int nowDate = (System.DateTime.Today - rewardTime).Days;
+		int daysSinceBonusDate = (System.DateTime.Today - rewardTime).Days;
 
 		StopCoroutine ("CoDailyBonusTimer");
 
 		bool allGrowed = false;
 
-		if (nowDate == -1) {
+		if (daysSinceBonusDate == -1) {
 			// have claimed today's reward
 			if (rewardIndex == 1) {
 				chaText.text = "Thanks! Give more water to the trees tommorrow for sweet rewards";
@@ -507,7 +507,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 			candyTree.material.shader = blendVertexColorShader;
 			happyCha.SetActive (true);
 			sadCha.SetActive (false);
-		} else if (nowDate == 0 || (rewardIndex == 0 && nowDate != 0)) {
+		} else if (daysSinceBonusDate == 0 || (rewardIndex == 0 && daysSinceBonusDate != 0)) {
 			if (rewardIndex == 0) {
 				chaText.text = "It's time to water the Candy Tree.";
 			} else {
@@ -555,7 +555,7 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 		}
 
 		for (int i = 0, iCnt = attendItems.Length; i < iCnt; i++) {
-			attendItems [i].SetAttendItem (i + 1, rewardIndex, nowDate == -1, isFromSpinPopup);
+			attendItems [i].SetAttendItem (i + 1, rewardIndex, daysSinceBonusDate == -1, isFromSpinPopup);
 		}
 
 		if (isFromSpinPopup) {
@@ -1053,9 +1053,9 @@ public class WorldOverlayHandler : MonoBehaviour, IUIOverlay, IHandlerBase
 	{
 		targetPos.z -= 3.0f;
 
-		Vector3 fastPos = go.transform.position;
-		Vector3 stopPos = new Vector3(fastPos.x - 0.7f, fastPos.y - 0.3f, fastPos.z);
-		Vector3[] PATH = new Vector3[] { new Vector3(fastPos.x - 0.7f, fastPos.y + 3, fastPos.z), stopPos };
+		Vector3 startPos = go.transform.position;
+		Vector3 stopPos = new Vector3(startPos.x - 0.7f, startPos.y - 0.3f, startPos.z);
+		Vector3[] PATH = new Vector3[] { new Vector3(startPos.x - 0.7f, startPos.y + 3, startPos.z), stopPos };
 
 		// 점프
 		Sequence seq = new Sequence(new SequenceParms().OnComplete(() =>

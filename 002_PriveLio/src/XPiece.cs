@@ -142,14 +142,14 @@ public class XPiece : PieceDefinition
         SwapMysteryPiece(ref bd, linkX, linkY);
 
         var tempBoard = bd;
-        int tempSelectIndex = bd.ColorIndex;
+        int tempColorIndex = bd.ColorIndex;
 
         // 조건이 충족되어 터짐
         score = createScore;
         // The match is worth createScore plus whatever the hit on the crossing cell returns.
         score += bd.Hit(true, true, () => 
         {
-            tempBoard.ResetPiece(this, tempSelectIndex);
+            tempBoard.ResetPiece(this, tempColorIndex);
         });
 
         return true;
