@@ -118,7 +118,7 @@ public sealed class DataBuilder : TypeModel {
             // Repeated field-2 entries overwrite one another, so if two Episode bodies are read
             // into the same object the later Index wins, while an absent field 2 leaves the value
             // obj already had.
-            obj.Index = (int)val;
+            obj.Index = val;
           }
           break;
         case 3:
@@ -135,14 +135,14 @@ public sealed class DataBuilder : TypeModel {
           {
             int val = source.ReadInt32();
             // The value is stored as read, negatives included; nothing here checks a range.
-            obj.requireStarCount = (int)val;
+            obj.requireStarCount = val;
           }
           break;
         case 5:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Episode(), source); }
           {
             int val = source.ReadInt32();
-            obj.rewardCoin = (int)val;
+            obj.rewardCoin = val;
           }
           break;
         default:
@@ -266,28 +266,28 @@ public sealed class DataBuilder : TypeModel {
           {
             bool val = source.ReadBoolean();
             // If field 1 appears more than once within one item, the last value wins.
-            obj.enable = (bool)val;
+            obj.enable = val;
           }
           break;
         case 2:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.ImpressionInfo(), source); }
           {
             int val = source.ReadInt32();
-            obj.interval = (int)val;
+            obj.interval = val;
           }
           break;
         case 3:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.ImpressionInfo(), source); }
           {
             int val = source.ReadInt32();
-            obj.minCount = (int)val;
+            obj.minCount = val;
           }
           break;
         case 4:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.ImpressionInfo(), source); }
           {
             int val = source.ReadInt32();
-            obj.maxCount = (int)val;
+            obj.maxCount = val;
           }
           break;
         case 5:
@@ -296,7 +296,7 @@ public sealed class DataBuilder : TypeModel {
             int val = source.ReadInt32();
             // spawnCount is the last field, 5; its zero value is never written, so this case runs
             // only for non-zero input.
-            obj.spawnCount = (int)val;
+            obj.spawnCount = val;
           }
           break;
         default:
@@ -2081,63 +2081,63 @@ public sealed class DataBuilder : TypeModel {
             bool val = source.ReadBoolean();
             // Scalar flags are overwritten by each occurrence, so the last field-10 entry decides
             // the value.
-            obj.isMaxMovesGame = (bool)val;
+            obj.isMaxMovesGame = val;
           }
           break;
         case 12:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearUnderLayerGame = (bool)val;
+            obj.isClearUnderLayerGame = val;
           }
           break;
         case 13:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearIncreaserGame = (bool)val;
+            obj.isClearIncreaserGame = val;
           }
           break;
         case 14:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearNormalBlockGame = (bool)val;
+            obj.isClearNormalBlockGame = val;
           }
           break;
         case 15:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isCollectSinkerGame = (bool)val;
+            obj.isCollectSinkerGame = val;
           }
           break;
         case 16:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isCollectBoosterGame = (bool)val;
+            obj.isCollectBoosterGame = val;
           }
           break;
         case 17:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearClimberGame = (bool)val;
+            obj.isClearClimberGame = val;
           }
           break;
         case 18:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isSpecialItemOfferGame = (bool)val;
+            obj.isSpecialItemOfferGame = val;
           }
           break;
         case 19:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isTwoTwoGame = (bool)val;
+            obj.isTwoTwoGame = val;
           }
           break;
         case 20:
@@ -2146,7 +2146,7 @@ public sealed class DataBuilder : TypeModel {
             int val = source.ReadInt32();
             // A zero allowedMoves is never written, so this case runs only for non-zero values and
             // otherwise obj keeps its constructor value.
-            obj.allowedMoves = (int)val;
+            obj.allowedMoves = val;
           }
           break;
         case 23:
@@ -2199,14 +2199,14 @@ public sealed class DataBuilder : TypeModel {
             bool val = source.ReadBoolean();
             // sinkerEnable is set only when field 33 is present; its absence leaves the existing
             // value.
-            obj.sinkerEnable = (bool)val;
+            obj.sinkerEnable = val;
           }
           break;
         case 36:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinkerMaxOnScreen = (int)val;
+            obj.sinkerMaxOnScreen = val;
           }
           break;
         case 38:
@@ -2299,35 +2299,35 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.moveBombEnable = (bool)val;
+            obj.moveBombEnable = val;
           }
           break;
         case 44:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.moveBombGenerateInterval = (int)val;
+            obj.moveBombGenerateInterval = val;
           }
           break;
         case 45:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.moveBombMinNumber = (int)val;
+            obj.moveBombMinNumber = val;
           }
           break;
         case 46:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.moveBombMaxNumber = (int)val;
+            obj.moveBombMaxNumber = val;
           }
           break;
         case 47:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.defaultFallBackTime = (int)val;
+            obj.defaultFallBackTime = val;
           }
           break;
         case 48:
@@ -2357,21 +2357,21 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.collectedBlockForSpecialOffer = (int)val;
+            obj.collectedBlockForSpecialOffer = val;
           }
           break;
         case 50:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.howManyTargetBlockForSpecialOffer = (int)val;
+            obj.howManyTargetBlockForSpecialOffer = val;
           }
           break;
         case 51:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.specialOfferBlock = (int)val;
+            obj.specialOfferBlock = val;
           }
           break;
         case 53:
@@ -2399,14 +2399,14 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.climberMaxOnScreen = (int)val;
+            obj.climberMaxOnScreen = val;
           }
           break;
         case 55:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.climberTargetCount = (int)val;
+            obj.climberTargetCount = val;
           }
           break;
         case 56:
@@ -2437,35 +2437,35 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.climberGenerateInterval = (int)val;
+            obj.climberGenerateInterval = val;
           }
           break;
         case 58:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.randomchangerEnable = (bool)val;
+            obj.randomchangerEnable = val;
           }
           break;
         case 59:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.randomchangerGenerateInterval = (int)val;
+            obj.randomchangerGenerateInterval = val;
           }
           break;
         case 60:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.randomchangerMinNumber = (int)val;
+            obj.randomchangerMinNumber = val;
           }
           break;
         case 61:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.randomchangerMaxNumber = (int)val;
+            obj.randomchangerMaxNumber = val;
           }
           break;
         case 62:
@@ -2493,28 +2493,28 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.chameleonEnable = (bool)val;
+            obj.chameleonEnable = val;
           }
           break;
         case 64:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.chameleonGenerateInterval = (int)val;
+            obj.chameleonGenerateInterval = val;
           }
           break;
         case 65:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.chameleonMinNumber = (int)val;
+            obj.chameleonMinNumber = val;
           }
           break;
         case 66:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.chameleonMaxNumber = (int)val;
+            obj.chameleonMaxNumber = val;
           }
           break;
         case 67:
@@ -2542,7 +2542,7 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.twoTwoPieceCount = (int)val;
+            obj.twoTwoPieceCount = val;
           }
           break;
         // Case labels jump from 68 to 78 because 69 to 77 are not used; entries with those numbers
@@ -2614,35 +2614,35 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinkerGenerateInterval = (int)val;
+            obj.sinkerGenerateInterval = val;
           }
           break;
         case 82:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinkerGenerateCount = (int)val;
+            obj.sinkerGenerateCount = val;
           }
           break;
         case 84:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.moveBombGenerateCount = (int)val;
+            obj.moveBombGenerateCount = val;
           }
           break;
         case 85:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.randomChangerGenerateCount = (int)val;
+            obj.randomChangerGenerateCount = val;
           }
           break;
         case 86:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.chameleonGenerateCount = (int)val;
+            obj.chameleonGenerateCount = val;
           }
           break;
         // Cases 87 to 92 each set one flag; a missing field leaves it false only if a new Level
@@ -2651,42 +2651,42 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBlockerGame = (bool)val;
+            obj.isClearBlockerGame = val;
           }
           break;
         case 88:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearCageGame = (bool)val;
+            obj.isClearCageGame = val;
           }
           break;
         case 89:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearFixedMultiBlocker = (bool)val;
+            obj.isClearFixedMultiBlocker = val;
           }
           break;
         case 90:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearColorMatchBlocker = (bool)val;
+            obj.isClearColorMatchBlocker = val;
           }
           break;
         case 91:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearMoveBombGame = (bool)val;
+            obj.isClearMoveBombGame = val;
           }
           break;
         case 92:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearRandomChangerGame = (bool)val;
+            obj.isClearRandomChangerGame = val;
           }
           break;
         case 93:
@@ -2784,49 +2784,49 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBigBlokcerGame = (bool)val;
+            obj.isClearBigBlokcerGame = val;
           }
           break;
         case 98:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearChameleonGame = (bool)val;
+            obj.isClearChameleonGame = val;
           }
           break;
         case 99:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.chameleonTargetCount = (int)val;
+            obj.chameleonTargetCount = val;
           }
           break;
         case 100:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearMultiColorBlocker = (bool)val;
+            obj.isClearMultiColorBlocker = val;
           }
           break;
         case 101:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.multiColorBlockerTargetCount = (int)val;
+            obj.multiColorBlockerTargetCount = val;
           }
           break;
         case 102:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.blockSpreaderGeneratePiece = (int)val;
+            obj.blockSpreaderGeneratePiece = val;
           }
           break;
         case 103:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.blockSpreaderGenerateColor = (int)val;
+            obj.blockSpreaderGenerateColor = val;
           }
           break;
         case 104:
@@ -2854,7 +2854,7 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.difficulty = (int)val;
+            obj.difficulty = val;
           }
           break;
         case 106:
@@ -2882,42 +2882,42 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.fixedMultiBlockerTargetCount = (int)val;
+            obj.fixedMultiBlockerTargetCount = val;
           }
           break;
         case 108:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.doubleLifeEnable = (bool)val;
+            obj.doubleLifeEnable = val;
           }
           break;
         case 109:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.doubleLifeGenerateInterval = (int)val;
+            obj.doubleLifeGenerateInterval = val;
           }
           break;
         case 110:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.doubleLifeMinNumber = (int)val;
+            obj.doubleLifeMinNumber = val;
           }
           break;
         case 111:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.doubleLifeMaxNumber = (int)val;
+            obj.doubleLifeMaxNumber = val;
           }
           break;
         case 112:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.doubleLifeGenerateCount = (int)val;
+            obj.doubleLifeGenerateCount = val;
           }
           break;
         case 113:
@@ -2983,14 +2983,14 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearHiddenPiece = (bool)val;
+            obj.isClearHiddenPiece = val;
           }
           break;
         case 117:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.hiddnePieceTargetCount = (int)val;
+            obj.hiddnePieceTargetCount = val;
           }
           break;
         case 118:
@@ -3013,7 +3013,7 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isBossGame = (bool)val;
+            obj.isBossGame = val;
           }
           break;
         // Number 120 has no case and is skipped; case 121 appends to startBlockers.
@@ -3064,28 +3064,28 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossHealth = (int)val;
+            obj.bossHealth = val;
           }
           break;
         case 126:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossAngryHealth = (int)val;
+            obj.bossAngryHealth = val;
           }
           break;
         case 127:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossAttackPerMove = (int)val;
+            obj.bossAttackPerMove = val;
           }
           break;
         case 128:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossAttackCount = (int)val;
+            obj.bossAttackCount = val;
           }
           break;
         case 129:
@@ -3113,14 +3113,14 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossAngryAttackPerMove = (int)val;
+            obj.bossAngryAttackPerMove = val;
           }
           break;
         case 131:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bossAngryAttackCount = (int)val;
+            obj.bossAngryAttackCount = val;
           }
           break;
         case 132:
@@ -3148,49 +3148,49 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.maxBossAttackCountOnScreen = (int)val;
+            obj.maxBossAttackCountOnScreen = val;
           }
           break;
         case 134:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isHardLevel = (bool)val;
+            obj.isHardLevel = val;
           }
           break;
         case 135:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isMovingMoleGame = (bool)val;
+            obj.isMovingMoleGame = val;
           }
           break;
         case 136:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.movingMoleTargetCount = (int)val;
+            obj.movingMoleTargetCount = val;
           }
           break;
         case 137:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isTimerGame = (bool)val;
+            obj.isTimerGame = val;
           }
           break;
         case 138:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isMissionNormalGame = (bool)val;
+            obj.isMissionNormalGame = val;
           }
           break;
         case 139:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.iscaveBossGame = (bool)val;
+            obj.iscaveBossGame = val;
           }
           break;
         case 140:
@@ -3198,182 +3198,182 @@ public sealed class DataBuilder : TypeModel {
           {
             // ReadSingle reads the four-byte value written with wire type Fixed32 under field 140.
             float val = source.ReadSingle();
-            obj.givenTime = (float)val;
+            obj.givenTime = val;
           }
           break;
         case 141:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.scoreRequiredWin = (bool)val;
+            obj.scoreRequiredWin = val;
           }
           break;
         case 142:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.scoreEndsGame = (bool)val;
+            obj.scoreEndsGame = val;
           }
           break;
         case 143:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.shadesRequiredWin = (bool)val;
+            obj.shadesRequiredWin = val;
           }
           break;
         case 144:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.shadesEndsGame = (bool)val;
+            obj.shadesEndsGame = val;
           }
           break;
         case 145:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.chocolateRequiredWin = (bool)val;
+            obj.chocolateRequiredWin = val;
           }
           break;
         case 146:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.chocolateEndsGame = (bool)val;
+            obj.chocolateEndsGame = val;
           }
           break;
         case 147:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.typesRequiredWin = (bool)val;
+            obj.typesRequiredWin = val;
           }
           break;
         case 148:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.typesEndsGame = (bool)val;
+            obj.typesEndsGame = val;
           }
           break;
         case 149:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.treasureRequiredWin = (bool)val;
+            obj.treasureRequiredWin = val;
           }
           break;
         case 150:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.treasureEndsGame = (bool)val;
+            obj.treasureEndsGame = val;
           }
           break;
         case 151:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker1 = (int)val;
+            obj.sinker1 = val;
           }
           break;
         case 152:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker2 = (int)val;
+            obj.sinker2 = val;
           }
           break;
         case 153:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinkerChanceToSpawn = (int)val;
+            obj.sinkerChanceToSpawn = val;
           }
           break;
         case 154:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.useTypeProbability = (bool)val;
+            obj.useTypeProbability = val;
           }
           break;
         case 155:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.effectAbsorberEnable = (bool)val;
+            obj.effectAbsorberEnable = val;
           }
           break;
         case 156:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorberGenerateInterval = (int)val;
+            obj.effectAbsorberGenerateInterval = val;
           }
           break;
         case 157:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorberMinNumber = (int)val;
+            obj.effectAbsorberMinNumber = val;
           }
           break;
         case 158:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorberMaxNumber = (int)val;
+            obj.effectAbsorberMaxNumber = val;
           }
           break;
         case 159:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossHealth = (int)val;
+            obj.cavebossHealth = val;
           }
           break;
         case 160:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackInterval = (int)val;
+            obj.cavebossAttackInterval = val;
           }
           break;
         case 161:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackerDropProbability = (int)val;
+            obj.cavebossAttackerDropProbability = val;
           }
           break;
         case 162:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackerMinNumber = (int)val;
+            obj.cavebossAttackerMinNumber = val;
           }
           break;
         case 163:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackerMaxNumber = (int)val;
+            obj.cavebossAttackerMaxNumber = val;
           }
           break;
         case 164:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackMinNumber = (int)val;
+            obj.cavebossAttackMinNumber = val;
           }
           break;
         case 165:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.cavebossAttackMaxNumber = (int)val;
+            obj.cavebossAttackMaxNumber = val;
           }
           break;
         case 166:
@@ -3424,91 +3424,91 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.episodeIdx = (int)val;
+            obj.episodeIdx = val;
           }
           break;
         case 169:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorberGenerateCount = (int)val;
+            obj.effectAbsorberGenerateCount = val;
           }
           break;
         case 170:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.missionNormalTargetCount = (int)val;
+            obj.missionNormalTargetCount = val;
           }
           break;
         case 171:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.missionNormalGenerateCount = (int)val;
+            obj.missionNormalGenerateCount = val;
           }
           break;
         case 172:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.missionNormalGenerateInterval = (int)val;
+            obj.missionNormalGenerateInterval = val;
           }
           break;
         case 173:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.missionNormalMinNumber = (int)val;
+            obj.missionNormalMinNumber = val;
           }
           break;
         case 174:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.missionNormalMaxNumber = (int)val;
+            obj.missionNormalMaxNumber = val;
           }
           break;
         case 175:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.missionNormalEnable = (bool)val;
+            obj.missionNormalEnable = val;
           }
           break;
         case 176:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.witchbossType = (int)val;
+            obj.witchbossType = val;
           }
           break;
         case 177:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.minwitchBossAttackCount = (int)val;
+            obj.minwitchBossAttackCount = val;
           }
           break;
         case 178:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.maxwitchBossAttackCount = (int)val;
+            obj.maxwitchBossAttackCount = val;
           }
           break;
         case 179:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.witchbossActionPerMove = (int)val;
+            obj.witchbossActionPerMove = val;
           }
           break;
         case 180:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.witchbossHealCount = (int)val;
+            obj.witchbossHealCount = val;
           }
           break;
         case 181:
@@ -3536,28 +3536,28 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isFixedMultiBlocker = (bool)val;
+            obj.isFixedMultiBlocker = val;
           }
           break;
         case 183:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isCageGame = (bool)val;
+            obj.isCageGame = val;
           }
           break;
         case 184:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isEffectAbsorberGame = (bool)val;
+            obj.isEffectAbsorberGame = val;
           }
           break;
         case 185:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorberTargetCount = (int)val;
+            obj.effectAbsorberTargetCount = val;
           }
           break;
         case 186:
@@ -3587,42 +3587,42 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber2GenerateCount = (int)val;
+            obj.effectAbsorber2GenerateCount = val;
           }
           break;
         case 188:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.effectAbsorber2Enable = (bool)val;
+            obj.effectAbsorber2Enable = val;
           }
           break;
         case 189:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber2GenerateInterval = (int)val;
+            obj.effectAbsorber2GenerateInterval = val;
           }
           break;
         case 190:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber2MinNumber = (int)val;
+            obj.effectAbsorber2MinNumber = val;
           }
           break;
         case 191:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber2MaxNumber = (int)val;
+            obj.effectAbsorber2MaxNumber = val;
           }
           break;
         case 192:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBoosterEffectAbsorberGame = (bool)val;
+            obj.isClearBoosterEffectAbsorberGame = val;
           }
           break;
         case 193:
@@ -3650,35 +3650,35 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber2CollectGoal = (int)val;
+            obj.effectAbsorber2CollectGoal = val;
           }
           break;
         case 195:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearColorMatchningBlockerGame = (bool)val;
+            obj.isClearColorMatchningBlockerGame = val;
           }
           break;
         case 196:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.colorMatchBlockerTargetCount = (int)val;
+            obj.colorMatchBlockerTargetCount = val;
           }
           break;
         case 197:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker3 = (int)val;
+            obj.sinker3 = val;
           }
           break;
         case 198:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker4 = (int)val;
+            obj.sinker4 = val;
           }
           break;
         case 199:
@@ -3706,126 +3706,126 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.bombJumperFillingCount = (int)val;
+            obj.bombJumperFillingCount = val;
           }
           break;
         case 201:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.openerEnable = (bool)val;
+            obj.openerEnable = val;
           }
           break;
         case 202:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.openerGenerateInterval = (int)val;
+            obj.openerGenerateInterval = val;
           }
           break;
         case 203:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.openerMinNumber = (int)val;
+            obj.openerMinNumber = val;
           }
           break;
         case 204:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.openerMaxNumber = (int)val;
+            obj.openerMaxNumber = val;
           }
           break;
         case 205:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.openerGenerateCount = (int)val;
+            obj.openerGenerateCount = val;
           }
           break;
         case 206:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBoosterAffectedBlockerGame = (bool)val;
+            obj.isClearBoosterAffectedBlockerGame = val;
           }
           break;
         case 207:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.boosterAffectedBlockerTargetNumber = (int)val;
+            obj.boosterAffectedBlockerTargetNumber = val;
           }
           break;
         case 208:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBoosterEffectAbsorber2Game = (bool)val;
+            obj.isClearBoosterEffectAbsorber2Game = val;
           }
           break;
         case 209:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.effectAbsorber3Enable = (bool)val;
+            obj.effectAbsorber3Enable = val;
           }
           break;
         case 210:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber3Interval = (int)val;
+            obj.effectAbsorber3Interval = val;
           }
           break;
         case 211:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber3MinNumber = (int)val;
+            obj.effectAbsorber3MinNumber = val;
           }
           break;
         case 212:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber3MaxNumber = (int)val;
+            obj.effectAbsorber3MaxNumber = val;
           }
           break;
         case 213:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber3GenerateCount = (int)val;
+            obj.effectAbsorber3GenerateCount = val;
           }
           break;
         case 214:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.effectAbsorber3TargetNumber = (int)val;
+            obj.effectAbsorber3TargetNumber = val;
           }
           break;
         case 215:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker5 = (int)val;
+            obj.sinker5 = val;
           }
           break;
         case 216:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.sinker6 = (int)val;
+            obj.sinker6 = val;
           }
           break;
         case 217:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearBigBurstBlockerGame = (bool)val;
+            obj.isClearBigBurstBlockerGame = val;
           }
           break;
         case 218:
@@ -3853,14 +3853,14 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearHiddenGame = (bool)val;
+            obj.isClearHiddenGame = val;
           }
           break;
         case 220:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.blockSpreaderCount = (int)val;
+            obj.blockSpreaderCount = val;
           }
           break;
         case 221:
@@ -3888,7 +3888,7 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isSpreaderGame = (bool)val;
+            obj.isSpreaderGame = val;
           }
           break;
         case 223:
@@ -3938,21 +3938,21 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isClearPuzzleGame = (bool)val;
+            obj.isClearPuzzleGame = val;
           }
           break;
         case 226:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.puzzleTargetNumber = (int)val;
+            obj.puzzleTargetNumber = val;
           }
           break;
         case 227:
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             int val = source.ReadInt32();
-            obj.climberspawnInterval = (int)val;
+            obj.climberspawnInterval = val;
           }
           break;
         // Case 228 is the highest number handled; any larger field number falls to the default
@@ -3961,7 +3961,7 @@ public sealed class DataBuilder : TypeModel {
           if (obj == null) { ProtoReader.NoteObject(obj = new Data.Level(), source); }
           {
             bool val = source.ReadBoolean();
-            obj.isScoreGame = (bool)val;
+            obj.isScoreGame = val;
           }
           break;
         // Field numbers with no case, such as 9, 11, 21, 52 or 120, and any number above 228, land

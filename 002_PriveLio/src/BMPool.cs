@@ -80,7 +80,7 @@ public static class BMPool
 		Debugger.Assert(original != null, "BMPool : no prefab " + prefab);
 		if (original == null) return null;
 
-		GameObject item = (GameObject)Object.Instantiate(original);
+		GameObject item = Object.Instantiate(original);
 		pool.Add(item);
 		return item;
 	}

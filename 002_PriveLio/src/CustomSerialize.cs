@@ -38,8 +38,7 @@ public class CustomSerialize : MonoBehaviour {
 
 	public string FixDataCustomSerialize(Data.Level lv)
 	{
-		string fixedtext = FixedDataFormatUpdate(lv);
-		return fixedtext;
+		return FixedDataFormatUpdate(lv);
 	}
 
 	/// <summary>

@@ -216,7 +216,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     void UpdatePinAngle()
     {
-        float angle     = (float)wheel.transform.eulerAngles.z;
+        float angle     = wheel.transform.eulerAngles.z;
 
         if (angle < 0.0f)
             angle       = 360.0f + angle;

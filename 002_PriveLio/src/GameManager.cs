@@ -2063,13 +2063,13 @@ public class GameManager : MonoBehaviour
 		switch (pdIndex) {
 		case 0:
 			pd = this.GetPieceType<HorizontalPiece> ();
-			colorIndex = (int)bd.ColorIndex;
+			colorIndex = bd.ColorIndex;
 			imageName = "h_" + ((COLOR_TYPE)bd.ColorIndex).ToString ().ToLower ();
 			pieceType = PIECETYPE.HORIZONTAL;
 			break;
 		case 1:
 			pd = this.GetPieceType<VerticalPiece> ();
-			colorIndex = (int)bd.ColorIndex;
+			colorIndex = bd.ColorIndex;
 			imageName = "v_" + ((COLOR_TYPE)bd.ColorIndex)
 						.ToString ().ToLower ();
 			pieceType = PIECETYPE.VERTICAL;
@@ -2536,7 +2536,7 @@ public class GameManager : MonoBehaviour
 		if (!bd.IsMatchable) {
 			return false;
 		}
-		if ((int)bd.ColorIndex != colorIndex) {
+		if (bd.ColorIndex != colorIndex) {
 			return false;
 		}
 		return true;
@@ -2559,7 +2559,7 @@ public class GameManager : MonoBehaviour
 			if (!tempBD[direction].IsMatchable) {
 				break;
 			}
-			if ((int)tempBD[direction].ColorIndex != colorIndex) {
+			if (tempBD[direction].ColorIndex != colorIndex) {
 				break;
 			}
 			boards.Add (tempBD[direction]);
@@ -2620,16 +2620,16 @@ public class GameManager : MonoBehaviour
 			if (!bd.Panel.IsSwitchable ()) {
 				return neighbors;
 			}
-			if (this.IsMatchableBoardByColor (bd.Top, (int)bd.ColorIndex, JMF_DIRECTION.DOWN)) {
+			if (this.IsMatchableBoardByColor (bd.Top, bd.ColorIndex, JMF_DIRECTION.DOWN)) {
 				neighbors.Add (bd.Top);
 			}
-			if (this.IsMatchableBoardByColor (bd.Bottom, (int)bd.ColorIndex, JMF_DIRECTION.UP)) {
+			if (this.IsMatchableBoardByColor (bd.Bottom, bd.ColorIndex, JMF_DIRECTION.UP)) {
 				neighbors.Add (bd.Bottom);
 			}
-			if (this.IsMatchableBoardByColor (bd.Left, (int)bd.ColorIndex, JMF_DIRECTION.RIGHT)) {
+			if (this.IsMatchableBoardByColor (bd.Left, bd.ColorIndex, JMF_DIRECTION.RIGHT)) {
 				neighbors.Add (bd.Left);
 			}
-			if (this.IsMatchableBoardByColor (bd.Right, (int)bd.ColorIndex, JMF_DIRECTION.LEFT)) {
+			if (this.IsMatchableBoardByColor (bd.Right, bd.ColorIndex, JMF_DIRECTION.LEFT)) {
 				neighbors.Add (bd.Right);
 			}
 		}
@@ -2671,7 +2671,7 @@ public class GameManager : MonoBehaviour
 			JMF_DIRECTION.RIGHT//LEFT
 		};
 
-		int colorIndex = (int)_bd.ColorIndex;
+		int colorIndex = _bd.ColorIndex;
 		Board neighBd;
 		List<Board> rows = new List<Board> ();
 		List<Board> cols = new List<Board> ();

@@ -534,7 +534,7 @@ public class JamJarPump : GamePump
 			if(null == bds[i].Top.Piece) 
 				continue;
 			
-			if (!((bds[i].Top.PD as PieceDefinition) is NormalPiece)) 
+			if (!(bds[i].Top.PD is NormalPiece)) 
 				continue;
 			
 			if (bds[i].Top.Piece.GO == null)
@@ -652,7 +652,7 @@ public class CookieCutterPump : GamePump
             if (null == cookieCutters[i].Top.Piece)
                 continue;
 			
-			if (!((cookieCutters[i].Top.PD as PieceDefinition) is NormalPiece))
+			if (!(cookieCutters[i].Top.PD is NormalPiece))
 			    continue;
 			
 			if (cookieCutters[i].Top.Piece.GO == null)

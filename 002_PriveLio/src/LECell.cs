@@ -1511,7 +1511,7 @@ public class LECell : MonoBehaviour
             if (isStraight)
             {
                 conveyorImg.sprite = item.variantImages[0].sprite;
-                conveyorImg.transform.rotation = Quaternion.Euler(0.0f, 0.0f, (int) inVal * 90);
+                conveyorImg.transform.rotation = Quaternion.Euler(0.0f, 0.0f, inVal * 90);
                 
             }
             else
@@ -1535,7 +1535,7 @@ public class LECell : MonoBehaviour
                     conveyorImg.transform.localScale = new Vector3(1, -1, 1);
                 }
         
-                conveyorImg.transform.rotation = Quaternion.Euler(0.0f, 0.0f, (int) inVal * 90);
+                conveyorImg.transform.rotation = Quaternion.Euler(0.0f, 0.0f, inVal * 90);
             }
 
             if (info.Type == ConveyorControl.TYPE.START)

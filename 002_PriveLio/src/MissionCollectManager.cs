@@ -34,7 +34,7 @@ public class MissionCollectManager : MonoBehaviour
             return;
 
         Board bd = GM[_pt];
-        BLOCKER_TYPE blockerType = ((_pd as BlockerPiece) as BlockerPiece).Type;
+        BLOCKER_TYPE blockerType = (_pd as BlockerPiece).Type;
 
         int index = (int)blockerType;
         int remainCount = 0;
@@ -55,7 +55,7 @@ public class MissionCollectManager : MonoBehaviour
         sr.spriteName = bd.Piece.GetImageName();
         sr.transform.position = bd.Position;
         JMFUtils.autoScale(sr.gameObject);
-        object[] param = { sr.gameObject, sr.spriteName.ToString().ToUpper() };
+        object[] param = { sr.gameObject, sr.spriteName.ToUpper() };
 
         MissionCollecting(param, delegate ()
         {
@@ -176,7 +176,7 @@ public class MissionCollectManager : MonoBehaviour
         sr.spriteName = bd.Piece.GetImageName(colorIndex);
         sr.transform.position = bd.Position;
         JMFUtils.autoScale(sr.gameObject);
-        object[] param = { sr.gameObject, sr.spriteName.ToString().ToUpper() };
+        object[] param = { sr.gameObject, sr.spriteName.ToUpper() };
 
         MissionCollecting(param, delegate ()
         {

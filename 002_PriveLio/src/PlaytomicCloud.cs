@@ -192,18 +192,14 @@ public static class PlaytomicCloud
 	{
 		PriveLio.Diagnostics.Debugger.Assert(isLoaded);
 
-		var retval = localDict.ContainsKey(key);
-
-		return retval;
+		return localDict.ContainsKey(key);
 	}
 
 	static public string StringForKey(string key)
 	{
 		PriveLio.Diagnostics.Debugger.Assert(isLoaded);
 
-		string retval = (string)localDict[key];
-
-		return retval;
+		return (string)localDict[key];
 	}
 
 	static public List<string> AllKeys()

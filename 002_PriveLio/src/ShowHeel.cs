@@ -156,8 +156,7 @@ public class ShowHeel : MonoBehaviour
 
                 path.Add(new Vector3(x, y, z));
 
-                string str = posStr;
-                posStr = str + "new Vector3(" + x + "f," + y + "f," + z + "f),";
+                posStr += "new Vector3(" + x + "f," + y + "f," + z + "f),";
             }
 
             bool b = true;

@@ -373,8 +373,7 @@ public class TwotwoPiece : PieceDefinition
     {
         // The score is the same whether the piece is destroyed by a match or by other means,
         // because isByMatch is ignored.
-        int score = destroyScore;
-        return score;
+        return destroyScore;
     }
     /// <summary>
     /// Static, so every TwotwoPiece and every flight draws from the same lists. They are replaced

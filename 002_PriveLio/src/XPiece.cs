@@ -245,20 +245,18 @@ public class XPiece : PieceDefinition
     /// </summary>
     IEnumerator CoPerformLineXPower(Board from, Board to, GamePiece gp, GamePiece other)
     {
-        Board to00 = to;
-
         int score = gp.PD.destroyScore + other.PD.destroyScore;
 
         from.RemovePiece(startDelay);
         to.RemovePiece(startDelay);
 
-        PerformLineXPower(to00);
+        PerformLineXPower(to);
 
         yield return new WaitForSeconds(startDelay);
 
-        if (to00.ShadedDurability >= 0)
+        if (to.ShadedDurability >= 0)
         {
-            to00.ShadedDurability--;
+            to.ShadedDurability--;
 
             // add score
             score += GM.backlayersScore;
