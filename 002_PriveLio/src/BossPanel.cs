@@ -375,7 +375,7 @@ public abstract class BossPanel : PanelDefinition
         Board found = null;
         BMTool.ExecuteForEachRandomIndex(0, 80, (index) =>
         {
-            Board bd = JMFUtils.GM[index % 9, index / 9];
+            Board bd = JMFUtils.GM[index % GameManager.WIDTH, index / GameManager.WIDTH];
             found = isValid(bd) ? bd : null;
             return found == null;
         });

@@ -18,9 +18,9 @@ public class CagePanel : PanelDefinition
         get
         {
             int cnt = 0;
-            for (int x = 0; x < 9; x++)
+            for (int x = 0; x < GameManager.WIDTH; x++)
             {
-                for (int y = 0; y < 9; y++)
+                for (int y = 0; y < GameManager.HEIGHT; y++)
                 {
                     if (JMFUtils.GM[x, y].Panel.PND is CagePanel)
                     {
@@ -39,9 +39,9 @@ public class CagePanel : PanelDefinition
     private static int GetCount(BoardPanel exceptBoard)
     {
         int cnt = 0;
-        for (int x = 0; x < 9; x++)
+        for (int x = 0; x < GameManager.WIDTH; x++)
         {
-            for (int y = 0; y < 9; y++)
+            for (int y = 0; y < GameManager.HEIGHT; y++)
             {
                 if (JMFUtils.GM[x, y].Panel == exceptBoard && JMFUtils.GM[x, y].Panel.PND is CagePanel)
                 {

@@ -325,7 +325,7 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 if (level.specialPieces[i] <= 0)
                     continue;
 
-                float scale = (i == 7 ? 0.7f : 0.85f);
+                float scale = ((SJ_COMBINE_TYPE)i == SJ_COMBINE_TYPE.RAINBOW ? 0.7f : 0.85f);
 
                 SetMissionInfo(
                     ref missionCount,

@@ -284,8 +284,8 @@ public class CustomSerialize : MonoBehaviour {
 	/// </summary>
 	public static int ConvertFlipYIndex(int index)
 	{
-		Point P = new Point(index % 9, index / 9);
-		return (P.x + 9 * (8 - P.y));
+		Point P = new Point(index % GameManager.WIDTH, index / GameManager.WIDTH);
+		return (P.x + GameManager.WIDTH * (8 - P.y));
 	}
 
 

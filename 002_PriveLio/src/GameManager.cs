@@ -43,8 +43,8 @@ public class GameManager : MonoBehaviour
 	public float dropDirectionAniTimer = 10.0f;
 	[Range (0f, 100f)]
 	public readonly int[] JewelMatchCounts = new int[6];
-	public readonly int[] SpecialMatchCounts = new int[14];
-	public readonly int[] TreasureCounts = new int[6];
+	public readonly int[] SpecialMatchCounts = new int[(int)SJ_COMBINE_TYPE.MAX_COUNT];
+	public readonly int[] TreasureCounts = new int[(int)SINKER_TYPE.MAX_COUNT];
 	public readonly int[] BlockerCounts = new int[4];
 	public float gravity = 150f;
 	public float startVelocity = 10f;
@@ -276,7 +276,7 @@ public class GameManager : MonoBehaviour
 		get {
 			Debugger.Assert (this.CurrentLevel != null, "GameManager.IsCollectedAllIngredient : Level is null.");
 			bool res = true;
-			for (int i = 0, n = 6; i < n; i++) {
+			for (int i = 0, n = (int)SINKER_TYPE.MAX_COUNT; i < n; i++) {
 				if (this.CurrentLevel.sinkers [i] <= 0) {
 					continue;
 				}
@@ -1414,8 +1414,8 @@ public class GameManager : MonoBehaviour
 		int firstColor = this.colorIndices [SeltaVex.BMTool.Rand (0, this.colorIndices.Count)];
 
 		if (level.defaultSpawnColumn == null) {
-			level.defaultSpawnColumn = new int[9];
-			for (int j = 0; j < 9; j++) {
+			level.defaultSpawnColumn = new int[WIDTH];
+			for (int j = 0; j < WIDTH; j++) {
 				level.defaultSpawnColumn [j] = j;
 			}
 		}
@@ -1521,7 +1521,7 @@ public class GameManager : MonoBehaviour
 		hasPortalLevel = false;
         Point pos = new Point(-1, -1);
         for (int k = 8; k >= 0; k--) {
-                for (int l = 0; l < 9; l++) {
+                for (int l = 0; l < WIDTH; l++) {
                     Board bd = this[l, k];
                     bd.ResetBoard();
                     PieceDefinition pd = this.PieceTypes[level.pieces[index]];
@@ -1638,7 +1638,7 @@ public class GameManager : MonoBehaviour
 			}
 			if (pos.X != -1 && pos.Y != -1) {
 				Board bd = this [pos];
-				PieceDefinition pd = this.PieceTypes [level.pieces [(8 - pos.Y) * 9 + pos.X]];
+				PieceDefinition pd = this.PieceTypes [level.pieces [(8 - pos.Y) * WIDTH + pos.X]];
 				bd.ResetPiece (pd, 0);
 			}
 
@@ -1723,7 +1723,7 @@ public class GameManager : MonoBehaviour
 					if (!fixedDict [bd]) {
 						bd.ResetPiece (bd.PD, this.GetRandomColorIndex (bd.ColorIndex));
 						if (bd.PD is TimeBombPiece) {
-							int cellIndex = bd.X + (8 - bd.Y) * 9;
+							int cellIndex = bd.X + (8 - bd.Y) * WIDTH;
 							bd.Piece.FallBackTime = this.CurrentLevel.fallBackTime [cellIndex] != 0 ? this.CurrentLevel.fallBackTime [cellIndex] : this.CurrentLevel.defaultFallBackTime;
 						}
 						return true;
@@ -1740,7 +1740,7 @@ public class GameManager : MonoBehaviour
 					if (!fixedDict [bd]) {
 						bd.ResetPiece (bd.PD, this.GetRandomColorIndex (bd.ColorIndex));
 						if (bd.PD is TimeBombPiece) {
-							int cellIndex = bd.X + (8 - bd.Y) * 9;
+							int cellIndex = bd.X + (8 - bd.Y) * WIDTH;
 							bd.Piece.FallBackTime = this.CurrentLevel.fallBackTime [cellIndex] != 0 ? this.CurrentLevel.fallBackTime [cellIndex] : this.CurrentLevel.defaultFallBackTime;
 						}
 						return true;
@@ -2982,7 +2982,7 @@ public class GameManager : MonoBehaviour
 	{
 		string str = string.Empty;
 		for(int i = 8 ; i >= 0; i --){
-			for(int j = 0 ; j < 9 ; j++){
+			for(int j = 0 ; j < WIDTH ; j++){
 				if (this [j, i].Panel.PND is EmptyPanel) {
 					str += "9";
 				} else if (this [j, i].IsFilled) {

@@ -23,7 +23,7 @@ public class Jollyfish2Piece : BlockerPiece
 	{
 		get
 		{
-			return 26;
+			return (int)PIECES.MULTI_BLOCKER_1;
 		}
 	}
 	private void OnEnable()

@@ -157,7 +157,7 @@ public class LECell : MonoBehaviour
         
         Debug.Log("OnPointerEnter : 타입 :: " + debug + " / 인덱스 :: " + LEHelper.CurrentItem.index);
         
-        if (LEHelper.CurrentItem.Type == 5)
+        if (LEHelper.CurrentItem.Type == (int)LEItem.TYPE.CONVEYOR)
         {
             LEHelper.conveyorList.Add(this);
         }
@@ -179,23 +179,23 @@ public class LECell : MonoBehaviour
         
         switch (pieceIndex)
         {
-            case 8 :
+            case (int)PIECES.SINKER_1 :
                 treasureIndex = 0;
                 break;
 
-            case 9 :
+            case (int)PIECES.SINKER_2 :
                 treasureIndex = 1;
                 break;
 
-            case 10 :
+            case (int)PIECES.SINKER_3 :
                 treasureIndex = 2;
                 break;
 
-            case 11 :
+            case (int)PIECES.SINKER_4 :
                 treasureIndex = 3;
                 break;
 
-            case 12 :
+            case (int)PIECES.SINKER_5 :
                 treasureIndex = 4;
                 break;
         }
@@ -209,23 +209,23 @@ public class LECell : MonoBehaviour
 
         switch (pieceIndex)
         {
-            case 15 :
+            case (int)PIECES.DEFAULT_BLOCKER :
                 blockerIndex = 0;
                 break;
 
-            case 26 :
+            case (int)PIECES.MULTI_BLOCKER_1 :
                 blockerIndex = 1;
                 break;
 
-            case 27 :
+            case (int)PIECES.MULTI_BLOCKER_2 :
                 blockerIndex = 2;
                 break;
 
-            case 28 :
+            case (int)PIECES.INCREASER_HOLDER :
                 blockerIndex = 3;
                 break;
 
-            case 29 :
+            case (int)PIECES.CHANGER_TO_NORMALBLOCK :
                 blockerIndex = 4;
                 break;
         }
@@ -235,7 +235,7 @@ public class LECell : MonoBehaviour
 
     private bool IsGoldPiece (int pieceIndex)
     {
-        return pieceIndex == 34;    
+        return pieceIndex == (int)PIECES.HIDDEN_BLOCK;    
     }
 
     public void UpdateForLoadedLevelData()
@@ -1350,7 +1350,7 @@ public class LECell : MonoBehaviour
 
     private bool IsTimeBomb()
     {
-        return pieceIndex == 14;
+        return pieceIndex == (int)PIECES.MOVEBOMB;
     }
 
     private bool CanPlacePiece()
@@ -1725,7 +1725,7 @@ public class LECell : MonoBehaviour
         info.Index = 0;
         panelInfo = JsonWriter.Serialize(info);
         
-        if (item.index != 43)
+        if (item.index != (int)PANELS.BOSS_4)
         {
             info.Index = 1;
             LEHelper.Cells[Index + 1].Set2X2PanelData(item.Icon, item.Index, item.Strength, JsonWriter.Serialize(info));

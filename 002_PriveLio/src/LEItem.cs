@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public class LEItem : MonoBehaviour
 {
 	/// <summary>
-	/// What a tool paints; LECell tests CONVEYOR as the number 5.
+	/// What a tool paints.
 	/// </summary>
 	public enum TYPE { PIECE, PANEL, SHADE, ETC, PORTAL, CONVEYOR, DROP_DIRECTION, PUZZLE, BOSS_BLOCKER }
 

@@ -291,14 +291,14 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         // full 9 by 9 board; a shorter array throws IndexOutOfRangeException.
         bool includeGlazer = false;
 
-        // defaultFallBackTime is kept when any piece equals 14, when a boss level has a panel
-        // equal to 42, or when move bombs are on; otherwise it is zeroed and later stripped from
+        // defaultFallBackTime is kept when any piece is a move bomb, when a boss level has a boss 3
+        // panel, or when move bombs are on; otherwise it is zeroed and later stripped from
         // the text.
         if(lv.pieces != null)
         {
             for(int i = 0; i < 81; i++)
             {
-                if(lv.pieces[i] == 14)
+                if(lv.pieces[i] == (int)PIECES.MOVEBOMB)
                 {
                     includeGlazer = true;
                     break;
@@ -310,7 +310,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         {
             for(int i = 0; i < 81; i++)
             {
-                if(lv.panels[i] == 42)
+                if(lv.panels[i] == (int)PANELS.BOSS_3)
                 {
                     includeGlazer = true;
                     break;
@@ -352,7 +352,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         {
             for(int i = 0; i < 81; i++)
             {
-                if(lv.pieces[i] == 20)
+                if(lv.pieces[i] == (int)PIECES.RANDOM_CHANGER)
                 {
                     includeRandomChanger = true;
                     break;
@@ -361,7 +361,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         }
 
         // randomchangerConvertProbability survives if any one of these holds: boss mode, random
-        // changer spawning, or a piece code 20 on the board.
+        // changer spawning, or a random changer piece on the board.
         if(!lv.isBossGame && !lv.randomchangerEnable && !includeRandomChanger)
         {
             lv.randomchangerConvertProbability = null;
@@ -457,7 +457,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         {
             for(int i = 0; i < 81; i++)
             {
-                if(lv.panels[i] == 30)
+                if(lv.panels[i] == (int)PANELS.BLOCK_SPREADER_AFTER_4_MATCH)
                 {
                     includeBlockSpreader = true;
                     break;
@@ -477,7 +477,7 @@ public class LevelEditorSceneHandler : SingletonMonoBehaviour<LevelEditorSceneHa
         {
             for(int i = 0; i < 81; i++)
             {
-                if(lv.panels[i] == 4)
+                if(lv.panels[i] == (int)PANELS.SPECIFIC_BLOCK_CREATOR_PANEL)
                 {
                     includeSpecificBlock = true;
                     break;

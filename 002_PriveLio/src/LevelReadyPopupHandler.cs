@@ -73,25 +73,25 @@ public class LevelReadyPopupHandler : MonoBehaviour, IPopupWnd
             }
         }
 
-        int[] _oldSpecials = new int[14];
+        int[] _oldSpecials = new int[(int)SJ_COMBINE_TYPE.MAX_COUNT];
         if (level.specialPieces != null)
             for (int i = 0, n = level.specialPieces.Length; i < n; ++i)
                 _oldSpecials[i] = level.specialPieces[i];
 
-        level.specialPieces = new int[14];
+        level.specialPieces = new int[(int)SJ_COMBINE_TYPE.MAX_COUNT];
 
-        for (int i = 0, n = 14; i < n; ++i)
+        for (int i = 0, n = (int)SJ_COMBINE_TYPE.MAX_COUNT; i < n; ++i)
             level.specialPieces[i] = _oldSpecials[i];
 
 
-        int[] _oldSinkers = new int[6];
+        int[] _oldSinkers = new int[(int)SINKER_TYPE.MAX_COUNT];
         if (level.sinkers != null)
             for (int i = 0, n = level.sinkers.Length; i < n; ++i)
                 _oldSinkers[i] = level.sinkers[i];
 
-        level.sinkers = new int[6];
+        level.sinkers = new int[(int)SINKER_TYPE.MAX_COUNT];
 
-        for (int i = 0, n = 6; i < n; ++i)
+        for (int i = 0, n = (int)SINKER_TYPE.MAX_COUNT; i < n; ++i)
             level.sinkers[i] = _oldSinkers[i];
 
 
@@ -296,7 +296,7 @@ public class LevelReadyPopupHandler : MonoBehaviour, IPopupWnd
             {
                 for (var j = 0; j < 81; ++j)
                 {
-                    if (level.panels[j] == 11)
+                    if (level.panels[j] == (int)PANELS.BOSS_PANEL)
                     {
                         isMiddleBoss = true;
                         break;

@@ -198,22 +198,22 @@ public class Mission : MonoBehaviour
 
 				switch( i )
 				{
-				case 0:
+				case (int)COLOR_TYPE.RED:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_RED, true));
 					break;
-				case 1:
+				case (int)COLOR_TYPE.YELLOW:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_YELLOW, true));
 					break;
-				case 2:
+				case (int)COLOR_TYPE.GREEN:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_GREEN, true));
 					break;
-				case 3:
+				case (int)COLOR_TYPE.BLUE:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_BLUE, true));
 					break;
-				case 4:
+				case (int)COLOR_TYPE.PURPLE:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_PURPLE, true));
 					break;
-				case 5:
+				case (int)COLOR_TYPE.ORANGE:
 					missionInfoList.Add(new MissionInfo(MISSION_TYPE.BLOCK_ORANGE, true));
 					break;
 				default:

@@ -37,7 +37,7 @@ public class RainbowXPiece : PieceDefinition
 	{
 		gp.Owner.Hit(startDelay);
 
-		EffectManager.ins.ShowXLineEffect(gp.Owner.Position, 4, LINE_EFFECT_TYPE.SMALL);
+		EffectManager.ins.ShowXLineEffect(gp.Owner.Position, (int)COLOR_TYPE.PURPLE, LINE_EFFECT_TYPE.SMALL);
 
 		List<Board> boardsA = gp.Owner.GetBoardsInDirection(JMF_DIRECTION.UPRIGHT, 2);
 		List<Board> boardsB = gp.Owner.GetBoardsInDirection(JMF_DIRECTION.UPLEFT, 2);

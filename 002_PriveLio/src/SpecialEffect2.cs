@@ -161,7 +161,7 @@ public class SpecialEffect2 : MonoBehaviour {
 		List<tk2dSlicedSprite> _lines = new List<tk2dSlicedSprite>();
 		_lines.Add(lines[2]);
 		_lines.Add(lines[3]);
-		LineReset(_lines, 4, 60, 60);
+		LineReset(_lines, (int)COLOR_TYPE.PURPLE, 60, 60);
 		Play(_lines, 60, 300, 0.6f);
 	}
 	#endregion
