@@ -807,9 +807,8 @@ public sealed class DataBuilder : TypeModel {
       }
     }
     {
-      // Fields 87 to 92 are flags written only when true; each costs four bytes in that case, a
-      // two-byte tag and a value byte of 1. — corrected: a two-byte tag plus one value byte, three
-      // bytes in all.
+      // Fields 87 to 92 are flags written only when true; each then costs three bytes, a
+      // two-byte tag and a value byte of 1.
       bool val = obj.isClearBlockerGame;
       if (val) {
         ProtoWriter.WriteFieldHeader(87, ProtoBuf.WireType.Variant, dest);

@@ -281,7 +281,7 @@ public class DropPump : GamePump
 			bd.RegenPiece();
 		}
 		
-		// LELCS-763 광산지역 보스 이동이 일어난 이후에 집계가 감소하는 문제... CollectSinker 호출 시점 이동
+		// 광산지역 보스 이동이 일어난 이후에 집계가 감소하는 문제... CollectSinker 호출 시점 이동
 		if (MissionCollectManager.ins.CollectSinker ()) {
 			// 트위스터가 땅속에 있을 때 자유이동(드래그X)되어 소멸하므로,
 			// 집계 이후에 매치 처리가 진행되지 않도록 합니다.
