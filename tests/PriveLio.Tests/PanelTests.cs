@@ -248,7 +248,6 @@ public class PanelTests
 	public void PiecesFallThroughAPortalIntoItsPair()
 	{
 		// The out portal at (2,1) is fed by the in portal at (6,3), not by (2,2).
-		GamePiece fromPortal = null;
 		GameManager gm = Play(level =>
 		{
 			level.portalTypes = new int[81];
@@ -257,7 +256,7 @@ public class PanelTests
 			level.portalTypes[2 + 7 * 9] = (int)PORTAL_TYPE.OUT;
 			level.portalIndices[6 + 5 * 9] = level.portalIndices[2 + 7 * 9] = 1;
 		}, 2, 0, 1);
-		fromPortal = gm[6, 3].Piece;
+		GamePiece fromPortal = gm[6, 3].Piece;
 		GamePiece above = gm[2, 2].Piece;
 		Move(gm);
 		Assert.Same(fromPortal, gm[2, 1].Piece);

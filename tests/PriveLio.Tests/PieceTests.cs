@@ -43,7 +43,7 @@ public class PieceTests
 		RunUntil(() => gm.IsStable && gm.CanMove && gm.IsFinishDropAndMatch && GameManager.howManyFlyingTwotwo == 0 || gm.State != JMF_GAMESTATE.PLAY, 15);
 	}
 
-	static bool Hit(GameManager gm, int x, int y) { return gm[x, y].ShadedDurability < 0; }
+	static bool WasHit(GameManager gm, int x, int y) { return gm[x, y].ShadedDurability < 0; }
 
 	static bool Is<T>(GameManager gm, int x, int y) { return gm[x, y].PD is T; }
 
@@ -59,8 +59,8 @@ public class PieceTests
 		Swipe(gm, swipes[0], swipes[1], swipes[2], swipes[3]);
 		Assert.Equal(made, gm[swipes[2], swipes[3]].PD.GetType().Name);
 		Swipe(gm, swipes[4], swipes[5], swipes[6], swipes[7]);
-		Assert.True(Hit(gm, hitX, hitY));
-		Assert.False(Hit(gm, missX, missY));
+		Assert.True(WasHit(gm, hitX, hitY));
+		Assert.False(WasHit(gm, missX, missY));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -87,8 +87,8 @@ public class PieceTests
 	{
 		GameManager gm = Play(null, Cells(0, 4, 4, kind), 4, 4, O, 3, 4, O, 5, 5, O);
 		Swipe(gm, 5, 5, 5, 4);
-		Assert.True(Hit(gm, hitX, hitY));
-		Assert.False(Hit(gm, missX, missY));
+		Assert.True(WasHit(gm, hitX, hitY));
+		Assert.False(WasHit(gm, missX, missY));
 	}
 
 	[Fact]
@@ -99,7 +99,7 @@ public class PieceTests
 		Assert.True(Is<SpecialFive>(gm, 4, 4));
 		Swipe(gm, 4, 4, 4, 3);
 		Assert.DoesNotContain(gm.Boards, bd => bd.IsFilled && bd.ColorIndex == O);
-		Assert.True(Hit(gm, 0, 0) && Hit(gm, 8, 8));
+		Assert.True(WasHit(gm, 0, 0) && WasHit(gm, 8, 8));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -139,8 +139,8 @@ public class PieceTests
 			Cells(0, 4, 4, a, 5, 4, b, 8, 8, 15), 4, 4, O, 5, 4, O);
 		Swipe(gm, 4, 4, 5, 4);
 		Assert.Equal(1, gm.Moves);
-		if (hitX >= 0) Assert.True(Hit(gm, hitX, hitY)); else Assert.Equal(1, gm.BlockerCounts[0]);
-		if (missX >= 0) Assert.False(Hit(gm, missX, missY));
+		if (hitX >= 0) Assert.True(WasHit(gm, hitX, hitY)); else Assert.Equal(1, gm.BlockerCounts[0]);
+		if (missX >= 0) Assert.False(WasHit(gm, missX, missY));
 		Assert.Empty(Host.Errors);
 	}
 
@@ -168,7 +168,7 @@ public class PieceTests
 		GameManager gm = Play(null, Cells(0, 4, 4, 3, 0, 0, 3, 1, 0, 6), 4, 4, O, 3, 4, O, 5, 5, O);
 		Host.RunSeconds(1);
 		Swipe(gm, 5, 5, 5, 4);
-		Assert.True(Hit(gm, 4, 2));
+		Assert.True(WasHit(gm, 4, 2));
 	}
 
 	// Moves left when the goal is reached become specials, lines when five or fewer are left, and
@@ -261,9 +261,9 @@ public class PieceTests
 	{
 		GameManager gm = Play(null, Cells(0, 0, 4, 1, 4, 4, 16), 0, 4, O, 2, 4, O, 1, 5, O);
 		Swipe(gm, 1, 5, 1, 4);
-		Assert.True(Hit(gm, 3, 4));
+		Assert.True(WasHit(gm, 3, 4));
 		Assert.False(Is<BoosterEffectAbsorberPiece>(gm, 4, 4));
-		Assert.False(Hit(gm, 5, 4) || Hit(gm, 8, 4));
+		Assert.False(WasHit(gm, 5, 4) || WasHit(gm, 8, 4));
 	}
 	#endregion
 

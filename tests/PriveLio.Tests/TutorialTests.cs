@@ -34,7 +34,7 @@ public class TutorialTests
 
 	static int Masks() { return Host.Objects.Count(g => g.name == Mask && g.activeInHierarchy); }
 
-	static bool Open() { return GameObject.Find("TutorialOverlay") != null; }
+	static bool TutorialOpen() { return GameObject.Find("TutorialOverlay") != null; }
 
 	// Each phase of the tutorials of levels 1-7: its text, the highlighted swipe (null: the next or
 	// done button) and the piece it teaches, there when the next phase opens.
@@ -90,7 +90,7 @@ public class TutorialTests
 					moves++;
 				}
 			}
-			Assert.True(RunUntil(() => !Open(), 10), "level " + level + " keeps its tutorial open");
+			Assert.True(RunUntil(() => !TutorialOpen(), 10), "level " + level + " keeps its tutorial open");
 			s.Run("wait 1");
 			Assert.Equal((JMF_GAMESTATE.PLAY, moves), (JMFUtils.GM.State, JMFUtils.GM.Moves));
 			Assert.NotEqual(goal, Goal());
@@ -104,7 +104,7 @@ public class TutorialTests
 		Session s = Playing(1);
 		s.Run("send TutorialOverlay OnClickSkip");
 		s.Run("wait 1");
-		Assert.False(Open());
+		Assert.False(TutorialOpen());
 		s.Run("drag 4.41 4.41 5.88 4.41");
 		s.Run("wait 2");
 		Assert.Equal(1, JMFUtils.GM.Moves);
@@ -131,7 +131,7 @@ public class TutorialTests
 		Assert.Equal(3, Wallet.GetItemCount("hammer"));
 		s.Run("tap " + Mask);
 		s.Run("wait 1");
-		Assert.False(Open());
+		Assert.False(TutorialOpen());
 		Assert.Empty(Host.Errors);
 	}
 
@@ -147,7 +147,7 @@ public class TutorialTests
 		Assert.Equal(1, PlayerPrefs.GetInt("tutorial_9_C"));
 
 		s = Playing(9, dir);
-		Assert.False(Open());
+		Assert.False(TutorialOpen());
 		Assert.Null(Scene.CurrentPopup());
 		Assert.Equal(4, Wallet.GetItemCount("hammer"));
 
@@ -162,7 +162,7 @@ public class TutorialTests
 	public void TheBossTurningAngryOpensItsTutorial()
 	{
 		Session s = Playing(16);
-		Assert.False(Open());
+		Assert.False(TutorialOpen());
 		s.Run("drag 0 -2.94 0 -1.47"); // (4,2) up: three yellows under the boss
 		s.Run("wait 3");
 		Assert.Equal(Boss.STATE.ANGRY_IDLE, Boss.Current.State);
