@@ -45,12 +45,11 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     private bool                    isGoldSpin;
     private bool                    didGetReward        = false;
     private bool                    didGetFirstReward   = false;
-    private bool                    isSecondSpin        = false;
 
     private static Dictionary<string, int> atm;
     public static bool isAlarm                      = true;
 
-    private int                     rewardIndex        = -1;
+    private int                     rewardIndex         = -1;
 
     void Update()
     {
@@ -253,7 +252,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             JPMAlarm.RegisterSpinner();
         }
 
-        rewardIndex                = -1;
+        rewardIndex                 = -1;
     }
 
     void AnimationReward()
@@ -307,9 +306,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             claimBtn.SetActive(false);
 
             SetItem();
-            isSecondSpin        = true;
-            SetDailySpinState();
-            isSecondSpin        = false;
+            SetDailySpinState(true);
 
             didGetFirstReward   = true;
             return;
@@ -445,7 +442,7 @@ public class DailySpinPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         }
     }
 
-    private void SetDailySpinState()
+    private void SetDailySpinState(bool isSecondSpin = false)
     {
         if (tweener != null && !tweener.destroyed)
         {

@@ -115,9 +115,8 @@ public static class PlaytomicCloud
 			(Dictionary<string, object> dict, PResponse response) =>
 			{
 				isLoading = false;
-				isLoaded = response.success;
 
-				if (isLoaded)
+				if (response.success)
 				{
 					PriveLio.Diagnostics.Debugger.Assert(dict.ContainsKey(SECTION));
 					if (dict.ContainsKey(SECTION))
@@ -125,7 +124,6 @@ public static class PlaytomicCloud
 						var slot = dict[SECTION] as Dictionary<string, object>[];
 						if (slot != null && slot.Length > 0)
 						{
-							PriveLio.Diagnostics.Debugger.Assert(slot.Length > 0);
 							localDict = slot[0]["value"] as Dictionary<string, object>;
 						}
 						else
