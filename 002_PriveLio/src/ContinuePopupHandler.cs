@@ -364,8 +364,8 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 SetMissionInfo(
                     ref missionCount,
                     "icon_goal_burstcake",
-                    JMFUtils.GM.CakeCount.ToString(),
-                    JMFUtils.GM.CakeCount <= 0,
+                    JMFUtils.GM.BurstCakeCount.ToString(),
+                    JMFUtils.GM.BurstCakeCount <= 0,
                     false,
                     0.85f);
             }
@@ -374,8 +374,8 @@ public class ContinuePopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 SetMissionInfo(
                     ref missionCount,
                     "icon_goal_icecreamcake",
-                    JMFUtils.GM.BurstCakeCount.ToString(),
-                    JMFUtils.GM.BurstCakeCount <= 0,
+                    JMFUtils.GM.CakeCount.ToString(),
+                    JMFUtils.GM.CakeCount <= 0,
                     false,
                     0.85f);
             }

@@ -101,13 +101,19 @@ public class PanelTests
 	[Fact]
 	public void ACakeLosesAToppingAHitAndGoesWholeWithTheLast()
 	{
-		GameManager gm = Play(level => Set2x2(level, 5, 5, PANELS.BIG_BLOCKER_A, 2), 2, 0, 1);
+		GameManager gm = Play(level => { Set2x2(level, 5, 5, PANELS.BIG_BLOCKER_A, 2); level.isClearBigBlokcerGame = true; }, 2, 0, 1);
 		Assert.Equal(4, gm.CakeCount);
 		gm[5, 5].Hit();
 		gm[5, 5].Hit();
 		gm[6, 5].Hit();
 		gm[5, 6].Hit();
 		Assert.Equal(1, gm.CakeCount);
+		// A loss now offers to go on for the one cake left.
+		Scene.ShowPopup("ContinuePopup", gm.CurrentLevel);
+		Transform cakeGoal = UnityEngine.Object.FindObjectOfType<ContinuePopupHandler>().missions.Select(m => m.transform)
+			.Single(m => m.Find("Icon").GetComponent<tk2dSprite>().spriteName == "icon_goal_icecreamcake");
+		Assert.Equal("1", cakeGoal.Find("Text").GetComponent<TMPro.TextMeshPro>().text);
+		Assert.False(cakeGoal.Find("CompleteIcon").gameObject.activeSelf);
 		Assert.Equal(4, gm.GetBoards<CakePanelA>().Count + gm.GetBoards<CakePanelB>().Count + gm.GetBoards<CakePanelC>().Count + gm.GetBoards<CakePanelD>().Count);
 		gm[6, 6].Hit();
 		for (int i = 0; i < 4; i++)
