@@ -596,12 +596,6 @@ public class Panel : BMRecycler
 
     void SubscribeRelayEvents()
     {
-        if (bossPanelList.Contains(myPanelType))
-        {
-            JMFRelay.OnGameReady += OnGameReady;
-            JMFRelay.OnPlayerMove += OnPlayerMove;
-        }
-
         if (myPanelType == PANELTYPE.BLOCK_SPREADER_AFTER_4_MATCH)
         {
             JMFRelay.OnGameReady += OnGameReady;
@@ -640,10 +634,10 @@ public class Panel : BMRecycler
             JMFRelay.OnGameReady -= OnGameReady;
             JMFRelay.OnPlayerMove -= OnPlayerMove;
 
-            if (_4matchSpreader != null)
+            if (pancakeFountain != null)
             {
-                BMPool.Abandon(_4matchSpreader.gameObject);
-                _4matchSpreader = null;
+                BMPool.Abandon(pancakeFountain.gameObject);
+                pancakeFountain = null;
             }
         }
     }

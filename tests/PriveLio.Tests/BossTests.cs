@@ -67,6 +67,8 @@ public class BossTests
 		Func<bool?> won = Outcome();
 		BossProgress bar = UnityEngine.Object.FindObjectOfType<BossProgress>();
 		Host.RunSeconds(1);
+		// Each of the boss's four views listens to the moves once.
+		Assert.Equal(4, JMFRelay.OnPlayerMove.GetInvocationList().Count(d => d.Target is Panel));
 		Drag(gm, 1, 6, 2, 6);
 		Host.RunSeconds(3);
 		Assert.Equal(1, gm.BossHealth);
