@@ -131,6 +131,7 @@ public class Block : BMRecycler
         if(movingMoleIdleSeq != null)
         {
             movingMoleIdleSeq.Kill();
+            movingMoleIdleSeq = null;
         }
 
         if(PT != null)
