@@ -694,7 +694,7 @@ public static class DefaultValueSetter
             _pd.hasNoSkin = false;
             _pd.hasDefaultPanel = true;
             _pd.destroyScore = 0;
-            _pd.imageNames = new string[] { "sinker_creator" };
+            _pd.imageNames = new string[] { "blocker_creator" };
         }
 
         else if (_pd is CreatorIcecreamPanel)
@@ -703,7 +703,7 @@ public static class DefaultValueSetter
             _pd.hasNoSkin = false;
             _pd.hasDefaultPanel = true;
             _pd.destroyScore = 0;
-            _pd.imageNames = new string[] { "blocker_creator" };
+            _pd.imageNames = new string[] { "sinker_creator" };
         }
 
         else if (_pd is CreatorSpiralBombPanel)
