@@ -233,12 +233,11 @@ public class BossForm : BMRecycler
 
 
     /// <summary>
-    /// Counts the animator as playing while the layer-0 state's length in seconds is greater than
-    /// its normalized time. For example, a 1 s clip counts as playing until normalizedTime reaches
-    /// 1, the end of one pass.
+    /// Counts the animator as playing until the layer-0 state's normalized time reaches 1, the end
+    /// of one pass, whatever the clip's length in seconds.
     /// </summary>
     bool AnimatorIsPlaying(Animator animator)
     {
-        return animator.GetCurrentAnimatorStateInfo(0).length > animator.GetCurrentAnimatorStateInfo(0).normalizedTime;
+        return animator.GetCurrentAnimatorStateInfo(0).normalizedTime < 1;
     }
 }
