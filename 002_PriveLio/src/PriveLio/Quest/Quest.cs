@@ -7,12 +7,6 @@ using System;
 using UnityEngine;
 
 namespace PriveLio.Quest{
-	public enum STATE{
-		NONE,
-		ACHIEVED,
-		REWARDED
-	}
-	
 	public abstract class Quest : MonoBehaviour{
 		public const string SAVE_KEY_PREFIX = "BM_QUEST_";
 		

@@ -1,5 +1,5 @@
 /*
- * Quest states are numbered TRACKING 0, ACHIEVED 1 and REWARDED 2.
+ * Quest states are numbered NONE 0, ACHIEVED 1 and REWARDED 2.
  */
 using PriveLio;
 using ProtoBuf;
@@ -8,7 +8,7 @@ namespace PriveLio.Quest
 {
 	public enum STATE
 	{
-		TRACKING,
+		NONE,
 		ACHIEVED,
 		REWARDED
 	}
