@@ -209,9 +209,6 @@ public class Panel : BMRecycler
 
             case PANELTYPE.BOSS_PANEL:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.MOVEBOMB_CREATOR:
@@ -435,44 +432,26 @@ public class Panel : BMRecycler
 
             case PANELTYPE.BOSS_1:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BOSS_2:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BOSS_3:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BOSS_4:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BOSS_5:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BOSS_6:
                 panelImage.SetSprite("boss_bg_1");
-
-                JMFRelay.OnGameReady += OnGameReady;
-                JMFRelay.OnPlayerMove += OnPlayerMove;
                 break;
 
             case PANELTYPE.BIG_BURST_BLOCKER_A:
@@ -596,6 +575,12 @@ public class Panel : BMRecycler
 
     void SubscribeRelayEvents()
     {
+        if (bossPanelList.Contains(myPanelType))
+        {
+            JMFRelay.OnGameReady += OnGameReady;
+            JMFRelay.OnPlayerMove += OnPlayerMove;
+        }
+
         if (myPanelType == PANELTYPE.BLOCK_SPREADER_AFTER_4_MATCH)
         {
             JMFRelay.OnGameReady += OnGameReady;
